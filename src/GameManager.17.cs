@@ -744,20 +744,4 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 	}
-
-	[Serializable]
-	internal sealed partial class PendingSequenceGenerator : GenericGenerator<WaitForSeconds>
-	{
-		internal GameManager gameManager;
-
-		public PendingSequenceGenerator(GameManager self_)
-		{
-			gameManager = self_;
-		}
-
-		public override IEnumerator<WaitForSeconds> GetEnumerator()
-		{
-			return new PendingSequenceEnumerator(gameManager);
-		}
-	}
 }

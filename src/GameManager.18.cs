@@ -10,7 +10,7 @@ public partial class GameManager : MonoBehaviour {
 	/// 25-26, 27-30, 31-40, 101-106, 151-156). A value with no matching branch, such as 41-100 or
 	/// 107-150, changes nothing and only yields once.
 	/// </summary>
-	public IEnumerator UpdateTutorial () {
+	public IEnumerator AdvanceTutorial () {
 		
 		// This runs before any wait. If this is called again during the two-second delay of step
 		// 1, the counter moves on to 2 while step 1's setup is still pending.

@@ -155,7 +155,7 @@ public partial class GameManager : MonoBehaviour
 	public GameObject[] searchMenuMoneyLabel = new GameObject[5];
 	public GameObject[] searchMenuStarLabel = new GameObject[5];
 	
-	public int baseFloorCost = 5000;
+	public float baseFloorCost = 5000;
 	public int cellFloorCost = 7500;
 	public int shopFloorCost = 15000;
 	public int infirmaryFloorCost = 15000;
@@ -164,7 +164,7 @@ public partial class GameManager : MonoBehaviour
 	
 	// Action Cost
 	public int searchCost = 5000;
-	public int modifiedSearchCost = 5000;
+	public float modifiedSearchCost = 5000;
 	public int contrabandModifier = 1;
 	public int escapeCost;
 	public int decreaseThirstCost;
@@ -189,7 +189,7 @@ public partial class GameManager : MonoBehaviour
 	public int boostHungerCost;
 	public int hireProCost;
 	public int costCutCost;
-	public int upkeepTimer = 10;
+	public float upkeepTimer = 10;
 	public float completeEventTimer = Mathf.Infinity;
 	public float upgradeTimer = Mathf.Infinity;
 	public float superMaxPercent = .5f;
@@ -198,7 +198,7 @@ public partial class GameManager : MonoBehaviour
 	public int rushOrderSpeed;
 	
 	// Progression Specific Variables
-	public int goalRevenuePerFloor = 50000;
+	public float goalRevenuePerFloor = 50000;
 	
 	// List containing whether or not each object upgrade is on sale
 	public List<bool> upgradeData_onSale = new List<bool>();
@@ -347,7 +347,7 @@ public partial class GameManager : MonoBehaviour
 	public int cellDoorCost;
 
 	// For Global Leaderboard
-	public int leaderTimer = 300;
+	public float leaderTimer = 300;
 	public bool stopPersisting;
 	public IEnumerator coroutine;
 	
@@ -603,15 +603,5 @@ public partial class GameManager : MonoBehaviour
 		{
 			EnableDebugOptions(true);
 		}
-	}
-
-	
-	/// <summary>
-	/// Start waits one frame and does nothing else; all of the loading work runs in
-	/// LoadScreenTimer.
-	/// </summary>
-	public IEnumerator Start()
-	{
-		yield return null;
 	}
 }

@@ -9,8 +9,27 @@ public partial class GameManager : MonoBehaviour
 {
 	internal sealed partial class bj : Boo.Lang.GenericGenerator<WaitForSeconds>
 	{
+		internal GameManager zb;
+
+		public bj(GameManager self_)
+		{
+			zb = self_;
+		}
+
+		public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
+		{
+			return new bk(zb);
+		}
+
 		internal sealed partial class bk : Boo.Lang.GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
+			internal GameManager zb;
+
+			public bk(GameManager self_)
+			{
+				zb = self_;
+			}
+
 			/// <summary>
 			/// Iterator for a three-stage load: the default state reads everything from the save
 			/// and spawns floors, prisoners and guards, state 2 loads per-object data once they

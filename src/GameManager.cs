@@ -7,7 +7,6 @@ using UnityEngine;
 public partial class GameManager : MonoBehaviour {
 
 	// Debug: Shows timer bar with last search time of floor.
-	public bool debugEnabled;
 		
 	// Data storage object between scenes.
 	Data data;
@@ -26,15 +25,6 @@ public partial class GameManager : MonoBehaviour {
 	public Transform  floorWardensQuartersPrefab;
 	public Waypoints  waypoints;
 	public InputManager  inputManager;
-	/// <summary>
-	/// Public arrays and lists of components are filled in the Inspector or at runtime. Code
-	/// walking them should handle an empty or missing entry.
-	/// </summary>
-	public Floor[] floor;
-	public List<Cell>  cells;
-	public List<WorkBench>  workBenches;
-	public List<WeightBench>  weightBenches;
-	public List<InfirmaryBed>  infirmaryBeds;
 	public int numFloors;
 	  Transform  roofAndSky;
 	public Transform  floorSign; // Navigation Arrow
@@ -59,8 +49,6 @@ public partial class GameManager : MonoBehaviour {
 	
 	// Wardens Quarters Display
 	  int numSkeletons;
-	  GameObject[]  WQPlaque;
-	  bool[]  unlockedPlaque;
 	  bool unlockPlaqueMessage;
 	
 	// Overhead Station Marker
@@ -70,16 +58,10 @@ public partial class GameManager : MonoBehaviour {
 
 	// Prisoners
 	public GameObject  prisonerPrefab;
-	public List<Prisoner>  prisonerList;
-	public List<Prisoner>  prisonersWithMessages;
 	  float prisonerSpawnTimer;
 	public int numPrisoners;
-	  float createPrisonerTimer;
-	  int prisonerIndex; // Index to keep track of instantiated prisoners
 	  int prisonerCommonIndex; // Index to keep track of common prisoners
 	  int prisonerBadassIndex; // Index to keep track of badass prisoners
-	  List<PrisonerClass>  prisonersForHire;
-	  List<PrisonerClass>  prisonersToSpawn;
 	  int numPrisonersForHire;
 	  int numGuardsForHire;
 	
@@ -87,8 +69,6 @@ public partial class GameManager : MonoBehaviour {
 	  bool activeParoleComplete;
 	  int activeParoleRequest;
 	  string activeParoleRequestRemark;
-	public List<Prisoner>  paroleRequest;
-	public List<Prisoner>  paroleRequestHistory;
 	  float paroleRequestTimer;
 	  bool correctVerdict;
 	  int numConsecutiveCorrectVerdict;
@@ -100,7 +80,6 @@ public partial class GameManager : MonoBehaviour {
 	public bool superExecutionEventUnlocked;
 	public bool executionEventSuccessful;
 	public Prisoner prisonerToExecute;
-	  string lastDeniedExecution;
 
 	// Visit from Governator
 	public bool haveGovernor;
@@ -113,22 +92,13 @@ public partial class GameManager : MonoBehaviour {
 	
 	// Guards
 	public GameObject  guardPrefab;
-	public List<Guard>  guardList;
 	  float guardSpawnTimer;
-	  float createGuardTimer;
-	  int guardIndex; // Index to keep track of instantiated guards
 	  int guardCommonIndex; // Index to keep track of common guards
-	  List<GuardClass>  guardsForHire;
-	  List<GuardClass>  guardsToSpawn;
 	public int numGuards;
 	public bool haveWarden;
 	public bool haveCousin;
 
 	// Medics
-	public List<Medic>  medicList;
-	public List<Medic>  medicsForHire;
-	public List<Prisoner>  prisonerPatientList; // List of prisoners being healed.
-	public List<Guard>  guardPatientList; // List of guards being healed.
 	public bool usedMedics; // Medic offer shown at least once.
 	
 	// Inspector
@@ -139,8 +109,6 @@ public partial class GameManager : MonoBehaviour {
 	// Overall Game Behaviors
 	public bool gamePaused;
 	  bool paidMoveFloorCost;
-	  float milestoneTimer;
-	  float eventTimer;
 	public GameObject  activeSelection;
 	  Guard guard;
 	  GameObject  guardObject;
@@ -150,11 +118,6 @@ public partial class GameManager : MonoBehaviour {
 	  WorkBench workBench;
 	  WeightBench weightBench;
 	  InfirmaryBed infirmaryBed;
-	/// <summary>
-	/// Starts at 2 so the middle option is selected before the player picks one. Valid values are 1
-	/// to 3 as listed.
-	/// </summary>
-	public int actionMenuSelection = 2; // 1 = Left Option | 2 = Middle Option | 3 = Right Option
 	public GameObject menuMask;
 	
 	// Cost to purchase floors. Sets gameManager.floorCost when show floor menu.
@@ -165,7 +128,6 @@ public partial class GameManager : MonoBehaviour {
 	
 	// Wardens Quarters Offer
 	  bool showWardensQuartersOffer;
-	  bool showWardensQuartersNewIcon;
 	
 	// Timing and Average functions
 	  float sessionStartTime;
@@ -230,7 +192,6 @@ public partial class GameManager : MonoBehaviour {
 	  UILabel debugBarLabel;
 	  
 	// Overall HUD scene behaviors
-	  bool gameActionMenu;
 	public bool  showingInspectorGuard;
 	  bool showingInspectorPrisoner;
 	  float inspectorTimer;
@@ -285,7 +246,6 @@ public partial class GameManager : MonoBehaviour {
 	  UIPanel panelWorld;
 	
 	// Menu Variables for Menu script
-	  List<GameObject>  menuObject;
 	  TweenPosition  tweenMenuPosition;
 
 	
@@ -314,10 +274,6 @@ public partial class GameManager : MonoBehaviour {
 	// Menu Behaviors
 	  bool menuParole;
 	  GameObject  paroleMenu;
-	  GameObject[]  paroleRequestButton;
-	  UILabel[] paroleRequestName;
-	  UILabel[] paroleRequestCrime;
-	  UISprite[] paroleRequestImage;
 	  UILabel paroleMenuMessage;
 	
 	
@@ -445,11 +401,6 @@ public partial class GameManager : MonoBehaviour {
 	// Menu Behaviors
 	  bool menuUpgrade;
 	  GameObject  upgradeMenu;
-	  GameObject[] upgradeObject;
-	  UILabel[] upgradeName;
-	  UISprite[] upgradeIcon;
-	  UILabel[] upgradeStock;
-	  UILabel[] upgradeButtonLabel;
 	  string upgradeMenuStockString;
 	  string upgradeMenuRemoveString;
 	  string upgradeMenuAddString;
@@ -468,20 +419,9 @@ public partial class GameManager : MonoBehaviour {
 	// Menu Behaviors
 	  bool menuPurchase;
 	  GameObject  purchaseMenu;
-	  UIButton[] purchaseButton;
-	  BoxCollider[] purchaseButtonCollider;
-	  UILabel[] purchasePrice;
-	  GameObject[] purchaseStarIcon;
-	  GameObject[] purchaseSaleIcon;
-	  GameObject[] purchaseLocked;
-	  GameObject[] purchaseExpanded;
 	  Transform purchaseMenuContent; // Vertical grouping for Base Object and Upgrades carried over from Shop Build
-	  Transform[] purchaseGroup; // Vertical grouping for Base Object and Upgrades carried over from Shop Build
-	  GameObject[] purchaseButtonBackground;
-	  GameObject[] purchaseBuyButtonBackground;
 
 	// Upgrade Choice
-	  int expandedIndex;
 	  bool canPurchaseMenuItem;
 	
 	
@@ -492,19 +432,10 @@ public partial class GameManager : MonoBehaviour {
 	// Menu Behaviors
 	  bool menuFloor;
 	  GameObject  floorMenu;
-	  Transform [] floorOption;
-	  UIButton [] floorOptionButton;
-	  BoxCollider[] floorOptionButtonCollider;
-	  UILabel[] floorMenuCost;
-	  GameObject[] floorMenuButtonImage;
-	  GameObject[] floorMenuExpanded;
 	  GameObject floorOptionContent; // Vertical grouping for Base Object and Upgrades carried over from Shop Build
-	  GameObject[] floorMenuBuyButtonImage; // Buy button background
 	
 	// Wardens Quarters Offer
 	  UILabel wardensQuartersPrice;
-	  Transform[] wardensQuartersMenuMessage;
-	  Transform[] wardensQuartersMenuStar;
 	  int wardensQuartersMessageSize;
 	
 	// Offer Wardens Quarters floor
@@ -606,7 +537,6 @@ public partial class GameManager : MonoBehaviour {
 	  UILabel milestoneMenu_numContraband;
 	  UILabel milestoneMenu_contrabandEarnings;
 	  UILabel milestoneMenu_netRevenue;
-	  UILabel[] milestoneMenu_label_gainedLost;
 	  UILabel milestoneMenu_label_netRevenue;
 	  GameObject  milestoneMenuSuperMax;
 	  Transform  milestoneMenu_superMaxFull;
@@ -652,7 +582,6 @@ public partial class GameManager : MonoBehaviour {
 	// Menu Behaviors
 	  bool menuGetStars;
 	  GameObject  getStarsMenu;
-	  UILabel[] getStars_price;
 	
 	
 	///////////////////////////////
@@ -732,6 +661,10 @@ public partial class GameManager : MonoBehaviour {
 	public bool searchTutorialComplete;
 	public bool prisonerAffinityTutorialComplete;
 	public bool leaderTutorialComplete;
+	public bool mainTutorialComplete;
+	
+	// The tutorial coroutine reaches the game manager through ww: that is this game manager.
+	GameManager ww { get { return this; } }
 	
 	
 	///////////////////////////////
@@ -756,11 +689,6 @@ public partial class GameManager : MonoBehaviour {
 	// Menu Behaviors
 	  bool menuSearch;
 	  GameObject  searchMenu;
-	  GameObject[] searchMenuResult;
-	  UILabel[] searchMenuItem;
-	  UILabel[] searchMenuReward;
-	  GameObject[] searchMenuMoneyLabel;
-	  GameObject[] searchMenuStarLabel;
 	  UILabel searchMenuTotal;
 	  GameObject  searchMenuLabelNone;
 	  Transform  searchMenuTotalMoneyLabel;
@@ -782,15 +710,6 @@ public partial class GameManager : MonoBehaviour {
 	///////////////////////////////
 	
 	// Cost to move floor: floor in different location -> new HQ
-	  float baseFloorCost;
-	  int cellFloorCost;
-	  int shopFloorCost;
-	  int infirmaryFloorCost;
-	  int gymFloorCost;
-	  int moveFloorCost;
-	  int searchCost;
-	public float modifiedSearchCost;
-	public int contrabandModifier;
 	public int deathCost;
 	public int electricChairCost;
 	public int healCost;
@@ -845,7 +764,6 @@ public partial class GameManager : MonoBehaviour {
 	///////////////////////////////
 	
 	// Periodically takes bite of income to represent utilities and other cost of keeping prison running.
-	  float upkeepTimer;
 	  int upkeep;
 	  
 	///////////////////////////////
@@ -871,23 +789,19 @@ public partial class GameManager : MonoBehaviour {
 	public bool  activeEventInProgress;
 	  int numEventsSinceInspection;
 	  int numEventsSinceExecution;
-	public float completeEventTimer;
 
 	// Timer for animating income meter
-	  float upgradeTimer;
 
 	///////////////////////////////
 	//	Super Max		  		 //
 	///////////////////////////////
 	
 	// Used for Super Max floor checking for criteria of zero deaths and zero fights
-	  float superMaxPercent;
 	
 	///////////////////////////////
 	//	Floor Leveling	  		 //
 	///////////////////////////////
 	
-	  float goalRevenuePerFloor; // Goal net revenue per floor
 	  int floorUpgradeCost;
 
 	///////////////////////////////
@@ -925,18 +839,15 @@ public partial class GameManager : MonoBehaviour {
 	  float bestMilestoneRevenue;
 
 	// Achievement status: 0 - not started, 1 - started but not complete, 2 - complete
-	  AchievementStatus[] achievementStatus;
 	  int achievement008increments; // track the Doc Holliday achievement progress
 	  int numRareContrabandFound;
 	
 	// Timer for displaying the selected station overhead marker
-	  float leaderTimer;
 	
 	// Strings for complete time display
 	public String hoursString;
 	public String minutesString;
 	
-	  bool canSpawnMoneyBags;
 
 	///////////////////////////////
 	//	Audio	  				 //
@@ -971,12 +882,6 @@ public partial class GameManager : MonoBehaviour {
 	// Blood
 	public GameObject bloodPuddlePrefab;  
 	/// <summary>
-	/// The pool and sprite arrays are indexed together. Each sprite belongs to the puddle at the
-	/// same index, so both arrays need the same length.
-	/// </summary>
-	public Transform[] bloodPuddlePool;
-	public tk2dSprite[] bloodPuddleSprite;
-	/// <summary>
 	/// Points to the next pool slot to reuse. Wrapping it back to 0 at the pool length keeps it
 	/// inside both arrays.
 	/// </summary>
@@ -984,12 +889,6 @@ public partial class GameManager : MonoBehaviour {
 	
 	// Money
 	  GameObject  moneyBagTextPrefab;
-	  /// <summary>
-	  /// The same pooling rule as the blood puddles applies here. The text transforms and their
-	  /// scripts share an index, and the index must stay below the pool length.
-	  /// </summary>
-	  Transform[] moneyBagTextPool;
-	  MoneyBagText[] moneyBagTextScriptPool;
 	  int moneyBagTextIndex;
 	
 	///////////////////////////////
@@ -999,37 +898,12 @@ public partial class GameManager : MonoBehaviour {
 	public Transform  chatBubble; // to hold the specific chat bubble instance
 	  GameObject  chatBubbleWarning;
 	  
-	  float chatBubbleTimer;
 	public Prisoner chatBubblePrisoner;
-	public int chatBubblePrisonerIndex;
-	public String chatBubblePrisonerName;
 	public int numStoriesComplete; // used to punch up dialogue
 	
 	///////////////////////////////
 	//	in-app purchase  		 //
 	///////////////////////////////
-	
-	// used for onProductPurchased
-	  String[] productIdentifiers =
-	  {
-	    "com.example.prisondirector.durable.15bux",
-	    "com.example.prisondirector.durable.50bux",
-	    "com.example.prisondirector.durable.100bux",
-	    "com.example.prisondirector.durable.350bux",
-	    "com.example.prisondirector.durable.600bux",
-	    "com.example.prisondirector.durable.admob"
-	  };
-	
-	// product skus
-	  String[] skus =
-	  {
-	    "com.example.prisondirector.durable.15bux",
-	    "com.example.prisondirector.durable.50bux",
-	    "com.example.prisondirector.durable.100bux",
-	    "com.example.prisondirector.durable.350bux",
-	    "com.example.prisondirector.durable.600bux",
-	    "com.example.prisondirector.durable.admob"
-	  };
 	
 	// true after we've loaded the initial data
 	  bool haveProductData = false;
@@ -1068,184 +942,50 @@ public partial class GameManager : MonoBehaviour {
 	
 	// Data saved for file writing.
 	  String saveDateTime;
-	  List<int> economyIntData;
-	  List<float> economyFloatData;
-	  List<bool>  economyBoolData;
-	  List<String>  economyStringData;
 
 	// Floor arrays to save purchased floors.
-	  List<String>  saveDataFloors;
 	  // Floor arrays to save floor upgrades.
-	  List<int> saveDataFloorLevels;
 	// Floor arrays to save % of prisoner time for each floor.
-	  List<int> saveDataFloorPrisonerTime;
 	// Floor arrays to save the last known search.
-	  List<float> saveDataFloorLastSearched;
 
 	// Arrays to save upgrades
-	  List<bool> upgradeData_onSale;
-	  List<int>  upgradeData_numUpgrades;
-	  List<int>  upgradeData_numUpgradesApplied;
 
 	// Cell Data
-	public List<bool>  cellData_isIsolation;
-	public List<bool>  cellData_hasPillows;
-	public List<bool>  cellData_hasRadio;
-	public List<bool>  cellData_hasWindow;
-	public List<bool>  cellData_hasSecurityCamera;
 
 	// Work Bench Data
-	public List<bool>  workBenchData_hasPowerTools;
-	public List<bool>  workBenchData_hasIndPowerTools;
-	public List<bool>  workBenchData_hasSecurityCamera;
 
 	// Weight Bench Data
-	public List<bool>   weightBenchData_hasBroFlex1;
-	public List<bool>   weightBenchData_hasBroFlex2;
-	public List<bool>   weightBenchData_hasSecurityCamera;
 	
 	// Infirmary Bed Data
-	public List<bool>   infirmaryBedData_hasMedTech1;
-	public List<bool>   infirmaryBedData_hasMedTech2;
-	public List<bool>   infirmaryBedData_hasMedTech3;
-	public List<bool>   infirmaryBedData_hasSecurityCamera;
 
 	// Arrays of data to save Prisoners.
-	public List<float>  prisonerData_moveSpeed;
-	public List<float>  prisonerData_maxMoveSpeed;
-	public List<float>  prisonerData_health;
-	public List<float>  prisonerData_maxHealth;
-	public List<float>  prisonerData_energy;
-	public List<float>  prisonerData_maxEnergy;
-	public List<float>  prisonerData_strength;
-	public List<float>  prisonerData_maxStrength;
-	public List<float>  prisonerData_minStrengthPercent;
-	public List<float>  prisonerData_conduct;
-	public List<float>  prisonerData_maxConduct;
 
 	// String for extra weapon (Chinese Slicing Noodle, Chain Nunchuks)
-	public List<String>  prisonerData_extraWeapon;
 	
-	public List<bool>   prisonerData_isCelebrity;
-	public List<float>  prisonerData_positionX;
-	public List<float>  prisonerData_positionY;
-	public List<float>  prisonerData_positionZ;
-	public List<float>  prisonerData_waypointX;
-	public List<float>  prisonerData_waypointY;
-	public List<float>  prisonerData_waypointZ;
-	/// <summary>
-	/// Floor and stairs are stored as ints that index into floor and the stairs data, so they must
-	/// be valid for the loaded floor count.
-	/// </summary>
-	public List<int>  prisonerData_locationFloor;
-	public List<int>  prisonerData_locationStairs;
-	public List<bool>   prisonerData_inCustody;
-	public List<bool>   prisonerData_atStation;
-	public List<bool>   prisonerData_inCell;
-	public List<bool>   prisonerData_atWorkBench;
-	public List<bool>   prisonerData_atWeightBench;
-	public List<bool>   prisonerData_atInfirmaryBed;
-	public List<bool>   prisonerData_atElectricChair;
-	public List<bool>   prisonerData_haveRoutine;
-	public List<bool>   prisonerData_usingRoutine;
-	public List<bool>   prisonerData_usedGymThisMilestone;
-	public List<bool>   prisonerData_usedShopThisMilestone;
-	/// <summary>
-	/// Station, cell and work bench are stored as indices into the rebuilt station lists. They only
-	/// resolve correctly when those lists are rebuilt in the same order.
-	/// </summary>
-	public List<int>  prisonerData_station;
-	public List<int>  prisonerData_cell;
-	public List<int>  prisonerData_workBench;
-	public List<float>  prisonerData_prisonTime;
-	public List<int>  prisonerData_numInstigations;
-	public List<int>  prisonerData_numMurders;
-	public List<bool>   prisonerData_paroled;
-	public List<bool>   prisonerData_onParoleRequestList;
-	public List<bool>   prisonerData_onParoleRequestHistoryList;
-	public List<int>  prisonerData_ID;
-	public List<int>  prisonerData_type;
-	public List<int>  prisonerData_color;
-	public List<int>  prisonerData_chatBubbleMessageIndex;
-	public List<float>  prisonerData_leadership; // 1-5 + some bonuses
-	public List<bool>  prisonerData_isLeader; // true or false
-	public List<int>  prisonerData_number; // is used to build name "Prisoner 001" and the index to the prisonerCrimePool and prisonerRemarkPool
-	public List<bool>  prisonerData_isHostile;
 	
 	// Saving Hire Data
-	  List<float> prisonerHireData_moveSpeedBase;
-	  List<float> prisonerHireData_moveSpeedModifier;
-	  List<float> prisonerHireData_healthBase;
-	  List<float> prisonerHireData_healthModifier;
-	  List<float> prisonerHireData_energyBase;
-	  List<float> prisonerHireData_energyModifier;
-	  List<float> prisonerHireData_strengthBase;
-	  List<float> prisonerHireData_strengthModifier;
-	  List<float> prisonerHireData_conductBase;
-	  List<float> prisonerHireData_conductModifier;
 
 	// String for extra weapon (Chinese Slicing Noodle, Chain Nunchuks)
-	  List<String> prisonerHireData_extraWeapon;
 	  
-	  List<bool>  prisonerHireData_isCelebrity;
-	  List<int>  prisonerHireData_ID;
-	  List<int>  prisonerHireData_type;
 	
-	 List<int> commonPrisonerDatabase;
-	 List<int> prisonerDatabase; // 0 = common | species, fur, eyes
-	 List<int> badassPrisonerDatabase;
 
-	  List<int>  chatBubbleData;
 		
 
 	// Arrays of data to save Guards.
-	public List<float>  guardData_moveSpeed;
-	public List<float>  guardData_maxMoveSpeed;
-	public List<float>  guardData_health;
-	public List<float>  guardData_maxHealth;
-	public List<float>  guardData_maxStrength;
-	public List<float>  guardData_salary;
 
 	// String for extra weapon (Chinese Slicing Noodle, Chain Nunchuks)
-	public List<String>  guardData_extraWeapon;
 
-	public List<float>  guardData_positionX;
-	public List<float>  guardData_positionY;
-	public List<float>  guardData_positionZ;
-	public List<int>  guardData_locationFloor;
-	public List<int>  guardData_locationStairs;
-	public List<bool>   guardData_atInfirmaryBed;
-	public List<int>  guardData_station;
-	public List<bool>   guardData_hasKevlar;
-	public List<int>  guardData_governorState;
-	public List<int>  guardData_ID;
-	public List<float>  guardData_prisonTime;
 
 	// Saving Hire Data
-	  List<float> guardHireData_salary;
-	  List<float> guardHireData_moveSpeed;
-	  List<float> guardHireData_health;
-	  List<float> guardHireData_strength;
 
 	// String for extra weapon (Chinese Slicing Noodle, Chain Nunchuks)
-	  List<String> guardHireData_extraWeapon;
 	  
-	  List<int> guardHireData_ID;
 
-	 List<int> commonGuardDatabase;
-	 List<int> guardDatabase; // 0 = common | species, fur, eyes
 	
 	// Save blood spattering
-	  List<float>  bloodData_positionX;
-	  List<float>  bloodData_positionY;
-	  List<float>  bloodData_scaleX;
-	  List<bool>   bloodData_flipped;
 
 	// Save Inspector data
-	public List<int>  inspectorIntData;
-	public List<float>  inspectorFloatData;
 
 	// Save rare contraband data
-	  List<bool> rareContrabandData;
 
 }
