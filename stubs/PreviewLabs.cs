@@ -5,12 +5,14 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using UnityEngine;
 
 namespace PreviewLabs
 {
 	public static class PlayerPrefs
 	{
+		static readonly JsonSerializerOptions format = new JsonSerializerOptions { NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals };
 		static Dictionary<string, JsonElement> entries;
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
@@ -27,12 +29,12 @@ namespace PreviewLabs
 
 		internal static void Reset() { entries = null; }
 
-		static void Set<T>(string key, T value) { Entries[key] = JsonSerializer.SerializeToElement(value); }
+		static void Set<T>(string key, T value) { Entries[key] = JsonSerializer.SerializeToElement(value, format); }
 
 		static T Get<T>(string key, T missing)
 		{
 			JsonElement value;
-			return Entries.TryGetValue(key, out value) ? value.Deserialize<T>() : missing;
+			return Entries.TryGetValue(key, out value) ? value.Deserialize<T>(format) : missing;
 		}
 
 		public static bool HasKey(string key) { return Entries.ContainsKey(key); }
@@ -41,7 +43,7 @@ namespace PreviewLabs
 		public static void Flush()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(Entries));
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(Entries, format));
 		}
 
 		public static int GetInt(string key) { return Get(key, 0); }
