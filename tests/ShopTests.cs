@@ -116,6 +116,8 @@ public class ShopTests
 			Assert.Equal(new[] { 0, 2, 5, 9 }, Enumerable.Range(0, 15).Where(i => upgrades[i].onSale));
 			float[] basePrice = { 4, 8, 2, 4, 6, 6, 12, 4, 8, 6, 12, 18, 12, 4, 4 };
 
+			// The sale timer starts at the shop tutorial's step 20; the debug menu's button brings
+			// it to now + 1 s.
 			play.Do("DebugGetNewSales");
 			GameObject alert = play.Get<GameObject>("shopButtonAlert");
 			bool blinked = false;
@@ -144,6 +146,7 @@ public class ShopTests
 	{
 		using (Play play = NewGame())
 		{
+			// Cameras unlock when a fourth inspector is killed; here the flag is set.
 			Play.Set(play.Manager, "securityCamerasUnlocked", true);
 			Buy(play, 1, 2, 3, 4, 12);
 			GameManager manager = play.Manager;
@@ -183,6 +186,8 @@ public class ShopTests
 		{
 			GameManager manager = play.Manager;
 			Build(play, 3, 1, 4);
+			// Cameras unlock when a fourth inspector is killed, inmate items with floor leveling
+			// at 20 floors (past the Warden's Quarters gate); here both are set.
 			Play.Set(manager, "securityCamerasUnlocked", true);
 			manager.floorLevelingUnlocked = true;
 			Buy(play, 0, 5, 6, 7, 8, 9, 10, 11, 12, 12, 12, 13, 14);
