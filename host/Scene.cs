@@ -41,6 +41,10 @@ public static class Scene
 
 		GameObject floor1 = new GameObject("Floor 1");
 		floor1.transform.position = new Vector3(-1712.5f, 75, 0);
+		// The floor itself takes the taps that hit nothing tagged, as the floor prefabs do.
+		BoxCollider floorBox = floor1.AddComponent<BoxCollider>();
+		floorBox.center = new Vector3(0, 127.5f, 20);
+		floorBox.size = new Vector3(1250, 375, 10);
 		GameObject cell1 = new GameObject("Cell-1");
 		cell1.tag = "Cell";
 		cell1.transform.parent = floor1.transform;
