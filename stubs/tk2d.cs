@@ -94,10 +94,11 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	public void PlayFromFrame(string name, int frame)
 	{
+		// A blank placeholder of the scene has no library: it plays nothing.
 		tk2dSpriteAnimationClip found = GetClipByName(name);
-		if (found == null)
+		if (found == null && library != null)
 			Debug.Log("Unable to find clip named '" + name + "' in library");
-		else
+		else if (found != null)
 			PlayFromFrame(found, frame);
 	}
 
