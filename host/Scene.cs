@@ -45,7 +45,7 @@ public static class Scene
 		cell1.tag = "Cell";
 		cell1.transform.parent = floor1.transform;
 		cell1.transform.localPosition = new Vector3(200, 15, 0);
-		cell1.AddComponent<Cell>();
+		cell1.AddComponent<Cell>().floor = 1;
 		BoxCollider cellBox = cell1.AddComponent<BoxCollider>();
 		cellBox.center = new Vector3(0, 140, 0);
 		cellBox.size = new Vector3(340, 280, 10);
@@ -54,6 +54,17 @@ public static class Scene
 		cell1Background.transform.parent = floor1.transform;
 		cell1Background.transform.localPosition = new Vector3(200, 15, 40);
 		cell1Background.AddComponent<tk2dSprite>();
+		// Floor 1 can be levelled once all 20 floors stand, but never moved: it has no FloorButton.
+		GameObject floor1LevelButton = new GameObject("FloorLevelButton");
+		floor1LevelButton.tag = "FloorLevelButton";
+		floor1LevelButton.transform.parent = floor1.transform;
+		floor1LevelButton.transform.localPosition = new Vector3(-330, 340, -5);
+		floor1LevelButton.AddComponent<BoxCollider>().size = new Vector3(60, 60, 10);
+		floor1LevelButton.SetActive(false);
+
+		// The number shown beside each floor once it is built.
+		for (int i = 1; i <= 20; i++)
+			new GameObject("FloorNumber" + i).AddComponent<UILabel>().text = i.ToString();
 
 		AudioSource music = new GameObject("Music").AddComponent<AudioSource>();
 		music.loop = true;
