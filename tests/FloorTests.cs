@@ -332,6 +332,7 @@ public class FloorTests
 			GameManager manager = play.Manager;
 			Build(play, 1);
 			float money = play.Get<float>("money");
+			// The fee is taken before MoveFloor refuses the top floor; the moves after it are free.
 			play.Do(TapButton(play, 3, "FloorButton"), "wait 0.1", "MoveFloorUpButton");
 			Assert.Equal("Floor Cells", manager.floor[3].floorType);
 			play.Do("MoveFloorDownButton", "MoveFloorDownButton");
