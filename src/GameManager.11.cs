@@ -904,8 +904,7 @@ public partial class GameManager : MonoBehaviour {
 	}
 
 	public void UnlockPlaque (int plaqueNum) {
-	
-
+		unlockedPlaque[plaqueNum] = true;
 	}
 
 	public void EnablePlaques () {
