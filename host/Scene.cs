@@ -70,6 +70,12 @@ public static class Scene
 		signBox.center = new Vector3(0, 125, 0);
 		signBox.size = new Vector3(600, 250, 10);
 
+		// The hidden button in the sky that turns the debug options on when tapped ten times.
+		GameObject hiddenDebugButton = new GameObject("Hidden Debug Button");
+		hiddenDebugButton.tag = "HiddenDebugButton";
+		hiddenDebugButton.transform.position = new Vector3(-800, 1600, 0);
+		hiddenDebugButton.AddComponent<BoxCollider>().size = new Vector3(100, 100, 10);
+
 		gameManager.floorCellsPrefab = Prefab("Floor Cells").transform;
 		gameManager.floorShopPrefab = Prefab("Floor Shop").transform;
 		gameManager.floorGymPrefab = Prefab("Floor Gym").transform;
