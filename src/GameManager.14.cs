@@ -360,12 +360,13 @@ public partial class GameManager : MonoBehaviour
         badassPrisonerDatabase = PreviewLabs.PlayerPrefs.GetIntList("BadassPrisonerDatabase");
         chatBubbleData = PreviewLabs.PlayerPrefs.GetIntList("ChatBubbleData");
 
+        // A copy taken before the loop rewrites the array, still in ID order.
+        var commonPrisoners = (CommonPrisonerClass[])data.commonPrisoners.Clone();
         for (int i = 0; i < commonPrisonerDatabase.Count; i++) {
             data.commonPrisoners[i].ID = commonPrisonerDatabase[i];
-            // The type is looked up by using the saved ID as an index into this same array. Each
-            // saved ID must therefore be a valid index into data.commonPrisoners. Entries below i
-            // have already been rewritten by earlier passes of this loop.
-            data.commonPrisoners[i].prisonerType = data.commonPrisoners[commonPrisonerDatabase[i]].prisonerType; 
+            // The type is looked up by using the saved ID as an index into that copy. Each saved
+            // ID must therefore be a valid index into data.commonPrisoners.
+            data.commonPrisoners[i].prisonerType = commonPrisoners[commonPrisonerDatabase[i]].prisonerType; 
             data.commonPrisoners[i].inmateName = data.textManager.GetText("PRISONER_NAME_"+commonPrisonerDatabase[i].ToString());
             data.commonPrisoners[i].crime = data.textManager.GetText("PRISONER_CRIME_"+commonPrisonerDatabase[i].ToString());
             data.commonPrisoners[i].paroleRemarkGrant = data.textManager.GetText("PRISONER_PAROLEGRANT_"+commonPrisonerDatabase[i].ToString());
@@ -384,9 +385,10 @@ public partial class GameManager : MonoBehaviour
                     data.prisoners[j] = tempPrisoner;
                 }
             }
-            // chatBubbleData is one shared list. Common prisoners start at 0, regular prisoners at
-            // offset 35 (so prisoner 1 reads index 36) and badass prisoners at offset 47.
-            data.prisoners[i].chatBubbleIndex = chatBubbleData[i+35];
+            // chatBubbleData is one shared list. Common prisoners start at 0, regular prisoners
+            // follow them (with 36 common prisoners, prisoner 1 reads index 37) and badass
+            // prisoners follow the regular ones.
+            data.prisoners[i].chatBubbleIndex = chatBubbleData[i+commonPrisonerDatabase.Count];
         }
         
         for (int i = 0; i < badassPrisonerDatabase.Count; i++) {
@@ -397,9 +399,9 @@ public partial class GameManager : MonoBehaviour
                     data.badassPrisoners[j] = tempPrisoner;
                 }
             }
-            // Badass prisoner 0 reads chatBubbleData[47]. The list must reach 47 +
-            // badassPrisonerDatabase.Count - 1.
-            data.badassPrisoners[i].chatBubbleIndex = chatBubbleData[i+47];
+            // Badass prisoner 0 reads the entry after the last regular prisoner's, index 48 with 36
+            // common and 12 regular prisoners.
+            data.badassPrisoners[i].chatBubbleIndex = chatBubbleData[i+commonPrisonerDatabase.Count+prisonerDatabase.Count];
         }
 
 		if (PreviewLabs.PlayerPrefs.HasKey("GuardID")) {
@@ -557,11 +559,10 @@ public partial class GameManager : MonoBehaviour
                 var puddleScale = bloodPuddleSprite[i].scale;
                 puddleScale.x = bloodData_scaleX[i];
                 bloodPuddleSprite[i].scale = puddleScale;
-                // A saved flipped value of true sets FlipX to false, and false sets it to true.
                 if(bloodData_flipped[i])
-                    bloodPuddleSprite[i].FlipX = false;
-                else
                     bloodPuddleSprite[i].FlipX = true;
+                else
+                    bloodPuddleSprite[i].FlipX = false;
             }
         }
 
