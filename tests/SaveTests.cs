@@ -153,7 +153,9 @@ public class SaveTests
 	{
 		using (Play play = new Play())
 		{
-			play.Do("wait 3", "DisableTutorial", "ConfirmButton", "wait 3", "DebugAddBigMoney", "FloorMenu1_BuyButton", "pause", "resume");
+			play.Do("wait 3", "DisableTutorial", "ConfirmButton", "wait 3", "DebugAddBigMoney", "FloorMenu1_BuyButton");
+			Play.Set(play.Manager, "numTotalLicensePlatesMade", 7);
+			play.Do("pause", "resume");
 			Assert.True(SaveExists(play));
 			Assert.Equal(3, play.Manager.numFloors);
 			play.Do("GameButton", "StartNewGame", "ConfirmButton", "wait 10");
@@ -165,6 +167,8 @@ public class SaveTests
 			Assert.True(play.Get<bool>("tutorialActive"));
 			Assert.False(manager.introTutorialComplete);
 			Assert.Single(manager.guardList);
+			// The all-sessions total in Unity's PlayerPrefs carries into the new prison.
+			Assert.Equal(7, play.Get<int>("numTotalLicensePlatesMade"));
 		}
 	}
 
