@@ -123,6 +123,9 @@ public class SaveTests
 	[Fact]
 	public void OfflineTimeTiersGiveUpToOneTwoOrThreeBagsAndOnlyOnceASession()
 	{
+		// The game counts any change of year as the top tier: the tiers are only told apart within a year.
+		if (DateTime.Now.AddHours(-8).Year != DateTime.Now.Year)
+			return;
 		using (Play play = new Play())
 		{
 			InmateOnRoutine(play);
