@@ -485,7 +485,7 @@ namespace UnityEngine
 				return copy;
 			}
 			Type type = value.GetType();
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) || value is CollectionBase)
 			{
 				IList copy = (IList)Activator.CreateInstance(type);
 				foreach (object item in (IList)value)

@@ -1,0 +1,285 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The prison running by itself: income, milestones, work, gym and rest, infirmary, fights, deaths,
+/// escapes, riots and chat bubbles, on a new game with the tutorial skipped and people hired.
+/// </summary>
+public class PrisonTests
+{
+	// A new game as a player starts it: the tutorial skipped, the first mission message closed,
+	// and the first offers hired (prisoners first, then guards) from the hire menu.
+	static Play Prison(int prisoners, int guards)
+	{
+		Play play = new Play();
+		play.Do("wait 3", "DisableTutorial", "ConfirmButton", "wait 5", "DisableMenu", "wait 4", "PeopleButton");
+		for (int i = 0; i < prisoners; i++)
+			play.Do("GetPrisoner");
+		if (guards > 0)
+			play.Do("ViewGuards");
+		for (int i = 0; i < guards; i++)
+			play.Do("HireGuard");
+		play.Do("DisableMenu", "wait 10");
+		return play;
+	}
+
+	static void Wait(Play play, float seconds)
+	{
+		play.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
+	}
+
+	// A tap at the point where the screen command shows the object (its collider's centre),
+	// raised by dy pixels.
+	static void Tap(Play play, Component c, float dy = 0)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(c.transform.position + c.GetComponent<BoxCollider>().center);
+		play.Do("tap " + Mathf.Round(p.x) + " " + Mathf.Round(p.y + dy));
+	}
+
+	// Selects a character by a tap and sends it to a station by a second tap.
+	static void Send(Play play, Component who, Component station)
+	{
+		Tap(play, who);
+		Assert.Same(who.gameObject, play.Manager.activeSelection);
+		Tap(play, station, 40);
+	}
+
+	static void Build(Play play, params int[] floorTypes)
+	{
+		Tap(play, GameObject.Find("New Floor Sign").transform);
+		foreach (int type in floorTypes)
+			play.Do("FloorMenu" + type + "_BuyButton");
+		play.Do("DisableMenu", "DisableMenu", "wait 1");
+	}
+
+	static bool Until(Play play, Func<bool> condition, int seconds = 120)
+	{
+		for (int i = 0; i < seconds * 4 && !condition(); i++)
+			Wait(play, 0.25f);
+		Assert.True(condition());
+		return true;
+	}
+
+	static string Clip(Component c) { return Play.Get<tk2dSpriteAnimator>(c, "anim").CurrentClip.name; }
+
+	[Fact]
+	public void EveryTenSecondsInmatesPayTheirBonusLessAThirtiethOfThePayroll()
+	{
+		using (Play play = Prison(2, 1))
+		{
+			GameManager m = play.Manager;
+			Assert.Equal(2, m.numPrisoners);
+			Assert.True(m.payroll > 0, "the hired guard is on the payroll");
+			Wait(play, m.upkeepTimer - Time.time + 0.05f);
+			float before = play.Get<float>("money");
+			int bonuses = play.Get<int>("prisonerBonusesThisMilestone");
+			Wait(play, 10);
+			int upkeep = 2 * play.Get<int>("prisonerBonus") - m.payroll / 30;
+			Assert.Equal(before + upkeep, play.Get<float>("money"));
+			Assert.Equal(bonuses + 200, play.Get<int>("prisonerBonusesThisMilestone"));
+			Assert.Contains("MoneyLabel: " + play.Get<float>("money").ToString("n0"), play.Screen());
+		}
+	}
+
+	[Fact]
+	public void TheMilestoneMenuReportsThePeriodAndClosingItStartsTheNext()
+	{
+		using (Play play = Prison(2, 1))
+		{
+			GameManager m = play.Manager;
+			// The first report comes 302 s after the tutorial; bring it forward.
+			m.milestoneTimer = Time.time + 25;
+			Until(play, () => play.Get<bool>("menuMilestone"), 30);
+			int bonuses = play.Get<int>("prisonerBonusesThisMilestone"), wages = play.Get<int>("guardWagesThisMilestone");
+			Assert.Equal((float)(bonuses - wages), play.Get<float>("netRevenueThisMilestone"));
+			string screen = play.Screen();
+			Assert.Contains("MilestoneMenu_Prisoners: 2", screen);
+			Assert.Contains("MilestoneMenu_Guards: 2", screen);
+			Assert.Contains("MilestoneMenu_PrisonerBudget: " + bonuses.ToString("n0"), screen);
+			Assert.Contains("MilestoneMenu_GuardPayroll: " + wages.ToString("n0"), screen);
+			Assert.Contains("MilestoneMenu_NetRevenue: " + Math.Abs(bonuses - wages).ToString("n0"), screen);
+			Assert.Equal(0, Time.timeScale);
+			play.Do("DisableMenu");
+			Assert.Equal(0, play.Get<int>("prisonerBonusesThisMilestone"));
+			Assert.Equal(Time.time + 600, m.milestoneTimer, 2);
+		}
+	}
+
+	[Fact]
+	public void AWorkBenchRoutineMakesPlatesRestsInTheCellAndMoneyBagsPayWhenTapped()
+	{
+		using (Play play = Prison(1, 0))
+		{
+			GameManager m = play.Manager;
+			Prisoner p = m.prisonerList[0];
+			Cell cell = m.cells[0];
+			WorkBench bench = m.workBenches[0];
+			Send(play, p, cell);
+			Until(play, () => p.inCell, 20);
+			Tap(play, cell, 40);
+			play.Do("ActionMenuButton1");
+			Tap(play, bench);
+			Until(play, () => m.numPlatesMadeThisMilestone > 2, 40);
+			Assert.True(p.usingRoutine && p.atWorkBench);
+			Assert.Equal(m.numPlatesMadeThisMilestone * bench.licensePlateValue, m.licensePlateIncomeThisMilestone, 1);
+			// Worn out, the prisoner snoozes and walks back to the cell, where pacing restores
+			// energy and conduct by the cell's gains.
+			Until(play, () => p.energy == 0, 60);
+			Transform snooze = Play.Get<Transform[]>(p, "snoozePool")[0];
+			Until(play, () => snooze.position.y > p.transform.position.y + 150, 10);
+			Until(play, () => p.inCell, 60);
+			float energy = p.energy, conduct = p.conduct;
+			Until(play, () => p.energy > energy, 10);
+			Assert.Equal(energy + cell.energyGain, p.energy);
+			Assert.Equal(Math.Min(conduct + cell.conductGain, p.maxConduct), p.conduct);
+
+			// A bag pops out of the bench as a lucky plate makes it; a tap picks it up.
+			bench.moneyBagPool[0].position = new Vector3(bench.transform.position.x, bench.transform.position.y - 10, -40);
+			bench.moneyBagScriptPool[0].PopOut(4800);
+			Wait(play, 0.5f);
+			Assert.Contains("[MoneyBag] MoneyBag(Clone)", play.Screen());
+			Until(play, () => m.upkeepTimer > Time.time + 1 && !p.atWorkBench, 10);
+			float before = play.Get<float>("money");
+			Tap(play, bench.moneyBagPool[0]);
+			Assert.Equal(before + 4800, play.Get<float>("money"));
+			Assert.Contains("MoneyBagText(Clone): $4,800", play.Screen());
+			Wait(play, 2.5f);
+			Assert.False(bench.moneyBagScriptPool[0].spawned);
+		}
+	}
+
+	[Fact]
+	public void AWeightBenchMountsOnAnimationCompletedPumpsStrengthAndDismounts()
+	{
+		using (Play play = Prison(1, 0))
+		{
+			GameManager m = play.Manager;
+			Build(play, 1, 3, 4);
+			Assert.Equal("Floor Gym", m.floor[5].floorType);
+			Prisoner p = m.prisonerList[0];
+			WeightBench bench = m.weightBenches[0];
+			Send(play, p, bench);
+			Until(play, () => p.atWeightBench, 60);
+			float strength = p.maxStrength;
+			Assert.EndsWith("_Gym1_Mount", Clip(p));
+			Until(play, () => Clip(p).EndsWith("_Gym1_Pump"), 3);
+			Until(play, () => p.maxStrength > strength, 5);
+			Assert.Equal(strength + bench.strengthGain, p.maxStrength, 3);
+			Tap(play, bench);
+			play.Do("ActionMenuButton1");
+			Assert.EndsWith("_Gym1_Dismount", Clip(p));
+			Assert.False(bench.isEmpty);
+			Until(play, () => bench.isEmpty, 3);
+			Assert.False(p.atWeightBench);
+			Assert.EndsWith("_Idle_Look", Clip(p));
+		}
+	}
+
+	[Fact]
+	public void HurtPrisonersAndGuardsHealInInfirmaryBedsAtTheHealCost()
+	{
+		using (Play play = Prison(1, 1))
+		{
+			GameManager m = play.Manager;
+			Build(play, 3);
+			Prisoner p = m.prisonerList[0];
+			Guard g = m.guardList[1];
+			Play.Set(p, "health", 20f);
+			Play.Set(g, "health", 20f);
+			Send(play, p, m.infirmaryBeds[0]);
+			Send(play, g, m.infirmaryBeds[1]);
+			Until(play, () => p.atInfirmaryBed && g.atInfirmaryBed, 40);
+			Until(play, () => m.upkeepTimer > Time.time + 8, 10);
+			Play.Set(m, "money", 100000f);
+			int heals = m.numHealsThisMilestone;
+			float health = p.health, guardHealth = g.health;
+			Wait(play, 6);
+			int healed = m.numHealsThisMilestone - heals;
+			Assert.True(healed >= 4, "each bed heals every 2 s");
+			Assert.Equal(100000f - healed * m.healCost, play.Get<float>("money"));
+			Assert.True(p.health > health && g.health > guardHealth);
+		}
+	}
+
+	[Fact]
+	public void HostilePrisonersPunchOnTheClipsEventsAndGuardsSubdueThemLeavingBlood()
+	{
+		using (Play play = Prison(3, 2))
+		{
+			GameManager m = play.Manager;
+			Prisoner p = m.prisonerList[1];
+			int punches = 0;
+			tk2dSpriteAnimator anim = Play.Get<tk2dSpriteAnimator>(p, "anim");
+			Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> handler = anim.AnimationEventTriggered;
+			anim.AnimationEventTriggered = (a, clip, frame) => { punches += clip.GetFrame(frame).eventInfo == "Punch" ? 1 : 0; handler(a, clip, frame); };
+			float total = m.prisonerList.Sum(x => x.health) + m.guardList.Sum(x => x.health);
+			Tap(play, p);
+			play.Do("ActionMenuHostile");
+			Assert.True(p.isHostile);
+			Until(play, () => p.subdued, 30);
+			Assert.True(punches > 0);
+			Assert.False(p.isHostile);
+			Assert.True(m.prisonerList.Sum(x => x.health) + m.guardList.Sum(x => x.health) < total);
+			Assert.True(m.bloodPuddleIndex > 0);
+			Assert.Equal(90f, m.bloodPuddlePool[0].position.y);
+		}
+	}
+
+	[Fact]
+	public void DeathsCostAndLeaveSkeletonsAndADeadWardenStartsARiotAndAnEscape()
+	{
+		using (Play play = Prison(2, 0))
+		{
+			GameManager m = play.Manager;
+			Prisoner killer = m.prisonerList[0], victim = m.prisonerList[1];
+			Play.Set(victim, "health", 3f);
+			Tap(play, killer);
+			play.Do("ActionMenuHostile");
+			Until(play, () => !victim, 20);
+			Assert.Equal(1, play.Get<int>("numSkeletons"));
+			Assert.Equal(1, m.numDeathsThisMilestone);
+			Assert.Equal(2000, m.deathCost);
+			Assert.Contains("MoneyBagText(Clone): -$2,000", play.Screen());
+
+			// The warden falls to the next fight: the riot menu, then every inmate rises, and with
+			// no guard left the killer runs for the door.
+			Guard warden = m.guardList[0];
+			Play.Set(warden, "health", 3f);
+			Until(play, () => killer.subdued, 20);
+			Until(play, () => !killer.subdued, 10);
+			Tap(play, killer);
+			play.Do("ActionMenuHostile");
+			Until(play, () => play.Get<bool>("menuDeadWarden"), 30);
+			Assert.False(warden);
+			Assert.Contains("DeadWardenMenu_Message: " + play.Get<Data>("data").deadWardenText, play.Screen());
+			play.Do("DisableMenu");
+			Play.Set(m, "money", 100000f);
+			int bonuses = play.Get<int>("prisonerBonusesThisMilestone");
+			Until(play, () => !killer, 30);
+			Assert.Equal(100000f - m.deathCost + play.Get<int>("prisonerBonusesThisMilestone") - bonuses, play.Get<float>("money"));
+			Assert.Equal(1, play.Get<int>("numSkeletons"));
+			Assert.Contains("Destroying gameobject for prisoner " + killer.inmateName, play.Log);
+			Assert.Equal(2, m.numDeathsThisMilestone);
+			Until(play, () => m.guardList.Count == 1 && m.guardList[0].isWarden, 30);
+		}
+	}
+
+	[Fact]
+	public void AChatBubbleOpensThePrisonersNextMessage()
+	{
+		using (Play play = Prison(2, 0))
+		{
+			GameManager m = play.Manager;
+			Until(play, () => m.chatBubble.gameObject.activeSelf, 30);
+			Prisoner p = m.chatBubblePrisoner;
+			Tap(play, m.chatBubble);
+			Assert.True(m.menuChatBubble);
+			string message = play.Get<Data>("data").textManager.GetText("PRISONER_" + p.ID + "_MESSAGE_0");
+			Assert.Contains("ChatBubbleMenu_Message: " + message.Replace("\n", " / "), play.Screen());
+			Assert.Equal(1, p.chatBubbleMessageIndex);
+		}
+	}
+}
