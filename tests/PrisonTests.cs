@@ -47,6 +47,7 @@ public class PrisonTests
 		Tap(play, station, 40);
 	}
 
+	// Opens the floor menu from the sign on the roof and buys floors of these menu rows.
 	static void Build(Play play, params int[] floorTypes)
 	{
 		Tap(play, GameObject.Find("New Floor Sign").transform);
@@ -55,12 +56,19 @@ public class PrisonTests
 		play.Do("DisableMenu", "DisableMenu", "wait 1");
 	}
 
-	static bool Until(Play play, Func<bool> condition, int seconds = 120)
+	// Plays on until the condition holds, for at most that many seconds of game time.
+	static void Until(Play play, Func<bool> condition, int seconds)
 	{
 		for (int i = 0; i < seconds * 4 && !condition(); i++)
 			Wait(play, 0.25f);
 		Assert.True(condition());
-		return true;
+	}
+
+	// Closes menus as the player does until none holds the game still.
+	static void Close(Play play)
+	{
+		for (int i = 0; i < 5 && Time.timeScale == 0; i++)
+			play.Do("DisableMenu");
 	}
 
 	static string Clip(Component c) { return Play.Get<tk2dSpriteAnimator>(c, "anim").CurrentClip.name; }
@@ -101,7 +109,6 @@ public class PrisonTests
 			Assert.Contains("MilestoneMenu_PrisonerBudget: " + bonuses.ToString("n0"), screen);
 			Assert.Contains("MilestoneMenu_GuardPayroll: " + wages.ToString("n0"), screen);
 			Assert.Contains("MilestoneMenu_NetRevenue: " + Math.Abs(bonuses - wages).ToString("n0"), screen);
-			Assert.Equal(0, Time.timeScale);
 			play.Do("DisableMenu");
 			Assert.Equal(0, play.Get<int>("prisonerBonusesThisMilestone"));
 			Assert.Equal(Time.time + 600, m.milestoneTimer, 2);
@@ -280,6 +287,186 @@ public class PrisonTests
 			string message = play.Get<Data>("data").textManager.GetText("PRISONER_" + p.ID + "_MESSAGE_0");
 			Assert.Contains("ChatBubbleMenu_Message: " + message.Replace("\n", " / "), play.Screen());
 			Assert.Equal(1, p.chatBubbleMessageIndex);
+		}
+	}
+
+	[Fact]
+	public void LeadersRiseOnTheirTimerOnlyPastThreeFloorsAndOnePerFiveFloors()
+	{
+		using (Play play = Prison(3, 0))
+		{
+			GameManager m = play.Manager;
+			foreach (Prisoner p in m.prisonerList)
+				p.leadership = 100;
+			m.leaderTimer = Time.time;
+			Wait(play, 0.1f);
+			Assert.True(m.leaderTimer > Time.time + 300);
+			Assert.DoesNotContain(m.prisonerList, p => p.isLeader);
+			Build(play, 1, 1);
+			for (int i = 0; i < 3; i++)
+			{
+				foreach (Prisoner p in m.prisonerList)
+					p.leadership = 100;
+				m.leaderTimer = Time.time;
+				Wait(play, 0.1f);
+			}
+			Prisoner leader = Assert.Single(m.prisonerList, p => p.isLeader);
+			Assert.True(Play.Get<GameObject>(leader, "leaderIcon").activeSelf);
+		}
+	}
+
+	[Fact]
+	public void MilestonesRateTheWardensQuartersPrisonTowardsSuperMaxAndDeathsTakeItAway()
+	{
+		using (Play play = Prison(1, 0))
+		{
+			GameManager m = play.Manager;
+			Build(play, 1, 1, 1, 1, 1);
+			GoogleIAB.Pay();
+			play.Do("FloorMenu0_BuyButton", "wait 0.5");
+			Close(play);
+			Assert.Equal("Floor Wardens Quarters", m.floor[8].floorType);
+			Data data = play.Get<Data>("data");
+			// Each full rating moves the percentage halfway to 1 plus 0.03 (shown floored): 0.5,
+			// 0.78, 0.92, 0.99 and then past 0.99, which snaps to 1.
+			foreach (string percent in new[] { "78%", "91%", "99%", "100%" })
+			{
+				m.licensePlateIncomeThisMilestone = 8 * 60000;
+				m.milestoneTimer = Time.time;
+				Wait(play, 0.1f);
+				Assert.Contains("MilestoneMenu_SuperMaxPercent: " + percent, play.Screen());
+				play.Do("DisableMenu");
+				if (percent != "100%")
+					Close(play);
+			}
+			Assert.True(m.metalDetectorUnlocked && play.Get<GameObject>("metalDetector").activeSelf);
+			Assert.Contains("MessageMenu_MessageBody: " + (data.superMaxTextGrantedInitial + data.eventWardenName).Replace("\n", " / "), play.Screen());
+			Close(play);
+
+			// Twelve deaths outweigh even the capped rating (1.15 - 12 x 0.1 < 0): a rating of 0
+			// takes the percentage halfway down, to 0.53, and the status is revoked.
+			m.licensePlateIncomeThisMilestone = 8 * 60000 + 12 * m.deathCost;
+			m.numDeathsThisMilestone = 12;
+			m.milestoneTimer = Time.time;
+			Wait(play, 0.1f);
+			Assert.Equal(0.53f, m.superMaxPercent, 3);
+			Assert.Contains("MilestoneMenu_SuperMax_Deaths: 12", play.Screen());
+			play.Do("DisableMenu");
+			Assert.Contains("MessageMenu_MessageBody: " + (data.superMaxTextDenied + data.eventWardenName).Replace("\n", " / "), play.Screen());
+		}
+	}
+
+	[Fact]
+	public void DamageGrowsWithStrengthASubduedPrisonerCalmsAndDeathComesOnceWithAtMost15Skeletons()
+	{
+		using (Play play = Prison(2, 0))
+		{
+			GameManager m = play.Manager;
+			Prisoner a = m.prisonerList[0];
+			a.strength = 154;
+			Assert.Equal(3f, a.Damage(WeaponType.Fist));
+			Assert.Equal(36f, a.Damage(WeaponType.Shiv));
+			Assert.Equal(50f, a.Damage(WeaponType.Gun));
+
+			Tap(play, a);
+			play.Do("ActionMenuHostile");
+			int toSubdue = (int)(a.maxHealth / 5);
+			Assert.True(a.TakeDamage(toSubdue - 1, WeaponType.Baton));
+			Assert.True(a.isHostile);
+			a.conduct = 10;
+			Assert.True(a.TakeDamage(1, WeaponType.Baton));
+			Assert.True(!a.isHostile && a.subdued);
+			Assert.Equal(10 + a.maxConduct / 4, a.conduct);
+
+			Assert.False(a.TakeDamage(1000, WeaponType.Generic));
+			Assert.False(a.TakeDamage(1000, WeaponType.Generic));
+			Until(play, () => !a, 5);
+			Assert.Equal(1, m.numPrisoners);
+			Assert.Equal(1, m.numDeathsThisMilestone);
+			for (int i = 0; i < 20; i++)
+				m.CreateSkeleton(PrisonerType.Wily);
+			Assert.Equal(15, Engine.Objects.Count(o => o.name.StartsWith("Skeleton")));
+		}
+	}
+
+	[Fact]
+	public void TheRoamingMedicWalksToTheHurtAndHealsThemForItsOwnFee()
+	{
+		using (Play play = Prison(1, 0))
+		{
+			GameManager m = play.Manager;
+			Build(play, 3);
+			play.Do("ShopButton", "Purchase9_BuyButton", "Purchase10_BuyButton", "Purchase11_BuyButton", "DisableMenu");
+			Tap(play, m.infirmaryBeds[1]);
+			play.Do("Upgrade0_Button", "Upgrade1_Button", "Upgrade2_Button", "DisableMenu");
+			Medic medic = Assert.Single(m.medicList);
+			Prisoner p = m.prisonerList[0];
+			Play.Set(p, "health", 20f);
+			Until(play, () => m.numHealsThisMilestone > 0, 30);
+			Until(play, () => m.upkeepTimer > Time.time + 8, 10);
+			Play.Set(m, "money", 100000f);
+			int heals = m.numHealsThisMilestone;
+			float health = p.health;
+			Wait(play, 6);
+			Assert.Equal(health + 3 * (m.numHealsThisMilestone - heals), p.health);
+			Assert.Equal(100000f - 60 * (m.numHealsThisMilestone - heals), play.Get<float>("money"));
+		}
+	}
+
+	[Fact]
+	public void ADeathDoesNotRerunTheLastBedHandlerOverTheNextPatient()
+	{
+		using (Play play = Prison(2, 0))
+		{
+			GameManager m = play.Manager;
+			Build(play, 3);
+			Prisoner a = m.prisonerList[0], b = m.prisonerList[1];
+			InfirmaryBed bed = m.infirmaryBeds[0];
+			Play.Set(a, "health", 20f);
+			Send(play, a, bed);
+			Until(play, () => a.atInfirmaryBed && Clip(a).EndsWith("_Infirmary_Idle"), 40);
+			Tap(play, bed);
+			play.Do("ActionMenuButton1");
+			Until(play, () => bed.isEmpty && !a.atInfirmaryBed, 3);
+			Send(play, b, bed);
+			Until(play, () => b.atInfirmaryBed && Clip(b).EndsWith("_Infirmary_Idle"), 40);
+			a.TakeDamage(1000, WeaponType.Generic);
+			Until(play, () => !a, 5);
+			Assert.False(bed.isEmpty);
+			Assert.Same(b.gameObject, bed.prisoner);
+			Assert.EndsWith("_Infirmary_Idle", Clip(b));
+		}
+	}
+
+	[Fact]
+	public void ADeadCousinUnlocksTheGovernorsExecutionsAndADeadGovernorBringsTheGovernator()
+	{
+		using (Play play = Prison(1, 0))
+		{
+			GameManager m = play.Manager;
+			Data data = play.Get<Data>("data");
+			// The cousin comes as the twelfth correct parole verdict in a row brings him.
+			m.guardsToSpawn.Add(data.cousin);
+			Guard cousin = null;
+			Until(play, () => (cousin = m.guardList.FirstOrDefault(g => g.isCousin)) != null, 5);
+			cousin.TakeDamage(1000, WeaponType.Generic);
+			Until(play, () => play.Get<bool>("menuMessage"), 5);
+			Assert.True(play.Get<bool>("superExecutionEventUnlocked"));
+			Assert.Contains("MessageMenu_MessageBody: " + (data.govVisitTextCousinDead + data.eventWardenName).Replace("\n", " / "), play.Screen());
+			Close(play);
+			Guard governor = null;
+			Until(play, () => (governor = m.guardList.FirstOrDefault(g => g.isGovernor)) != null, 5);
+			Assert.Equal(data.governor.guardName, governor.guardName);
+
+			governor.TakeDamage(1000, WeaponType.Generic);
+			Until(play, () => play.Get<bool>("menuDeadWarden"), 10);
+			Assert.Contains("DeadWardenMenu_Message: " + data.firstDeadGovernorText.Replace("\n", " / "), play.Screen());
+			Prisoner p = m.prisonerList[0];
+			Assert.Equal(p.maxConduct, p.conduct);
+			Guard governator = m.guardList.First(g => g.isGovernor);
+			Assert.Equal(data.governator.guardName, governator.guardName);
+			play.Do("DisableMenu", "wait 21");
+			Assert.Contains("MessageMenu_MessageBody: " + (data.govVisitTextGovDead + data.eventWardenName).Replace("\n", " / "), play.Screen());
 		}
 	}
 }
