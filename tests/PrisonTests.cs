@@ -413,6 +413,9 @@ public class PrisonTests
 		}
 	}
 
+	// The dismount leaves InfirmaryDismountAnimComplete set as the animator's AnimationCompleted,
+	// and nothing clears it. The death clips (4 s) outlast the 3.5 s Dead waits before it
+	// destroys the prisoner, so a death never ends a clip and never runs that handler again.
 	[Fact]
 	public void ADeathDoesNotRerunTheLastBedHandlerOverTheNextPatient()
 	{
