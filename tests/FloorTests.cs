@@ -48,7 +48,9 @@ public class FloorTests
 		play.Do("FloorMenu0_Button", "wait 0.45", "FloorMenu0_BuyButton", "wait 0.1", "DisableMenu");
 		foreach (char option in "134121213412")
 			Build(play, option - '0');
-		play.Do("DisableMenu");
+		// The 20-floor message is followed by a message for each plaque earned.
+		for (int i = 0; i < 6 && play.Get<bool>("gamePaused"); i++)
+			play.Do("DisableMenu");
 		Assert.Equal(20, play.Manager.numFloors);
 	}
 
