@@ -45,7 +45,7 @@ public static class Scene
 		cell1.tag = "Cell";
 		cell1.transform.parent = floor1.transform;
 		cell1.transform.localPosition = new Vector3(200, 15, 0);
-		cell1.AddComponent<Cell>();
+		cell1.AddComponent<Cell>().floor = 1;
 		BoxCollider cellBox = cell1.AddComponent<BoxCollider>();
 		cellBox.center = new Vector3(0, 140, 0);
 		cellBox.size = new Vector3(340, 280, 10);

@@ -397,8 +397,8 @@ public partial class GameManager : MonoBehaviour
 						}
 					}
 					
-					if(rareContrabandFound && !rareContrabandData[k]) { //If rare contraband was found
-						rareContrabandData[k]=true;
+					if(rareContrabandFound && !rareContrabandData[tempInt]) { //If rare contraband was found
+						rareContrabandData[tempInt]=true;
 						numRareContrabandFound++;
 						ReportAchievement ("032", (int)(numRareContrabandFound*6.66f));
 					}
