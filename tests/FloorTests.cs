@@ -6,14 +6,6 @@ using Xunit;
 
 public class FloorTests
 {
-	/// <summary>A new game with the tutorial skipped and its first message closed.</summary>
-	static Play NewGame()
-	{
-		Play play = new Play();
-		play.Do("wait 5", "DisableTutorial", "ConfirmButton", "wait 3", "DisableMenu");
-		return play;
-	}
-
 	/// <summary>"tap X Y" at the screen point `screen` shows for the one object of this tag (and name).</summary>
 	static string Tap(Play play, string tag, string name = "")
 	{
@@ -72,7 +64,7 @@ public class FloorTests
 	[Fact]
 	public void TheSignOpensTheFloorMenuAndACellFloorIsBuilt()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			float money = play.Get<float>("money");
@@ -103,7 +95,7 @@ public class FloorTests
 	[Fact]
 	public void TheWardensQuartersCannotBeBoughtFromTheHost()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			play.Do("FloorMenu0_Button", "wait 0.45", "FloorMenu0_BuyButton", "wait 0.1");
 			Assert.Contains("ANDROID BILLING: Attempting product purchase...", play.Log);
@@ -118,7 +110,7 @@ public class FloorTests
 	[Fact]
 	public void APaidWardensQuartersIsBuiltAndTheSaveKeepsIt()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GoogleIAB.Pay();
 			foreach (char option in "13412")
@@ -145,7 +137,7 @@ public class FloorTests
 	[Fact]
 	public void AWardensQuartersOwnedInTheStoreIsSavedAndBuiltForFree()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			// Paid for at two floors: the store keeps it, but no floor is built below seven floors.
 			GoogleIAB.Pay();
@@ -172,7 +164,7 @@ public class FloorTests
 	[Fact]
 	public void AFloorLevelIsBoughtFromItsLevelButton()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			TwentyFloors(play);
 			GameManager manager = play.Manager;
@@ -199,7 +191,7 @@ public class FloorTests
 	[Fact]
 	public void AFloorIsMovedFromItsFloorButton()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			play.Do(Tap(play, "NewFloorSign"), "wait 0.1");
@@ -241,7 +233,7 @@ public class FloorTests
 	[Fact]
 	public void BuildingIsRefusedWithoutMoneyForTheGymBelowFourFloorsAndPastTenWithoutTheQuarters()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Play.Set(manager, "money", 18699f);
@@ -269,7 +261,7 @@ public class FloorTests
 	[Fact]
 	public void FloorCostsFollowTheirFormulasAndMissionsComeAtFourAndSevenFloors()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Data data = play.Get<Data>("data");
@@ -299,7 +291,7 @@ public class FloorTests
 	[Fact]
 	public void FloorOneIsNeverMovedAndLevelsAreRefusedWithoutMoneyOrPastNine()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			TwentyFloors(play);
 			GameManager manager = play.Manager;
@@ -329,7 +321,7 @@ public class FloorTests
 	[Fact]
 	public void MovingIsRefusedAtTheTopBelowFloorThreeAndWithoutMoney()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Build(play, 1);
@@ -353,7 +345,7 @@ public class FloorTests
 	[Fact]
 	public void MovingSwapsTheStationsOfEveryFloorTypeAndTheWardensQuarters()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			GoogleIAB.Pay();

@@ -6,14 +6,6 @@ using Xunit;
 /// <summary>Parole requests, the governor's events and the guards' contraband searches.</summary>
 public class ParoleEventsSearchTests
 {
-	// A new game with the tutorial skipped and the first mission message closed.
-	static Play NewGame()
-	{
-		Play play = new Play();
-		play.Do("wait 5", "DisableTutorial", "ConfirmButton", "wait 5", "DisableMenu", "wait 1");
-		return play;
-	}
-
 	// Floors built up to seven, then the Warden's Quarters bought: the billing stand-in pays only
 	// from this test's own call on, and the game's purchase callback builds the floor.
 	static void BuyWardensQuarters(Play play)
@@ -47,7 +39,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void AParoleRequestComesOnItsTimerAndIsJudgedFromTheRapSheet()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			BuyWardensQuarters(play);
 			Hire(play, 6);
@@ -80,7 +72,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void AnEventOnItsTimerIsAcceptedAndRunsToItsResult()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			play.Do("wait 110");
 			EventClass offer = play.Get<EventClass>("activeEvent");
@@ -100,7 +92,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void AGuardSearchesHisFloorAndTheIconShowsWhatWasFound()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			play.Do("wait 10");
 			float money = play.Get<float>("money");
@@ -148,7 +140,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void EachVerdictPaysOrCostsAsItShould()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			BuyWardensQuarters(play);
 			Hire(play, 10);
@@ -185,7 +177,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void ThreeRightVerdictsBringTheGovernorsWordAndTwelveHireHisCousin()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			BuyWardensQuarters(play);
 			Hire(play, 10);
@@ -214,7 +206,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void AnEleventhRequestDeniesTheOldest()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			BuyWardensQuarters(play);
 			for (int i = 0; i < 16; i++)
@@ -253,7 +245,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void ACelebrityKeptUnhurtPaysAndAHurtOneDoesNot()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			Data data = GameData(play);
 			EventClass offer = Offer(play, EnumEventType.Celebrity);
@@ -274,7 +266,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void AnInspectionPassesWhenCalmFailsOverAHostilePrisonerAndEndsWithTheInspector()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			play.Do("FloorMenu1_BuyButton", "DisableMenu", "DebugAddPrisoner", "wait 5");
 			GameManager manager = play.Manager;
@@ -327,7 +319,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void AnExecutionPassesInTheChairAndFailsWhenTheTimeRunsOut()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			BuyWardensQuarters(play);
 			Hire(play, 6);
@@ -354,7 +346,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void OnceTheCousinIsDeadTheGovernorComesToWitnessTheExecution()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			BuyWardensQuarters(play);
 			Hire(play, 8);
@@ -389,7 +381,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void CrowdedBadassTradeAndFreeEventsPayAtOnceAndADeclinePutsTheNextOff()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Data data = GameData(play);
@@ -437,7 +429,7 @@ public class ParoleEventsSearchTests
 	[Fact]
 	public void ASearchPaysForItsFindsTakesTheShivCleansTheGraffitiAndNeedsItsCost()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			play.Do("DebugAddPrisoner", "wait 10");
 			GameManager manager = play.Manager;

@@ -6,15 +6,6 @@ using Xunit;
 
 public class PeopleTests
 {
-	// A new game with the tutorial skipped and the first mission message closed: the offer timers
-	// have run once, so three prisoners and three guards are on offer.
-	static Play Begin()
-	{
-		Play play = new Play();
-		play.Do("wait 5", "DisableTutorial", "ConfirmButton", "wait 3", "DisableMenu", "wait 1");
-		return play;
-	}
-
 	// The point `screen` lists for this object ("[Tag] Name at X Y"), the one closest to where it is.
 	static string Spot(Play play, Component thing)
 	{
@@ -92,7 +83,7 @@ public class PeopleTests
 	[Fact]
 	public void OfferTimersFillTheHireMenu()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Assert.Equal(3, manager.prisonersForHire.Count);
@@ -110,7 +101,7 @@ public class PeopleTests
 	[Fact]
 	public void AHiredPrisonerWalksInAndIsPlacedInACell()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			string name = manager.prisonersForHire[0].inmateName;
@@ -132,7 +123,7 @@ public class PeopleTests
 	[Fact]
 	public void AHiredGuardIsPaidAndArrives()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			List<GuardClass> offers = manager.guardsForHire;
@@ -157,7 +148,7 @@ public class PeopleTests
 	[Fact]
 	public void AFiredGuardWalksOutAndLeavesThePayroll()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			play.Do("PeopleButton", "ViewGuards", "HireGuard", "ScrollViewCancelButton", "wait 12");
@@ -176,7 +167,7 @@ public class PeopleTests
 	[Fact]
 	public void TapsSelectCommandAndScroll()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Guard warden = manager.guardList[0];
@@ -219,7 +210,7 @@ public class PeopleTests
 	[Fact]
 	public void TheActionMenuPicksReleasesAndCommands()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Guard warden = manager.guardList[0];
@@ -283,7 +274,7 @@ public class PeopleTests
 	[Fact]
 	public void TheProfileWalksThePeopleAndFindsOne()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Prisoner first = Hire(play);
@@ -317,7 +308,7 @@ public class PeopleTests
 	[Fact]
 	public void PrisonerOffersFollowTheRoomLeftUpToThree()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Hire(play);
@@ -343,7 +334,7 @@ public class PeopleTests
 	[Fact]
 	public void GuardOffersStopAtThreeMoreThanTheFloors()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			play.Do("PeopleButton", "ViewGuards", "HireGuard", "HireGuard", "HireGuard");
@@ -363,7 +354,7 @@ public class PeopleTests
 	[Fact]
 	public void AGuardIsHiredOnlyWithTheSalaryInHand()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			float salary = manager.guardsForHire[0].adjustedSalary;
@@ -382,7 +373,7 @@ public class PeopleTests
 	[Fact]
 	public void ACellTakesThreeAndTurnsTheFourthAway()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Cell cell = Cell1(play);
@@ -401,7 +392,7 @@ public class PeopleTests
 	[Fact]
 	public void CustodyIsForACalmPrisonerOfOneGuard()
 	{
-		using (Play play = Begin())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Guard warden = manager.guardList[0];

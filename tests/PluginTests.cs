@@ -9,20 +9,12 @@ using Xunit;
 /// </summary>
 public class PluginTests
 {
-	// A new game with the tutorial skipped and its mission message closed: the HUD is free.
-	static Play Started()
-	{
-		Play play = new Play();
-		play.Do("wait 5", "DisableTutorial", "ConfirmButton", "wait 3", "DisableMenu");
-		return play;
-	}
-
 	static int Count(string log, string line) { return Regex.Matches(log, Regex.Escape(line)).Count; }
 
 	[Fact]
 	public void GoldStarPacksFailUnpaidAndAddStarsOncePaid()
 	{
-		using (Play play = Started())
+		using (Play play = Play.TutorialSkipped())
 		{
 			Data data = play.Get<Data>("data");
 			int bux = play.Get<int>("bux");
@@ -60,7 +52,7 @@ public class PluginTests
 	[Fact]
 	public void InventoryConsumesLeftoverStarsAndAStoreMissingAProductStopsPurchases()
 	{
-		using (Play play = Started())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			string[] skus = play.Get<string[]>("skus");
@@ -87,7 +79,7 @@ public class PluginTests
 	[Fact]
 	public void NotSignedInAchievementsAndLeaderboardsFailToReportAndAreKeptForLater()
 	{
-		using (Play play = Started())
+		using (Play play = Play.TutorialSkipped())
 		{
 			Assert.Contains("GOOGLE PLAY: License check failed.", play.Log);
 			Assert.DoesNotContain("ShortMessageMenu_Message", play.Screen());
@@ -114,7 +106,7 @@ public class PluginTests
 	[Fact]
 	public void NoBannerComesNoAdAfterAMilestoneAndGiftizStaysHidden()
 	{
-		using (Play play = Started())
+		using (Play play = Play.TutorialSkipped())
 		{
 			Assert.DoesNotContain("Lowering upper HUD", play.Log);
 			Assert.Equal(0f, GameObject.Find("UpperHUDContent").transform.localPosition.y);

@@ -4,14 +4,6 @@ using Xunit;
 
 public class ShopTests
 {
-	// A new game with the tutorial skipped and the first mission message closed.
-	static Play NewGame()
-	{
-		Play play = new Play();
-		play.Do("wait 5", "DisableTutorial", "ConfirmButton", "wait 3", "DisableMenu");
-		return play;
-	}
-
 	static ItemClass[] Upgrades(Play play) { return play.Get<Data>("data").upgrades; }
 
 	static int Bux(Play play) { return play.Get<int>("bux"); }
@@ -74,7 +66,7 @@ public class ShopTests
 	[Fact]
 	public void TheShopListsTheUpgradesAndSellsThemForGoldStars()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			int bux = Bux(play);
 			play.Do("ShopButton", "wait 1");
@@ -110,7 +102,7 @@ public class ShopTests
 	[Fact]
 	public void SalesHalveFourPricesOnTheirTimer()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			ItemClass[] upgrades = Upgrades(play);
 			Assert.Equal(new[] { 0, 2, 5, 9 }, Enumerable.Range(0, 15).Where(i => upgrades[i].onSale));
@@ -144,7 +136,7 @@ public class ShopTests
 	[Fact]
 	public void CellUpgradesGoOnTheSelectedCellWithinStock()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			// Cameras unlock when a fourth inspector is killed; here the flag is set.
 			Play.Set(play.Manager, "securityCamerasUnlocked", true);
@@ -182,7 +174,7 @@ public class ShopTests
 	[Fact]
 	public void StationGuardAndInmateUpgradesGiveTheirGains()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Build(play, 3, 1, 4);
@@ -248,7 +240,7 @@ public class ShopTests
 	[Fact]
 	public void IsolationKeepsOneInmateAndReleasesTheOthers()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			Cell cell = play.Manager.cells[0];
 			Prisoner[] prisoners = FillCell(play, cell, 3);
@@ -266,7 +258,7 @@ public class ShopTests
 	[Fact]
 	public void SalePricesArePaidOnceAndPurchasesAreRefusedWhenShortOrLocked()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			ItemClass[] upgrades = Upgrades(play);
 			int bux = Bux(play);
@@ -300,7 +292,7 @@ public class ShopTests
 	[Fact]
 	public void AnUpgradeGoesOnOnlyWhileStockIsLeftAndTiersStackInOrder()
 	{
-		using (Play play = NewGame())
+		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
 			Build(play, 1);
