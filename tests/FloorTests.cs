@@ -32,7 +32,7 @@ public class FloorTests
 	}
 
 	/// <summary>Seven floors, the Warden's Quarters bought through the paying billing stand-in, then up to 20 floors.</summary>
-	static void TwentyFloors(Play play)
+	internal static void TwentyFloors(Play play)
 	{
 		GoogleIAB.Pay();
 		foreach (char option in "13412")

@@ -177,15 +177,15 @@ public class ShopTests
 		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
-			Build(play, 3, 1, 4);
-			// Cameras unlock when a fourth inspector is killed, inmate items with floor leveling
-			// at 20 floors (past the Warden's Quarters gate); here both are set.
+			// The inmate items unlock at 20 floors, past the Warden's Quarters gate (with three
+			// energy drinks); cameras unlock when a fourth inspector is killed: that flag is set.
+			FloorTests.TwentyFloors(play);
 			Play.Set(manager, "securityCamerasUnlocked", true);
-			manager.floorLevelingUnlocked = true;
 			Buy(play, 0, 5, 6, 7, 8, 9, 10, 11, 12, 12, 12, 13, 14);
 			ItemClass[] upgrades = Upgrades(play);
-			Assert.All(new[] { 0, 5, 6, 7, 8, 9, 10, 11, 13, 14 }, i => Assert.Equal(1, upgrades[i].numUpgrades));
+			Assert.All(new[] { 0, 5, 6, 7, 8, 9, 10, 11, 14 }, i => Assert.Equal(1, upgrades[i].numUpgrades));
 			Assert.Equal(3, upgrades[12].numUpgrades);
+			Assert.Equal(4, upgrades[13].numUpgrades);
 
 			WorkBench workBench = manager.workBenches[0];
 			float plate = workBench.licensePlateValue;
@@ -229,7 +229,7 @@ public class ShopTests
 			play.Do("PeopleButton", "GetPrisoner", "PeopleButton", "wait 4");
 			Prisoner prisoner = Assert.Single(manager.prisonerList);
 			float energy = prisoner.maxEnergy, conduct = prisoner.maxConduct;
-			Upgrade(play, prisoner, "Upgrade0_Button", "Upgrade1_Button", "Upgrade0_Button", "Upgrade1_Button");
+			Upgrade(play, prisoner, "Upgrade0_Button", "Upgrade1_Button", "Upgrade1_Button");
 			Assert.Equal(energy + 15, prisoner.maxEnergy);
 			Assert.Equal(conduct + 15, prisoner.maxConduct);
 			Assert.Equal(1, upgrades[13].numUpgradesApplied);
@@ -279,13 +279,16 @@ public class ShopTests
 			Assert.Equal(7, Bux(play));
 			Assert.Equal(0, upgrades[1].numUpgrades);
 
-			// The inmate items go on sale with every new sale and stay on it when bought.
-			play.Manager.floorLevelingUnlocked = true;
-			play.Do("ShopButton", "wait 1", "DebugGetNewSales", "wait 2", "ShopButton", "wait 1", "Purchase13_BuyButton");
+			// From 20 floors on, the inmate items go on sale with every new sale and stay on it when
+			// bought.
+			play.Do("ShopButton", "wait 1");
+			FloorTests.TwentyFloors(play);
+			Play.Set(play.Manager, "bux", 7);
+			play.Do("DebugGetNewSales", "wait 2", "ShopButton", "wait 1", "Purchase13_BuyButton");
 			Assert.Equal(5, Bux(play));
 			Assert.True(upgrades[13].onSale && upgrades[14].onSale);
 			Assert.Equal(2, upgrades[13].price);
-			Assert.Equal(1, upgrades[13].numUpgrades);
+			Assert.Equal(3 + 1, upgrades[13].numUpgrades);
 		}
 	}
 
