@@ -148,21 +148,22 @@ namespace UnityEngine
 			pendingTouches.Add(touch);
 		}
 
-		public static void Pause(bool paused)
-		{
-			foreach (MonoBehaviour m in scripts.ToArray())
-				if (m.awakened && !m.destroyed && m.owner.activeInHierarchy)
-					Call(m, "OnApplicationPause", new object[] { paused });
-		}
+		public static void Pause(bool paused) { CallAll("OnApplicationPause", new object[] { paused }); }
 
 		// As the player quits: OnApplicationQuit, Unity's PlayerPrefs written, the scene unloaded.
 		public static void Quit()
 		{
-			foreach (MonoBehaviour m in scripts.ToArray())
-				if (m.awakened && !m.destroyed && m.owner.activeInHierarchy)
-					Call(m, "OnApplicationQuit", NoArgs);
+			CallAll("OnApplicationQuit", NoArgs);
 			PlayerPrefs.Save();
 			ClearScene();
+		}
+
+		// An application message to every awake script of an active object.
+		static void CallAll(string method, object[] args)
+		{
+			foreach (MonoBehaviour m in scripts.ToArray())
+				if (m.awakened && !m.destroyed && m.owner.activeInHierarchy)
+					Call(m, method, args);
 		}
 
 		internal static void LoadLevel(string name) { loadPending = true; }
