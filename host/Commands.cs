@@ -1,15 +1,25 @@
 using System;
-using System.ComponentModel;
 using System.Reflection;
 using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: a GameManager method name (with its argument where it takes one), sent as
-/// an NGUI button sends it; wait SECONDS; tap X Y; screen; slide NAME VALUE; pause; resume; quit.
+/// The typed commands: the name of a GameManager method that an NGUI button can send (one without
+/// parameters), sent as the button sends it; wait SECONDS; tap X Y; drag X1 Y1 X2 Y2; screen;
+/// slide NAME VALUE; pause; resume; quit.
 /// </summary>
 public static class Commands
 {
+	// What the game runs itself on a plug-in's answer, and no button sends: the paid Warden's
+	// Quarters, and the handlers without parameters that GameManager.Start subscribes to the
+	// billing, Google Play Games, AdMob and AdBuddiz events.
+	static readonly string[] PluginAnswers = { "PurchasedWardensQuarters", "billingSupportedEvent", "licenseCheckFailedEvent",
+		"receivedAdEvent", "dismissingScreenEvent", "DidShowAd", "DidHideAd", "DidClick" };
+
+	// A drag moves the finger this many pixels a frame: slower than a fling, so the camera stays
+	// where the finger is lifted.
+	const float DragStep = 10;
+
 	/// <summary>Runs one line; false once the game has quit.</summary>
 	public static bool Execute(string line, TextWriter output)
 	{
@@ -29,6 +39,10 @@ public static class Commands
 				Engine.Frame();
 				Engine.Touch(0, TouchPhase.Ended, position);
 				Engine.Frame();
+				break;
+			case "drag":
+				string[] ends = argument.Split(' ');
+				Drag(new Vector2(float.Parse(ends[0]), float.Parse(ends[1])), new Vector2(float.Parse(ends[2]), float.Parse(ends[3])));
 				break;
 			case "screen":
 				Screen(output);
@@ -55,21 +69,31 @@ public static class Commands
 
 	static void Press(string method, string argument, TextWriter output)
 	{
-		GameObject manager = GameObject.Find("GameManager");
-		object[] args = argument == null ? new object[0] : new object[] { argument };
 		MethodInfo info = null;
 		foreach (MethodInfo candidate in typeof(GameManager).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			if (candidate.Name == method && candidate.GetParameters().Length == args.Length)
+			if (candidate.Name == method && candidate.GetParameters().Length == 0)
 				info = candidate;
-		if (info == null)
+		if (info == null || argument != null || Array.IndexOf(PluginAnswers, method) >= 0)
 		{
 			output.WriteLine("No such command or GameManager method: " + method + (argument == null ? "" : " (with one argument)"));
 			return;
 		}
-		if (argument == null)
-			manager.SendMessage(method, SendMessageOptions.DontRequireReceiver);
-		else
-			manager.SendMessage(method, TypeDescriptor.GetConverter(info.GetParameters()[0].ParameterType).ConvertFromInvariantString(argument), SendMessageOptions.DontRequireReceiver);
+		GameObject.Find("GameManager").SendMessage(method, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// A finger put down at the first point, moved to the second over frames and lifted there.
+	static void Drag(Vector2 from, Vector2 to)
+	{
+		int steps = Math.Max(1, (int)Math.Ceiling(Math.Max(Math.Abs(to.x - from.x), Math.Abs(to.y - from.y)) / DragStep));
+		Engine.Touch(0, TouchPhase.Began, from);
+		Engine.Frame();
+		for (int i = 1; i <= steps; i++)
+		{
+			Engine.Touch(0, TouchPhase.Moved, new Vector2(from.x + (to.x - from.x) * i / steps, from.y + (to.y - from.y) * i / steps));
+			Engine.Frame();
+		}
+		Engine.Touch(0, TouchPhase.Ended, to);
+		Engine.Frame();
 	}
 
 	// What a player would see: the texts of the active labels, and the active tappable objects

@@ -101,9 +101,15 @@ public class FloorTests
 			Assert.Contains("ANDROID BILLING: Attempting product purchase...", play.Log);
 			Assert.True(play.Get<bool>("menuShortMessage"));
 			Assert.Equal(play.Get<Data>("data").failedProductPurchase, Label(play, "shortMessageMenuMessage"));
-			Assert.Equal(2, play.Manager.numFloors);
-			Assert.False(play.Get<bool>("haveWardensQuarters"));
 			Assert.False(play.Get<bool>("waitingForPurchaseResult"));
+
+			// What the game runs on the store's or sign-in's answer is not typed.
+			string refused = play.Do("DisableMenu", "PurchasedWardensQuarters", "FloorMenu0_BuyButton", "wait 0.1", "AddFloor Floor Wardens Quarters", "authenticationSucceededEvent me");
+			Assert.Equal(3, refused.Split("No such command or GameManager method").Length - 1);
+			Assert.Equal(2, play.Manager.numFloors);
+			Assert.False(play.Get<bool>("haveWardensQuarters") || play.Get<bool>("purchasedWardensQuarters"));
+			Assert.DoesNotContain("FloorOption0_WQPrice: Free", play.Screen());
+			Assert.DoesNotContain("Authenticated user", play.Log);
 		}
 	}
 

@@ -40,16 +40,6 @@ public class PeopleTests
 		play.Do("tap " + xy[0] + " " + (float.Parse(xy[1], CultureInfo.InvariantCulture) + 40));
 	}
 
-	static void Drag(Vector2 from, Vector2 to)
-	{
-		Engine.Touch(0, TouchPhase.Began, from);
-		Engine.Frame();
-		Engine.Touch(0, TouchPhase.Moved, to);
-		Engine.Frame();
-		Engine.Touch(0, TouchPhase.Ended, to);
-		Engine.Frame();
-	}
-
 	// Plays on until the condition holds, at most the given seconds.
 	static void Until(Play play, Func<bool> condition, float seconds)
 	{
@@ -192,18 +182,37 @@ public class PeopleTests
 			play.Do("wait 10");
 			Assert.True(prisoner.inCell && !prisoner.inCustody && !warden.havePrisoner);
 
-			// A drag scrolls the camera and selects nothing.
-			float y = Camera.main.transform.position.y;
-			Drag(new Vector2(320, 600), new Vector2(320, 500));
-			Assert.True(Camera.main.transform.position.y > y + 150);
-			Assert.Null(manager.activeSelection);
-
 			// Deselect clears the selection and the inspector.
 			play.Do("wait 3");
 			Tap(play, warden);
 			play.Do("ActionMenuDeselectButton");
 			Assert.Null(manager.activeSelection);
 			Assert.False(play.Get<bool>("showingInspectorGuard"));
+		}
+	}
+
+	[Fact]
+	public void ADragReachesTheUpperFloorsAndTheSignWithoutTouchingTheSelection()
+	{
+		using (Play play = Play.TutorialSkipped())
+		{
+			GameManager manager = play.Manager;
+			Prisoner prisoner = Hire(play);
+			for (int i = 0; i < 5; i++)
+				play.Do("FloorMenu1_BuyButton", "DisableMenu", "DisableMenu");
+			Cell top = manager.cells[manager.cells.Count - 1];
+			Assert.Equal(7, top.floor);
+			Assert.DoesNotContain("[NewFloorSign]", play.Screen());
+
+			// The finger drawn down the screen lifts the camera to the roof; the prisoner stays selected.
+			Tap(play, prisoner);
+			play.Do("drag 320 900 320 300");
+			Assert.Same(prisoner.gameObject, manager.activeSelection);
+			TapStation(play, top);
+			Until(play, () => prisoner.inCell, 90);
+			Assert.Same(top, prisoner.cellScript);
+			play.Tap(GameObject.Find("New Floor Sign").transform);
+			Assert.True(play.Get<bool>("menuFloor"));
 		}
 	}
 
@@ -290,7 +299,7 @@ public class PeopleTests
 			play.Do("ProfileBack");
 			Assert.Equal(second.inmateName, Label("RapSheet_Name"));
 			play.Do("ScrollViewCancelButton");
-			Drag(new Vector2(320, 600), new Vector2(320, 500));
+			play.Do("drag 320 600 320 500");
 			play.Do("InspectorButton", "ProfileForward");
 			Assert.True(Camera.main.transform.position.y > manager.cameraRestPosition + 150);
 			play.Do("ProfileFind");

@@ -27,11 +27,14 @@ public class ShopTests
 		play.Do("ShopButton", "wait 1");
 	}
 
-	// Builds floors from the floor menu: 1 cells, 3 infirmary, 4 gym.
+	// Builds floors from the floor menu the sign opens: 1 cells, 3 infirmary, 4 gym.
 	static void Build(Play play, params int[] options)
 	{
 		foreach (int i in options)
-			play.Do("EnableMenu menuFloor", "wait 1", "FloorMenu" + i + "_Button", "wait 1", "FloorMenu" + i + "_BuyButton", "wait 1", "DisableMenu", "wait 1");
+		{
+			play.Tap(GameObject.Find("New Floor Sign").transform);
+			play.Do("wait 1", "FloorMenu" + i + "_Button", "wait 1", "FloorMenu" + i + "_BuyButton", "wait 1", "DisableMenu", "wait 1");
+		}
 	}
 
 	// Selects the object by tap, opens the upgrade menu, presses the buttons, closes the menu and

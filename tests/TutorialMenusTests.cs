@@ -365,11 +365,13 @@ public class TutorialMenusTests
 			passed.reward = 4;
 			Play.Set(manager, "activeEvent", passed);
 			Play.Set(manager, "activeEventComplete", true);
-			play.Do("EnableMenu menuEventComplete", "DisableMenu");
+			manager.EnableMenu("menuEventComplete");
+			play.Do("DisableMenu");
 			Assert.Equal(bux + 4, play.Get<int>("bux"));
 			bux += 4;
 			Play.Set(manager, "activeParoleComplete", true);
-			play.Do("EnableMenu menuParoleComplete", "DisableMenu");
+			manager.EnableMenu("menuParoleComplete");
+			play.Do("DisableMenu");
 			Assert.Equal(bux + 1, play.Get<int>("bux"));
 			// The dead warden's menu starts the riot once it is closed, and a new warden comes.
 			manager.guardList[0].TakeDamage(1000, WeaponType.Fist);
