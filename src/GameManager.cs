@@ -6,8 +6,6 @@ using UnityEngine;
 [System.Serializable]
 public partial class GameManager : MonoBehaviour {
 
-	// Debug: Shows timer bar with last search time of floor.
-		
 	// Data storage object between scenes.
 	Data data;
 	
@@ -790,14 +788,6 @@ public partial class GameManager : MonoBehaviour {
 	  int numEventsSinceInspection;
 	  int numEventsSinceExecution;
 
-	// Timer for animating income meter
-
-	///////////////////////////////
-	//	Super Max		  		 //
-	///////////////////////////////
-	
-	// Used for Super Max floor checking for criteria of zero deaths and zero fights
-	
 	///////////////////////////////
 	//	Floor Leveling	  		 //
 	///////////////////////////////
@@ -841,8 +831,6 @@ public partial class GameManager : MonoBehaviour {
 	// Achievement status: 0 - not started, 1 - started but not complete, 2 - complete
 	  int achievement008increments; // track the Doc Holliday achievement progress
 	  int numRareContrabandFound;
-	
-	// Timer for displaying the selected station overhead marker
 	
 	// Strings for complete time display
 	public String hoursString;
@@ -942,50 +930,5 @@ public partial class GameManager : MonoBehaviour {
 	
 	// Data saved for file writing.
 	  String saveDateTime;
-
-	// Floor arrays to save purchased floors.
-	  // Floor arrays to save floor upgrades.
-	// Floor arrays to save % of prisoner time for each floor.
-	// Floor arrays to save the last known search.
-
-	// Arrays to save upgrades
-
-	// Cell Data
-
-	// Work Bench Data
-
-	// Weight Bench Data
-	
-	// Infirmary Bed Data
-
-	// Arrays of data to save Prisoners.
-
-	// String for extra weapon (Chinese Slicing Noodle, Chain Nunchuks)
-	
-	
-	// Saving Hire Data
-
-	// String for extra weapon (Chinese Slicing Noodle, Chain Nunchuks)
-	  
-	
-
-		
-
-	// Arrays of data to save Guards.
-
-	// String for extra weapon (Chinese Slicing Noodle, Chain Nunchuks)
-
-
-	// Saving Hire Data
-
-	// String for extra weapon (Chinese Slicing Noodle, Chain Nunchuks)
-	  
-
-	
-	// Save blood spattering
-
-	// Save Inspector data
-
-	// Save rare contraband data
 
 }
