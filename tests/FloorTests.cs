@@ -6,40 +6,20 @@ using Xunit;
 
 public class FloorTests
 {
-	/// <summary>"tap X Y" at the screen point `screen` shows for the one object of this tag (and name).</summary>
-	static string Tap(Play play, string tag, string name = "")
+	/// <summary>A tap on that floor's FloorButton or FloorLevelButton.</summary>
+	static void TapButton(Play play, int floor, string name)
 	{
-		string line = play.Screen().Split('\n').Single(l => l.StartsWith("[" + tag + "] " + name));
-		return "tap " + line.Substring(line.LastIndexOf(" at ") + 4).Trim();
+		play.Tap(play.Manager.floor[floor].floor.Cast<Transform>().Single(child => child.name == name));
 	}
 
-	/// <summary>"tap X Y" at the point `screen` shows for that floor's FloorButton or FloorLevelButton.</summary>
-	static string TapButton(Play play, int floor, string name)
-	{
-		Transform button = play.Manager.floor[floor].floor.Cast<Transform>().Single(child => child.name == name);
-		Vector3 point = Camera.main.WorldToScreenPoint(button.position);
-		string at = Mathf.Round(point.x) + " " + Mathf.Round(point.y);
-		Assert.Contains("[" + name + "] " + name + " at " + at + "\n", play.Screen().Replace("\r", ""));
-		return "tap " + at;
-	}
-
-	/// <summary>Opens floor option 1..4 in the floor menu (fresh, so its price is read now) and buys it.</summary>
-	static void Build(Play play, int option)
-	{
-		if (play.Get<int>("expandedIndex") == option)
-			play.Do("FloorMenu" + option + "_Button", "wait 0.45");
-		play.Do("FloorMenu" + option + "_Button", "wait 0.45", "FloorMenu" + option + "_BuyButton");
-	}
+	static Transform Sign() { return GameObject.Find("New Floor Sign").transform; }
 
 	/// <summary>Seven floors, the Warden's Quarters bought through the paying billing stand-in, then up to 20 floors.</summary>
 	internal static void TwentyFloors(Play play)
 	{
-		GoogleIAB.Pay();
-		foreach (char option in "13412")
-			Build(play, option - '0');
-		play.Do("FloorMenu0_Button", "wait 0.45", "FloorMenu0_BuyButton", "wait 0.1", "DisableMenu");
-		foreach (char option in "134121213412")
-			Build(play, option - '0');
+		play.BuyWardensQuarters("13412");
+		play.Do("DisableMenu");
+		play.Build("134121213412");
 		// The 20-floor message is followed by a message for each plaque earned.
 		for (int i = 0; i < 6 && play.Get<bool>("gamePaused"); i++)
 			play.Do("DisableMenu");
@@ -70,12 +50,13 @@ public class FloorTests
 			float money = play.Get<float>("money");
 			int waypoints = Play.Get<List<FloorWaypoints>>(manager.waypoints, "floorWaypoints").Count;
 			int cameraExtent = Play.Get<int>(manager.inputManager, "topCameraExtent");
-			string sign = Tap(play, "NewFloorSign");
-			play.Do(sign, "wait 0.1");
+			float sign = Sign().position.y;
+			play.Tap(Sign());
+			play.Do("wait 0.1");
 			Assert.True(play.Get<bool>("menuFloor"));
 			Assert.Contains("FloorOption1_FloorCost: 18,700", play.Screen());
 
-			Build(play, 1);
+			play.Build("1");
 			Assert.Equal(3, manager.numFloors);
 			Assert.Equal("Floor Cells", manager.floor[3].floorType);
 			Assert.NotNull(manager.floor[2].stairs);
@@ -88,7 +69,7 @@ public class FloorTests
 			Assert.Contains("FloorOption1_FloorCost: 30,000", screen);
 			Assert.Contains("FloorNumber3: 3", screen);
 			Assert.Contains("[Cell] Cell-A at", screen);
-			Assert.NotEqual(sign, Tap(play, "NewFloorSign"));
+			Assert.Equal(sign + 375, Sign().position.y);
 		}
 	}
 
@@ -118,10 +99,7 @@ public class FloorTests
 	{
 		using (Play play = Play.TutorialSkipped())
 		{
-			GoogleIAB.Pay();
-			foreach (char option in "13412")
-				Build(play, option - '0');
-			play.Do("FloorMenu0_Button", "wait 0.45", "FloorMenu0_BuyButton", "wait 0.1");
+			play.BuyWardensQuarters("13412");
 			GameManager manager = play.Manager;
 			Assert.Equal(8, manager.numFloors);
 			Assert.Equal("Floor Wardens Quarters", manager.floor[8].floorType);
@@ -177,7 +155,8 @@ public class FloorTests
 			float money = play.Get<float>("money");
 			Assert.DoesNotContain("[FloorButton]", play.Screen());
 
-			play.Do(TapButton(play, 2, "FloorLevelButton"), "wait 0.1");
+			TapButton(play, 2, "FloorLevelButton");
+			play.Do("wait 0.1");
 			Assert.True(play.Get<bool>("menuUpgradeFloor"));
 			Assert.Equal(2, play.Get<int>("modFloor"));
 			string screen = play.Screen();
@@ -200,20 +179,23 @@ public class FloorTests
 		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
-			play.Do(Tap(play, "NewFloorSign"), "wait 0.1");
-			Build(play, 1);
+			play.Tap(Sign());
+			play.Do("wait 0.1");
+			play.Build("1");
 			play.Do("DisableMenu");
 
 			// A prisoner is sent to a cell of the new floor.
 			play.Do("GetPrisoner", "wait 0.2", "DisableMenu");
-			while (!play.Screen().Contains("[Prisoner]"))
-				play.Do("wait 0.2");
-			play.Do(Tap(play, "Prisoner"), Tap(play, "Cell", "Cell-A "), "wait 40");
+			play.Until(() => play.Screen().Contains("[Prisoner]"), 10);
 			Prisoner prisoner = manager.prisonerList.Single();
+			play.Tap(prisoner);
+			play.Tap(manager.cells[1]);
+			play.Do("wait 40");
 			Assert.True(prisoner.inCell);
 			float money = play.Get<float>("money");
 
-			play.Do(TapButton(play, 3, "FloorButton"), "wait 0.1");
+			TapButton(play, 3, "FloorButton");
+			play.Do("wait 0.1");
 			Assert.True(play.Get<bool>("menuMoveFloor"));
 			Assert.Equal(3, play.Get<int>("modFloor"));
 
@@ -243,20 +225,18 @@ public class FloorTests
 		{
 			GameManager manager = play.Manager;
 			Play.Set(manager, "money", 18699f);
-			Build(play, 1);
+			play.Build("1");
 			Assert.Equal(2, manager.numFloors);
 			Assert.Equal(18699f, play.Get<float>("money"));
 
 			play.Do("DebugAddMoney");
-			foreach (char option in "41414")
-				Build(play, option - '0');
+			play.Build("41414");
 			Assert.Equal(new[] { "Floor Cells", "Floor Cells", "Floor Gym" }, manager.floor.Skip(3).Take(3).Select(f => f.floorType));
 
-			foreach (char option in "12312")
-				Build(play, option - '0');
+			play.Build("12312");
 			Assert.Equal(10, manager.numFloors);
 			float money = play.Get<float>("money");
-			Build(play, 1);
+			play.Build("1");
 			Assert.Equal(10, manager.numFloors);
 			Assert.Equal(money, play.Get<float>("money"));
 			Data data = play.Get<Data>("data");
@@ -272,15 +252,15 @@ public class FloorTests
 			GameManager manager = play.Manager;
 			Data data = play.Get<Data>("data");
 			float money = play.Get<float>("money");
-			play.Do(Tap(play, "NewFloorSign"), "wait 0.1");
-			Build(play, 1);
-			Build(play, 3);
+			play.Tap(Sign());
+			play.Do("wait 0.1");
+			play.Build("13");
 			Assert.Equal(data.missionText[2] + "\n\n" + data.missionText[1], Label(play, "messageMenuMessageBody"));
 
-			play.Do("DisableMenu", Tap(play, "NewFloorSign"), "wait 0.1");
-			Build(play, 4);
-			Build(play, 1);
-			Build(play, 2);
+			play.Do("DisableMenu");
+			play.Tap(Sign());
+			play.Do("wait 0.1");
+			play.Build("412");
 			Assert.Equal(data.missionText[6] + "\n\n" + data.missionText[3] + "\n" + data.missionText[4], Label(play, "messageMenuMessageBody"));
 
 			// base 5000*1.5^n; cells 7500*1.75^k, shop 15000*1.5^k, gym 25000*2^k, infirmary 15000*3^k,
@@ -301,7 +281,8 @@ public class FloorTests
 		{
 			TwentyFloors(play);
 			GameManager manager = play.Manager;
-			play.Do(TapButton(play, 1, "FloorLevelButton"), "wait 0.1", "UpgradeFloorMoveFloor");
+			TapButton(play, 1, "FloorLevelButton");
+			play.Do("wait 0.1", "UpgradeFloorMoveFloor");
 			Assert.Equal(1, play.Get<int>("modFloor"));
 			Assert.False(play.Get<bool>("menuMoveFloor"));
 
@@ -330,10 +311,11 @@ public class FloorTests
 		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
-			Build(play, 1);
+			play.Build("1");
 			float money = play.Get<float>("money");
 			// The fee is taken before MoveFloor refuses the top floor; the moves after it are free.
-			play.Do(TapButton(play, 3, "FloorButton"), "wait 0.1", "MoveFloorUpButton");
+			TapButton(play, 3, "FloorButton");
+			play.Do("wait 0.1", "MoveFloorUpButton");
 			Assert.Equal("Floor Cells", manager.floor[3].floorType);
 			play.Do("MoveFloorDownButton", "MoveFloorDownButton");
 			Assert.Equal(new[] { "Floor Cells", "Floor Shop" }, manager.floor.Skip(2).Take(2).Select(f => f.floorType));
@@ -341,7 +323,9 @@ public class FloorTests
 			Assert.Equal(money - 10000, play.Get<float>("money"));
 
 			Play.Set(manager, "money", 9999f);
-			play.Do("DisableMenu", TapButton(play, 3, "FloorButton"), "wait 0.1", "MoveFloorDownButton");
+			play.Do("DisableMenu");
+			TapButton(play, 3, "FloorButton");
+			play.Do("wait 0.1", "MoveFloorDownButton");
 			Assert.Equal("Floor Shop", manager.floor[3].floorType);
 			Assert.Equal(9999f, play.Get<float>("money"));
 			Assert.False(play.Get<bool>("paidMoveFloorCost"));
@@ -354,15 +338,14 @@ public class FloorTests
 		using (Play play = Play.TutorialSkipped())
 		{
 			GameManager manager = play.Manager;
-			GoogleIAB.Pay();
-			foreach (char option in "11234")
-				Build(play, option - '0');
-			play.Do("FloorMenu0_Button", "wait 0.45", "FloorMenu0_BuyButton", "wait 0.1", "DisableMenu");
-			Build(play, 1);
+			play.BuyWardensQuarters("11234");
+			play.Do("DisableMenu");
+			play.Build("1");
 			List<Cell> cells = manager.cells.ToList();
 
 			// Floor 3 climbs past cells, shop, infirmary, gym, the Warden's Quarters and cells to the top.
-			play.Do(TapButton(play, 3, "FloorButton"), "wait 0.1");
+			TapButton(play, 3, "FloorButton");
+			play.Do("wait 0.1");
 			for (int i = 0; i < 7; i++)
 				play.Do("MoveFloorUpButton");
 			Assert.Equal(new[] { "Cells", "Shop", "Cells", "Shop", "Infirmary", "Gym", "Wardens Quarters", "Cells", "Cells" },
@@ -370,7 +353,9 @@ public class FloorTests
 			Assert.Equal(new[] { 0, 3, 4, 5, 6, 7, 1, 2 }.Select(i => cells[i]), manager.cells);
 
 			// The Warden's Quarters moves up over a cell floor.
-			play.Do("DisableMenu", TapButton(play, 7, "FloorButton"), "wait 0.1", "MoveFloorUpButton");
+			play.Do("DisableMenu");
+			TapButton(play, 7, "FloorButton");
+			play.Do("wait 0.1", "MoveFloorUpButton");
 			Assert.Equal("Floor Wardens Quarters", manager.floor[8].floorType);
 			Assert.Equal(new[] { 0, 3, 4, 6, 7, 5, 1, 2 }.Select(i => cells[i]), manager.cells);
 			AssertStationsMatchTheirFloors(manager.cells, s => ((Cell)s).floor);

@@ -1,21 +1,10 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Parole requests, the governor's events and the guards' contraband searches.</summary>
 public class ParoleEventsSearchTests
 {
-	// Floors built up to seven, then the Warden's Quarters bought: the billing stand-in pays only
-	// from this test's own call on, and the game's purchase callback builds the floor.
-	static void BuyWardensQuarters(Play play)
-	{
-		while (play.Manager.numFloors < 7)
-			play.Do("FloorMenu1_BuyButton", "wait 1", "DisableMenu");
-		GoogleIAB.Pay();
-		play.Do("FloorMenu0_BuyButton", "wait 1", "DisableMenu");
-	}
-
 	// Prisoners hired as the offers come, until there are at least n.
 	static void Hire(Play play, int n)
 	{
@@ -28,20 +17,13 @@ public class ParoleEventsSearchTests
 
 	static Data GameData(Play play) { return play.Get<Data>("data"); }
 
-	// The screen point of the first active tagged object of that name, as "screen" shows it.
-	static string PointOf(Play play, string tag, string name)
-	{
-		Match m = Regex.Match(play.Screen(), @"\[" + tag + @"\] " + Regex.Escape(name) + @" at (-?\d+ -?\d+)");
-		Assert.True(m.Success, "no " + name + " on screen");
-		return m.Groups[1].Value;
-	}
-
 	[Fact]
 	public void AParoleRequestComesOnItsTimerAndIsJudgedFromTheRapSheet()
 	{
 		using (Play play = Play.TutorialSkipped())
 		{
-			BuyWardensQuarters(play);
+			play.BuyWardensQuarters();
+			play.Do("wait 1", "DisableMenu");
 			Hire(play, 6);
 			play.Do("DisableMenu", "wait 20");
 			Assert.Contains("Created parole request...", play.Log);
@@ -89,26 +71,6 @@ public class ParoleEventsSearchTests
 		}
 	}
 
-	[Fact]
-	public void AGuardSearchesHisFloorAndTheIconShowsWhatWasFound()
-	{
-		using (Play play = Play.TutorialSkipped())
-		{
-			play.Do("wait 10");
-			float money = play.Get<float>("money");
-			play.Do("tap " + PointOf(play, "Guard", "Guard(Clone)"), "ActionMenuSearch", "StartSearch");
-			Assert.Equal(money - 5000, play.Get<float>("money"));
-			Assert.True(play.Manager.guardList[0].searching);
-			play.Do("wait 40");
-			money = play.Get<float>("money");
-			play.Do("tap " + PointOf(play, "SearchIcon", "Search Icon"));
-			Assert.Contains("Numcontraband Found: ", play.Log);
-			Assert.True(play.Get<bool>("menuSearch"));
-			Match total = Regex.Match(play.Screen(), @"SearchMenu_Total: ([\d,]+)");
-			Assert.Equal(money + int.Parse(total.Groups[1].Value.Replace(",", "")), play.Get<float>("money"));
-		}
-	}
-
 	// One offer of that type, the others declined as they come.
 	static EventClass Offer(Play play, EnumEventType type)
 	{
@@ -142,7 +104,8 @@ public class ParoleEventsSearchTests
 	{
 		using (Play play = Play.TutorialSkipped())
 		{
-			BuyWardensQuarters(play);
+			play.BuyWardensQuarters();
+			play.Do("wait 1", "DisableMenu");
 			Hire(play, 10);
 			Data data = GameData(play);
 			int bux = play.Get<int>("bux");
@@ -179,7 +142,8 @@ public class ParoleEventsSearchTests
 	{
 		using (Play play = Play.TutorialSkipped())
 		{
-			BuyWardensQuarters(play);
+			play.BuyWardensQuarters();
+			play.Do("wait 1", "DisableMenu");
 			Hire(play, 10);
 			GameManager manager = play.Manager;
 			Data data = GameData(play);
@@ -208,7 +172,8 @@ public class ParoleEventsSearchTests
 	{
 		using (Play play = Play.TutorialSkipped())
 		{
-			BuyWardensQuarters(play);
+			play.BuyWardensQuarters();
+			play.Do("wait 1", "DisableMenu");
 			for (int i = 0; i < 16; i++)
 				play.Do("DebugAddPrisoner");
 			play.Do("wait 34");
@@ -309,8 +274,7 @@ public class ParoleEventsSearchTests
 	{
 		GameObject warden = play.Manager.guardList[0].gameObject;
 		warden.SendMessage("FollowPrisoner", prisoner, SendMessageOptions.DontRequireReceiver);
-		for (int i = 0; i < 30 && !prisoner.inCustody; i++)
-			play.Do("wait 1");
+		play.Until(() => prisoner.inCustody, 30);
 		Transform chair = play.Manager.electricChair;
 		warden.SendMessage("UpdateTargetPosition", chair.position, SendMessageOptions.DontRequireReceiver);
 		warden.SendMessage("StationSelected", chair, SendMessageOptions.DontRequireReceiver);
@@ -321,7 +285,8 @@ public class ParoleEventsSearchTests
 	{
 		using (Play play = Play.TutorialSkipped())
 		{
-			BuyWardensQuarters(play);
+			play.BuyWardensQuarters();
+			play.Do("wait 1", "DisableMenu");
 			Hire(play, 6);
 			GameManager manager = play.Manager;
 			Data data = GameData(play);
@@ -344,11 +309,12 @@ public class ParoleEventsSearchTests
 	}
 
 	[Fact]
-	public void OnceTheCousinIsDeadTheGovernorComesToWitnessTheExecution()
+	public void OnceTheCousinIsDeadTheGovernorWitnessesTheExecutionAndHisDeathBringsTheGovernator()
 	{
 		using (Play play = Play.TutorialSkipped())
 		{
-			BuyWardensQuarters(play);
+			play.BuyWardensQuarters();
+			play.Do("wait 1", "DisableMenu");
 			Hire(play, 8);
 			GameManager manager = play.Manager;
 			Data data = GameData(play);
@@ -358,7 +324,8 @@ public class ParoleEventsSearchTests
 			play.Do("DisableMenu", "wait 5");
 			manager.cousin.TakeDamage(10000, WeaponType.Fist);
 			play.Do("wait 5");
-			Assert.Contains("MessageMenu_MessageBody: " + Shown(data.govVisitTextCousinDead), play.Screen());
+			Assert.True(play.Get<bool>("superExecutionEventUnlocked"));
+			Assert.Contains("MessageMenu_MessageBody: " + Shown(data.govVisitTextCousinDead + data.eventWardenName), play.Screen());
 			play.Do("DisableMenu", "wait 5");
 			Guard governor = manager.governor;
 			Assert.Equal(data.governor.guardName, governor.guardName);
@@ -375,6 +342,15 @@ public class ParoleEventsSearchTests
 			AwaitResult(play, 200);
 			Assert.True(play.Get<bool>("executionEventSuccessful"));
 			AssertResult(play, data.eventExecutionTextAfterPass, offer.reward);
+
+			// The governor killed: every inmate at his best conduct, and the Governator in his place.
+			governor.TakeDamage(1000, WeaponType.Generic);
+			play.Until(() => play.Get<bool>("menuDeadWarden"), 10);
+			Assert.Contains("DeadWardenMenu_Message: " + Shown(data.firstDeadGovernorText), play.Screen());
+			Assert.All(manager.prisonerList, p => Assert.Equal(p.maxConduct, p.conduct));
+			Assert.Equal(data.governator.guardName, manager.guardList.First(g => g.isGovernor).guardName);
+			play.Do("DisableMenu", "wait 21");
+			Assert.Contains("MessageMenu_MessageBody: " + Shown(data.govVisitTextGovDead + data.eventWardenName), play.Screen());
 		}
 	}
 
@@ -419,11 +395,12 @@ public class ParoleEventsSearchTests
 		}
 	}
 
-	// The warden sent to search his floor, and the time it takes; false when no search began.
+	// The warden sent to search his floor; false when no search began.
 	static bool Search(Play play)
 	{
-		play.Do("tap " + PointOf(play, "Guard", "Guard(Clone)"), "ActionMenuSearch", "StartSearch", "wait 40");
-		return play.Screen().Contains("[SearchIcon]");
+		play.Tap(play.Manager.guardList[0]);
+		play.Do("ActionMenuSearch", "StartSearch");
+		return play.Manager.guardList[0].searching;
 	}
 
 	[Fact]
@@ -441,11 +418,15 @@ public class ParoleEventsSearchTests
 			manager.floor[1].prisonerTime = 100;
 			Cell cell = manager.cells[0];
 			cell.AddGraffiti();
+			float money = play.Get<float>("money") - 5000;
 			Assert.True(Search(play));
-			float money = play.Get<float>("money");
+			Assert.Equal(money, play.Get<float>("money"));
+			play.Do("wait 40");
+			money = play.Get<float>("money");
 			int bux = play.Get<int>("bux");
-			play.Do("tap " + PointOf(play, "SearchIcon", "Search Icon"));
+			play.Tap(Play.Get<GameObject>(manager.guardList[0], "searchIcon").transform);
 			Assert.Contains("Numcontraband Found: 5", play.Log);
+			Assert.True(play.Get<bool>("menuSearch"));
 			int paid = 0, stars = 0;
 			for (int i = 0; i < 5; i++)
 			{
@@ -470,7 +451,6 @@ public class ParoleEventsSearchTests
 			Play.Set(manager, "money", 4999f);
 			Assert.False(Search(play));
 			Assert.Equal(4999f, play.Get<float>("money"));
-			Assert.False(manager.guardList[0].searching);
 		}
 	}
 }

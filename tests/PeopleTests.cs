@@ -1,53 +1,9 @@
-using System;
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
 public class PeopleTests
 {
-	// The point `screen` lists for this object ("[Tag] Name at X Y"), the one closest to where it is.
-	static string Spot(Play play, Component thing)
-	{
-		BoxCollider box = (BoxCollider)thing.GetComponent(typeof(BoxCollider));
-		Transform t = thing.transform;
-		Vector3 centre = Camera.main.WorldToScreenPoint(t.position + new Vector3(box.center.x * t.localScale.x, box.center.y * t.localScale.y, 0));
-		string best = null;
-		float distance = float.MaxValue;
-		foreach (string line in play.Screen().Split('\n'))
-		{
-			string prefix = "[" + thing.tag + "] " + thing.name + " at ";
-			if (!line.StartsWith(prefix))
-				continue;
-			string[] xy = line.Substring(prefix.Length).Trim().Split(' ');
-			float d = Mathf.Abs(float.Parse(xy[0], CultureInfo.InvariantCulture) - centre.x) + Mathf.Abs(float.Parse(xy[1], CultureInfo.InvariantCulture) - centre.y);
-			if (d < distance)
-			{
-				distance = d;
-				best = xy[0] + " " + xy[1];
-			}
-		}
-		Assert.True(best != null && distance < 3, thing.name + " is not on screen");
-		return best;
-	}
-
-	static void Tap(Play play, Component thing) { play.Do("tap " + Spot(play, thing)); }
-
-	// A station is tapped 40 pixels above its listed point, clear of the people standing in front.
-	static void TapStation(Play play, Component station)
-	{
-		string[] xy = Spot(play, station).Split(' ');
-		play.Do("tap " + xy[0] + " " + (float.Parse(xy[1], CultureInfo.InvariantCulture) + 40));
-	}
-
-	// Plays on until the condition holds, at most the given seconds.
-	static void Until(Play play, Func<bool> condition, float seconds)
-	{
-		for (float t = 0; t < seconds && !condition(); t += 0.5f)
-			play.Do("wait 0.5");
-		Assert.True(condition());
-	}
-
 	// Hires the first prisoner on offer; it walks in and stops inside the door.
 	static Prisoner Hire(Play play)
 	{
@@ -61,8 +17,8 @@ public class PeopleTests
 	// Selects the prisoner by tap and sends it to the station by tap.
 	static void Send(Play play, Prisoner prisoner, Component station)
 	{
-		Tap(play, prisoner);
-		TapStation(play, station);
+		play.Tap(prisoner);
+		play.Tap(station, 40);
 		play.Do("wait 10");
 	}
 
@@ -79,7 +35,7 @@ public class PeopleTests
 			Assert.Equal(3, manager.prisonersForHire.Count);
 			Assert.Equal(3, manager.guardsForHire.Count);
 			GameObject alert = play.Get<GameObject>("peopleButtonAlert");
-			Until(play, () => alert.activeSelf, 2);
+			play.Until(() => alert.activeSelf, 2);
 			play.Do("PeopleButton");
 			Assert.True(play.Get<bool>("menuHire"));
 			string screen = play.Screen();
@@ -143,7 +99,7 @@ public class PeopleTests
 			GameManager manager = play.Manager;
 			play.Do("PeopleButton", "ViewGuards", "HireGuard", "ScrollViewCancelButton", "wait 12");
 			Guard guard = manager.guardList[1];
-			Tap(play, guard);
+			play.Tap(guard);
 			play.Do("ActionMenuFireGuard");
 			Assert.Equal(play.Get<Data>("data").confirmFireGuardText, Label("ConfirmMenu_Message"));
 			play.Do("ConfirmButton", "wait 20");
@@ -164,7 +120,7 @@ public class PeopleTests
 			Prisoner prisoner = Hire(play);
 
 			// Select, then a tap on the empty floor sends the selection there.
-			Tap(play, warden);
+			play.Tap(warden);
 			Assert.Same(warden.gameObject, manager.activeSelection);
 			Assert.Equal(warden.guardName, Label("NameLabel"));
 			play.Do("tap 400 200");
@@ -173,18 +129,18 @@ public class PeopleTests
 
 			// A guard that taps a prisoner takes it into custody, and escorts it to a tapped cell.
 			play.Do("wait 5");
-			Tap(play, warden);
-			Tap(play, prisoner);
+			play.Tap(warden);
+			play.Tap(prisoner);
 			play.Do("wait 5");
 			Assert.True(prisoner.inCustody && warden.havePrisoner);
-			Tap(play, warden);
-			TapStation(play, Cell1(play));
+			play.Tap(warden);
+			play.Tap(Cell1(play), 40);
 			play.Do("wait 10");
 			Assert.True(prisoner.inCell && !prisoner.inCustody && !warden.havePrisoner);
 
 			// Deselect clears the selection and the inspector.
 			play.Do("wait 3");
-			Tap(play, warden);
+			play.Tap(warden);
 			play.Do("ActionMenuDeselectButton");
 			Assert.Null(manager.activeSelection);
 			Assert.False(play.Get<bool>("showingInspectorGuard"));
@@ -205,11 +161,11 @@ public class PeopleTests
 			Assert.DoesNotContain("[NewFloorSign]", play.Screen());
 
 			// The finger drawn down the screen lifts the camera to the roof; the prisoner stays selected.
-			Tap(play, prisoner);
+			play.Tap(prisoner);
 			play.Do("drag 320 900 320 300");
 			Assert.Same(prisoner.gameObject, manager.activeSelection);
-			TapStation(play, top);
-			Until(play, () => prisoner.inCell, 90);
+			play.Tap(top, 40);
+			play.Until(() => prisoner.inCell, 90);
 			Assert.Same(top, prisoner.cellScript);
 			play.Tap(GameObject.Find("New Floor Sign").transform);
 			Assert.True(play.Get<bool>("menuFloor"));
@@ -229,7 +185,7 @@ public class PeopleTests
 			Send(play, second, Cell1(play));
 
 			// Cell buttons pick an occupant.
-			TapStation(play, Cell1(play));
+			play.Tap(Cell1(play), 40);
 			Assert.Same(first, play.Get<Prisoner>("prisoner"));
 			play.Do("ActionMenuButton2");
 			Assert.Same(second, play.Get<Prisoner>("prisoner"));
@@ -240,10 +196,10 @@ public class PeopleTests
 			// The chosen occupant goes to a tapped work bench and gets a routine; the bench's
 			// button 1 releases it.
 			WorkBench bench = manager.workBenches[0];
-			TapStation(play, bench);
-			Until(play, () => first.atWorkBench, 40);
+			play.Tap(bench, 40);
+			play.Until(() => first.atWorkBench, 40);
 			Assert.True(first.haveRoutine && first.usingRoutine);
-			TapStation(play, bench);
+			play.Tap(bench, 40);
 			play.Do("ActionMenuRoutine");
 			Assert.False(first.usingRoutine);
 			Assert.Equal("offroutine_button", ((UISprite)GameObject.Find("RoutineButtonIcon").GetComponent(typeof(UISprite))).spriteName);
@@ -260,20 +216,20 @@ public class PeopleTests
 			play.Do("ActionMenuUpgradeButton");
 
 			// The warden's release lets go of a prisoner in custody.
-			TapStation(play, Cell1(play));
+			play.Tap(Cell1(play), 40);
 			Assert.Same(second, play.Get<Prisoner>("prisoner"));
 			play.Do("tap 400 200", "wait 8");
 			Assert.False(second.inCell);
-			Tap(play, warden);
-			Tap(play, second);
+			play.Tap(warden);
+			play.Tap(second);
 			play.Do("wait 8");
 			Assert.True(second.inCustody);
-			Tap(play, warden);
+			play.Tap(warden);
 			play.Do("ActionMenuReleasePrisoner");
 			Assert.False(second.inCustody || warden.havePrisoner);
 
 			// Hostile turns the selected prisoner hostile and counts an instigation.
-			Tap(play, second);
+			play.Tap(second);
 			play.Do("ActionMenuHostile");
 			Assert.True(second.isHostile);
 			Assert.Equal(1, second.rapSheet.numInstigations);
@@ -288,7 +244,7 @@ public class PeopleTests
 			GameManager manager = play.Manager;
 			Prisoner first = Hire(play);
 			Prisoner second = Hire(play);
-			Tap(play, first);
+			play.Tap(first);
 			play.Do("InspectorButton");
 			Assert.True(play.Get<bool>("menuProfile"));
 			Assert.Equal(first.inmateName, Label("RapSheet_Name"));
@@ -311,7 +267,8 @@ public class PeopleTests
 
 	static void BuildCellFloor(Play play)
 	{
-		play.Do("tap " + Spot(play, GameObject.Find("New Floor Sign").transform), "FloorMenu1_Button", "FloorMenu1_BuyButton", "DisableMenu");
+		play.Tap(GameObject.Find("New Floor Sign").transform);
+		play.Do("FloorMenu1_Button", "FloorMenu1_BuyButton", "DisableMenu");
 	}
 
 	[Fact]
@@ -410,38 +367,38 @@ public class PeopleTests
 			Guard second = manager.guardList[1];
 
 			// The warden takes the prisoner; a second guard tapping it only selects it.
-			Tap(play, warden);
-			Tap(play, prisoner);
-			Until(play, () => prisoner.inCustody, 10);
-			Tap(play, second);
-			Tap(play, prisoner);
+			play.Tap(warden);
+			play.Tap(prisoner);
+			play.Until(() => prisoner.inCustody, 10);
+			play.Tap(second);
+			play.Tap(prisoner);
 			Assert.Same(prisoner.gameObject, manager.activeSelection);
 			play.Do("wait 1");
 			Assert.False(Play.Get<bool>(second, "followingPrisoner"));
 
 			// Escorted up the stairs to a work bench, the prisoner is dropped off there.
 			play.Do("ActionMenuDeselectButton");
-			Tap(play, warden);
-			TapStation(play, manager.workBenches[0]);
-			Until(play, () => prisoner.atWorkBench, 60);
+			play.Tap(warden);
+			play.Tap(manager.workBenches[0], 40);
+			play.Until(() => prisoner.atWorkBench, 60);
 			Assert.False(prisoner.inCustody || warden.havePrisoner);
 
 			// Back in custody, a prisoner that goes hostile breaks free.
-			TapStation(play, manager.workBenches[0]);
+			play.Tap(manager.workBenches[0], 40);
 			play.Do("ActionMenuButton1", "wait 1");
-			Tap(play, warden);
-			Tap(play, prisoner);
-			Until(play, () => prisoner.inCustody, 20);
+			play.Tap(warden);
+			play.Tap(prisoner);
+			play.Until(() => prisoner.inCustody, 20);
 			play.Do("wait 1");
-			Tap(play, prisoner);
+			play.Tap(prisoner);
 			play.Do("ActionMenuHostile");
 			Assert.True(prisoner.isHostile);
 			Assert.False(prisoner.inCustody || warden.havePrisoner);
 
 			// A guard sent after a hostile prisoner subdues it but does not take it.
-			Tap(play, warden);
-			Tap(play, prisoner);
-			Until(play, () => prisoner.subdued, 30);
+			play.Tap(warden);
+			play.Tap(prisoner);
+			play.Until(() => prisoner.subdued, 30);
 			play.Do("wait 2");
 			Assert.False(prisoner.inCustody || warden.havePrisoner);
 		}

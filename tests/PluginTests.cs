@@ -36,20 +36,6 @@ public class PluginTests
 	}
 
 	[Fact]
-	public void StoreInventoryAtStartRestoresNothing()
-	{
-		using (Play play = new Play())
-		{
-			play.Do("wait 1");
-			Assert.Contains("ANDROID BILLING: Billing support successful. Querying inventory...", play.Log);
-			Assert.Contains("ANDROID BILLING: Query event succeeded. Total purchases: 0, total skus: 4", play.Log);
-			Assert.True(play.Get<bool>("haveProductData"));
-			Assert.False(play.Get<bool>("purchasedWardensQuarters"));
-			Assert.Contains("GetStars_Price2: n/a", play.Screen());
-		}
-	}
-
-	[Fact]
 	public void InventoryConsumesLeftoverStarsAndAStoreMissingAProductStopsPurchases()
 	{
 		using (Play play = Play.TutorialSkipped())

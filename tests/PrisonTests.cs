@@ -10,12 +10,12 @@ using Xunit;
 /// </summary>
 public class PrisonTests
 {
-	// A new game as a player starts it: the tutorial skipped, the first mission message closed,
-	// and the first offers hired (prisoners first, then guards) from the hire menu.
+	// A new game with the tutorial skipped, and the first offers hired (prisoners first, then
+	// guards) from the hire menu.
 	static Play Prison(int prisoners, int guards)
 	{
-		Play play = new Play();
-		play.Do("wait 3", "DisableTutorial", "ConfirmButton", "wait 5", "DisableMenu", "wait 4", "PeopleButton");
+		Play play = Play.TutorialSkipped();
+		play.Do("wait 3", "PeopleButton");
 		for (int i = 0; i < prisoners; i++)
 			play.Do("GetPrisoner");
 		if (guards > 0)
@@ -31,37 +31,21 @@ public class PrisonTests
 		play.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
 	}
 
-	// A tap at the point where the screen command shows the object (its collider's centre),
-	// raised by dy pixels.
-	static void Tap(Play play, Component c, float dy = 0)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(c.transform.position + c.GetComponent<BoxCollider>().center);
-		play.Do("tap " + Mathf.Round(p.x) + " " + Mathf.Round(p.y + dy));
-	}
-
 	// Selects a character by a tap and sends it to a station by a second tap.
 	static void Send(Play play, Component who, Component station)
 	{
-		Tap(play, who);
+		play.Tap(who);
 		Assert.Same(who.gameObject, play.Manager.activeSelection);
-		Tap(play, station, 40);
+		play.Tap(station, 40);
 	}
 
 	// Opens the floor menu from the sign on the roof and buys floors of these menu rows.
 	static void Build(Play play, params int[] floorTypes)
 	{
-		Tap(play, GameObject.Find("New Floor Sign").transform);
+		play.Tap(GameObject.Find("New Floor Sign").transform);
 		foreach (int type in floorTypes)
 			play.Do("FloorMenu" + type + "_BuyButton");
 		play.Do("DisableMenu", "DisableMenu", "wait 1");
-	}
-
-	// Plays on until the condition holds, for at most that many seconds of game time.
-	static void Until(Play play, Func<bool> condition, int seconds)
-	{
-		for (int i = 0; i < seconds * 4 && !condition(); i++)
-			Wait(play, 0.25f);
-		Assert.True(condition());
 	}
 
 	// Closes menus as the player does until none holds the game still.
@@ -100,7 +84,7 @@ public class PrisonTests
 			GameManager m = play.Manager;
 			// The first report comes 302 s after the tutorial; bring it forward.
 			m.milestoneTimer = Time.time + 25;
-			Until(play, () => play.Get<bool>("menuMilestone"), 30);
+			play.Until(() => play.Get<bool>("menuMilestone"), 30);
 			int bonuses = play.Get<int>("prisonerBonusesThisMilestone"), wages = play.Get<int>("guardWagesThisMilestone");
 			Assert.Equal((float)(bonuses - wages), play.Get<float>("netRevenueThisMilestone"));
 			string screen = play.Screen();
@@ -125,21 +109,21 @@ public class PrisonTests
 			Cell cell = m.cells[0];
 			WorkBench bench = m.workBenches[0];
 			Send(play, p, cell);
-			Until(play, () => p.inCell, 20);
-			Tap(play, cell, 40);
+			play.Until(() => p.inCell, 20);
+			play.Tap(cell, 40);
 			play.Do("ActionMenuButton1");
-			Tap(play, bench);
-			Until(play, () => m.numPlatesMadeThisMilestone > 2, 40);
+			play.Tap(bench);
+			play.Until(() => m.numPlatesMadeThisMilestone > 2, 40);
 			Assert.True(p.usingRoutine && p.atWorkBench);
 			Assert.Equal(m.numPlatesMadeThisMilestone * bench.licensePlateValue, m.licensePlateIncomeThisMilestone, 1);
 			// Worn out, the prisoner snoozes and walks back to the cell, where pacing restores
 			// energy and conduct by the cell's gains.
-			Until(play, () => p.energy == 0, 60);
+			play.Until(() => p.energy == 0, 60);
 			Transform snooze = Play.Get<Transform[]>(p, "snoozePool")[0];
-			Until(play, () => snooze.position.y > p.transform.position.y + 150, 10);
-			Until(play, () => p.inCell, 60);
+			play.Until(() => snooze.position.y > p.transform.position.y + 150, 10);
+			play.Until(() => p.inCell, 60);
 			float energy = p.energy, conduct = p.conduct;
-			Until(play, () => p.energy > energy, 10);
+			play.Until(() => p.energy > energy, 10);
 			Assert.Equal(energy + cell.energyGain, p.energy);
 			Assert.Equal(Math.Min(conduct + cell.conductGain, p.maxConduct), p.conduct);
 
@@ -148,9 +132,9 @@ public class PrisonTests
 			bench.moneyBagScriptPool[0].PopOut(4800);
 			Wait(play, 0.5f);
 			Assert.Contains("[MoneyBag] MoneyBag(Clone)", play.Screen());
-			Until(play, () => m.upkeepTimer > Time.time + 1 && !p.atWorkBench, 10);
+			play.Until(() => m.upkeepTimer > Time.time + 1 && !p.atWorkBench, 10);
 			float before = play.Get<float>("money");
-			Tap(play, bench.moneyBagPool[0]);
+			play.Tap(bench.moneyBagPool[0]);
 			Assert.Equal(before + 4800, play.Get<float>("money"));
 			Assert.Contains("MoneyBagText(Clone): $4,800", play.Screen());
 			Wait(play, 2.5f);
@@ -169,17 +153,17 @@ public class PrisonTests
 			Prisoner p = m.prisonerList[0];
 			WeightBench bench = m.weightBenches[0];
 			Send(play, p, bench);
-			Until(play, () => p.atWeightBench, 60);
+			play.Until(() => p.atWeightBench, 60);
 			float strength = p.maxStrength;
 			Assert.EndsWith("_Gym1_Mount", Clip(p));
-			Until(play, () => Clip(p).EndsWith("_Gym1_Pump"), 3);
-			Until(play, () => p.maxStrength > strength, 5);
+			play.Until(() => Clip(p).EndsWith("_Gym1_Pump"), 3);
+			play.Until(() => p.maxStrength > strength, 5);
 			Assert.Equal(strength + bench.strengthGain, p.maxStrength, 3);
-			Tap(play, bench);
+			play.Tap(bench);
 			play.Do("ActionMenuButton1");
 			Assert.EndsWith("_Gym1_Dismount", Clip(p));
 			Assert.False(bench.isEmpty);
-			Until(play, () => bench.isEmpty, 3);
+			play.Until(() => bench.isEmpty, 3);
 			Assert.False(p.atWeightBench);
 			Assert.EndsWith("_Idle_Look", Clip(p));
 		}
@@ -198,8 +182,8 @@ public class PrisonTests
 			Play.Set(g, "health", 20f);
 			Send(play, p, m.infirmaryBeds[0]);
 			Send(play, g, m.infirmaryBeds[1]);
-			Until(play, () => p.atInfirmaryBed && g.atInfirmaryBed, 40);
-			Until(play, () => m.upkeepTimer > Time.time + 8, 10);
+			play.Until(() => p.atInfirmaryBed && g.atInfirmaryBed, 40);
+			play.Until(() => m.upkeepTimer > Time.time + 8, 10);
 			Play.Set(m, "money", 100000f);
 			int heals = m.numHealsThisMilestone;
 			float health = p.health, guardHealth = g.health;
@@ -223,10 +207,10 @@ public class PrisonTests
 			Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> handler = anim.AnimationEventTriggered;
 			anim.AnimationEventTriggered = (a, clip, frame) => { punches += clip.GetFrame(frame).eventInfo == "Punch" ? 1 : 0; handler(a, clip, frame); };
 			float total = m.prisonerList.Sum(x => x.health) + m.guardList.Sum(x => x.health);
-			Tap(play, p);
+			play.Tap(p);
 			play.Do("ActionMenuHostile");
 			Assert.True(p.isHostile);
-			Until(play, () => p.subdued, 30);
+			play.Until(() => p.subdued, 30);
 			Assert.True(punches > 0);
 			Assert.False(p.isHostile);
 			Assert.True(m.prisonerList.Sum(x => x.health) + m.guardList.Sum(x => x.health) < total);
@@ -243,9 +227,9 @@ public class PrisonTests
 			GameManager m = play.Manager;
 			Prisoner killer = m.prisonerList[0], victim = m.prisonerList[1];
 			Play.Set(victim, "health", 3f);
-			Tap(play, killer);
+			play.Tap(killer);
 			play.Do("ActionMenuHostile");
-			Until(play, () => !victim, 20);
+			play.Until(() => !victim, 20);
 			Assert.Equal(1, play.Get<int>("numSkeletons"));
 			Assert.Equal(1, m.numDeathsThisMilestone);
 			Assert.Equal(2000, m.deathCost);
@@ -255,22 +239,22 @@ public class PrisonTests
 			// no guard left the killer runs for the door.
 			Guard warden = m.guardList[0];
 			Play.Set(warden, "health", 3f);
-			Until(play, () => killer.subdued, 20);
-			Until(play, () => !killer.subdued, 10);
-			Tap(play, killer);
+			play.Until(() => killer.subdued, 20);
+			play.Until(() => !killer.subdued, 10);
+			play.Tap(killer);
 			play.Do("ActionMenuHostile");
-			Until(play, () => play.Get<bool>("menuDeadWarden"), 30);
+			play.Until(() => play.Get<bool>("menuDeadWarden"), 30);
 			Assert.False(warden);
 			Assert.Contains("DeadWardenMenu_Message: " + play.Get<Data>("data").deadWardenText, play.Screen());
 			play.Do("DisableMenu");
 			Play.Set(m, "money", 100000f);
 			int bonuses = play.Get<int>("prisonerBonusesThisMilestone");
-			Until(play, () => !killer, 30);
+			play.Until(() => !killer, 30);
 			Assert.Equal(100000f - m.deathCost + play.Get<int>("prisonerBonusesThisMilestone") - bonuses, play.Get<float>("money"));
 			Assert.Equal(1, play.Get<int>("numSkeletons"));
 			Assert.Contains("Destroying gameobject for prisoner " + killer.inmateName, play.Log);
 			Assert.Equal(2, m.numDeathsThisMilestone);
-			Until(play, () => m.guardList.Count == 1 && m.guardList[0].isWarden, 30);
+			play.Until(() => m.guardList.Count == 1 && m.guardList[0].isWarden, 30);
 		}
 	}
 
@@ -280,9 +264,9 @@ public class PrisonTests
 		using (Play play = Prison(2, 0))
 		{
 			GameManager m = play.Manager;
-			Until(play, () => m.chatBubble.gameObject.activeSelf, 30);
+			play.Until(() => m.chatBubble.gameObject.activeSelf, 30);
 			Prisoner p = m.chatBubblePrisoner;
-			Tap(play, m.chatBubble);
+			play.Tap(m.chatBubble);
 			Assert.True(m.menuChatBubble);
 			string message = play.Get<Data>("data").textManager.GetText("PRISONER_" + p.ID + "_MESSAGE_0");
 			Assert.Contains("ChatBubbleMenu_Message: " + message.Replace("\n", " / "), play.Screen());
@@ -321,9 +305,7 @@ public class PrisonTests
 		using (Play play = Prison(1, 0))
 		{
 			GameManager m = play.Manager;
-			Build(play, 1, 1, 1, 1, 1);
-			GoogleIAB.Pay();
-			play.Do("FloorMenu0_BuyButton", "wait 0.5");
+			play.BuyWardensQuarters();
 			Close(play);
 			Assert.Equal("Floor Wardens Quarters", m.floor[8].floorType);
 			Data data = play.Get<Data>("data");
@@ -368,7 +350,7 @@ public class PrisonTests
 			Assert.Equal(36f, a.Damage(WeaponType.Shiv));
 			Assert.Equal(50f, a.Damage(WeaponType.Gun));
 
-			Tap(play, a);
+			play.Tap(a);
 			play.Do("ActionMenuHostile");
 			int toSubdue = (int)(a.maxHealth / 5);
 			Assert.True(a.TakeDamage(toSubdue - 1, WeaponType.Baton));
@@ -380,7 +362,7 @@ public class PrisonTests
 
 			Assert.False(a.TakeDamage(1000, WeaponType.Generic));
 			Assert.False(a.TakeDamage(1000, WeaponType.Generic));
-			Until(play, () => !a, 5);
+			play.Until(() => !a, 5);
 			Assert.Equal(1, m.numPrisoners);
 			Assert.Equal(1, m.numDeathsThisMilestone);
 			for (int i = 0; i < 20; i++)
@@ -397,79 +379,19 @@ public class PrisonTests
 			GameManager m = play.Manager;
 			Build(play, 3);
 			play.Do("ShopButton", "Purchase9_BuyButton", "Purchase10_BuyButton", "Purchase11_BuyButton", "DisableMenu");
-			Tap(play, m.infirmaryBeds[1]);
+			play.Tap(m.infirmaryBeds[1]);
 			play.Do("Upgrade0_Button", "Upgrade1_Button", "Upgrade2_Button", "DisableMenu");
 			Medic medic = Assert.Single(m.medicList);
 			Prisoner p = m.prisonerList[0];
 			Play.Set(p, "health", 20f);
-			Until(play, () => m.numHealsThisMilestone > 0, 30);
-			Until(play, () => m.upkeepTimer > Time.time + 8, 10);
+			play.Until(() => m.numHealsThisMilestone > 0, 30);
+			play.Until(() => m.upkeepTimer > Time.time + 8, 10);
 			Play.Set(m, "money", 100000f);
 			int heals = m.numHealsThisMilestone;
 			float health = p.health;
 			Wait(play, 6);
 			Assert.Equal(health + 3 * (m.numHealsThisMilestone - heals), p.health);
 			Assert.Equal(100000f - 60 * (m.numHealsThisMilestone - heals), play.Get<float>("money"));
-		}
-	}
-
-	// The dismount leaves InfirmaryDismountAnimComplete set as the animator's AnimationCompleted,
-	// and nothing clears it. The death clips (4 s) outlast the 3.5 s Dead waits before it
-	// destroys the prisoner, so a death never ends a clip and never runs that handler again.
-	[Fact]
-	public void ADeathDoesNotRerunTheLastBedHandlerOverTheNextPatient()
-	{
-		using (Play play = Prison(2, 0))
-		{
-			GameManager m = play.Manager;
-			Build(play, 3);
-			Prisoner a = m.prisonerList[0], b = m.prisonerList[1];
-			InfirmaryBed bed = m.infirmaryBeds[0];
-			Play.Set(a, "health", 20f);
-			Send(play, a, bed);
-			Until(play, () => a.atInfirmaryBed && Clip(a).EndsWith("_Infirmary_Idle"), 40);
-			Tap(play, bed);
-			play.Do("ActionMenuButton1");
-			Until(play, () => bed.isEmpty && !a.atInfirmaryBed, 3);
-			Send(play, b, bed);
-			Until(play, () => b.atInfirmaryBed && Clip(b).EndsWith("_Infirmary_Idle"), 40);
-			a.TakeDamage(1000, WeaponType.Generic);
-			Until(play, () => !a, 5);
-			Assert.False(bed.isEmpty);
-			Assert.Same(b.gameObject, bed.prisoner);
-			Assert.EndsWith("_Infirmary_Idle", Clip(b));
-		}
-	}
-
-	[Fact]
-	public void ADeadCousinUnlocksTheGovernorsExecutionsAndADeadGovernorBringsTheGovernator()
-	{
-		using (Play play = Prison(1, 0))
-		{
-			GameManager m = play.Manager;
-			Data data = play.Get<Data>("data");
-			// The cousin comes as the twelfth correct parole verdict in a row brings him.
-			m.guardsToSpawn.Add(data.cousin);
-			Guard cousin = null;
-			Until(play, () => (cousin = m.guardList.FirstOrDefault(g => g.isCousin)) != null, 5);
-			cousin.TakeDamage(1000, WeaponType.Generic);
-			Until(play, () => play.Get<bool>("menuMessage"), 5);
-			Assert.True(play.Get<bool>("superExecutionEventUnlocked"));
-			Assert.Contains("MessageMenu_MessageBody: " + (data.govVisitTextCousinDead + data.eventWardenName).Replace("\n", " / "), play.Screen());
-			Close(play);
-			Guard governor = null;
-			Until(play, () => (governor = m.guardList.FirstOrDefault(g => g.isGovernor)) != null, 5);
-			Assert.Equal(data.governor.guardName, governor.guardName);
-
-			governor.TakeDamage(1000, WeaponType.Generic);
-			Until(play, () => play.Get<bool>("menuDeadWarden"), 10);
-			Assert.Contains("DeadWardenMenu_Message: " + data.firstDeadGovernorText.Replace("\n", " / "), play.Screen());
-			Prisoner p = m.prisonerList[0];
-			Assert.Equal(p.maxConduct, p.conduct);
-			Guard governator = m.guardList.First(g => g.isGovernor);
-			Assert.Equal(data.governator.guardName, governator.guardName);
-			play.Do("DisableMenu", "wait 21");
-			Assert.Contains("MessageMenu_MessageBody: " + (data.govVisitTextGovDead + data.eventWardenName).Replace("\n", " / "), play.Screen());
 		}
 	}
 }

@@ -1,18 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class SaveTests
 {
-	// The screen point of the first tappable object with this tag and name, as `screen` shows it.
-	static string At(Play play, string tagged)
-	{
-		string line = play.Screen().Split('\n').First(l => l.StartsWith(tagged + " at "));
-		return line.Substring(tagged.Length + 4).Trim();
-	}
-
 	static bool SaveExists(Play play) { return File.Exists(Path.Combine(play.Folder, "PlayerPrefs.txt")); }
 
 	// Tutorial skipped, a cells floor and an infirmary built, and one inmate hired, led to Cell-1
@@ -21,9 +15,14 @@ public class SaveTests
 	{
 		play.Do("wait 3", "DisableTutorial", "ConfirmButton", "wait 3", "DebugAddBigMoney", "FloorMenu1_BuyButton", "FloorMenu3_BuyButton",
 			"PeopleButton", "GetPrisoner", "PeopleButton", "wait 8");
-		play.Do("tap " + At(play, "[Prisoner] Prisoner(Clone)"), "tap " + At(play, "[Cell] Cell-1"), "wait 6");
-		play.Do("tap " + At(play, "[Cell] Cell-1"), "tap " + At(play, "[WorkBench] WorkBench-A"), "wait 20");
-		Prisoner inmate = Assert.Single(play.Manager.prisonerList);
+		GameManager manager = play.Manager;
+		Prisoner inmate = Assert.Single(manager.prisonerList);
+		play.Tap(inmate);
+		play.Tap(manager.cells[0]);
+		play.Do("wait 6");
+		play.Tap(manager.cells[0]);
+		play.Tap(manager.workBenches[0]);
+		play.Do("wait 20");
 		Assert.True(inmate.haveRoutine && inmate.usingRoutine && inmate.atWorkBench, "the inmate works his routine");
 		return inmate;
 	}
@@ -94,10 +93,10 @@ public class SaveTests
 	{
 		using (Play play = new Play())
 		{
-			InmateOnRoutine(play);
+			MoneyBag[] bags = InmateOnRoutine(play).workBenchScript.moneyBagScriptPool;
 			AudioSource music = (AudioSource)GameObject.Find("Music").GetComponent(typeof(AudioSource));
 			music.time = 42;
-			string bag = null;
+			MoneyBag bag = null;
 			// Each inmate at work gets 0 to 3 bags after 6 hours away; each pause saves again, which
 			// allows the next resume its own bags.
 			for (int tries = 0; tries < 8 && bag == null; tries++)
@@ -111,11 +110,12 @@ public class SaveTests
 				Assert.Contains("At least 6 hours have passed...", play.Log);
 				Assert.True(music.isPlaying);
 				Assert.Equal(42, music.time);
-				bag = play.Screen().Split('\n').Where(l => l.StartsWith("[MoneyBag] ")).Select(l => l.Substring(l.IndexOf(" at ") + 4).Trim()).FirstOrDefault();
+				bag = bags.FirstOrDefault(b => b.spawned);
 			}
 			Assert.NotNull(bag);
 			float money = play.Get<float>("money");
-			play.Do("tap " + bag, "wait 1");
+			play.Tap(bag);
+			play.Do("wait 1");
 			Assert.True(play.Get<float>("money") > money, "the tapped bag pays");
 		}
 	}
@@ -123,26 +123,28 @@ public class SaveTests
 	[Fact]
 	public void OfflineTimeTiersGiveUpToOneTwoOrThreeBagsAndOnlyOnceASession()
 	{
-		// The game counts any change of year as the top tier: the tiers are only told apart within a year.
-		if (DateTime.Now.AddHours(-8).Year != DateTime.Now.Year)
-			return;
 		using (Play play = new Play())
 		{
-			InmateOnRoutine(play);
-			MoneyBag[] bags = play.Manager.workBenches[0].moneyBagScriptPool;
-			var tiers = new[] { Tuple.Create(10, "Less than 15 minutes have passed...", 0), Tuple.Create(30, "At least 15 minutes have passed...", 1),
-				Tuple.Create(180, "At least 1 hours have passed...", 2), Tuple.Create(480, "At least 6 hours have passed...", 3) };
-			foreach (var tier in tiers)
+			MoneyBag[] bags = InmateOnRoutine(play).workBenchScript.moneyBagScriptPool;
+			int[] minutes = { 10, 30, 180, 480 };
+			string[] tiers = { "Less than 15 minutes", "At least 15 minutes", "At least 1 hours", "At least 6 hours" };
+			for (int tier = 0; tier < 4; tier++)
 			{
 				foreach (MoneyBag b in bags)
 					b.spawned = false;
 				play.Do("pause");
-				PreviewLabs.PlayerPrefs.SetString("SaveDateTime", DateTime.Now.AddMinutes(-tier.Item1).ToString());
+				DateTime saved = DateTime.Now.AddMinutes(-minutes[tier]);
+				PreviewLabs.PlayerPrefs.SetString("SaveDateTime", saved.ToString());
 				int logged = play.Log.Length;
 				play.Do("resume", "wait 4");
 				string log = play.Log.Substring(logged);
-				Assert.Contains(tier.Item2, log);
-				Assert.InRange(bags.Count(b => b.spawned), 0, tier.Item3);
+				// The minutes as the game counts them, to within the minute that may turn meanwhile; any
+				// change of year counts as 100000, the top tier.
+				int counted = int.Parse(Regex.Match(log, @"(\d+) minutes since last session\.").Groups[1].Value);
+				bool newYear = saved.Year < DateTime.Now.Year;
+				Assert.InRange(counted, newYear ? 100000 : minutes[tier] - 1, newYear ? 100000 : minutes[tier] + 1);
+				Assert.Contains(tiers[newYear ? 3 : tier] + " have passed...", log);
+				Assert.InRange(bags.Count(b => b.spawned), 0, newYear ? 3 : tier);
 			}
 			// A second resume without a save in between gives nothing more.
 			int before = play.Log.Length;

@@ -8,16 +8,6 @@ public class ShopTests
 
 	static int Bux(Play play) { return play.Get<int>("bux"); }
 
-	// A tap on the object's collider near its top, above the people standing in front of a cell
-	// (`screen` shows the collider's centre).
-	static void Tap(Play play, Component target)
-	{
-		BoxCollider box = (BoxCollider)target.GetComponent(typeof(BoxCollider));
-		Transform t = target.transform;
-		Vector3 point = Camera.main.WorldToScreenPoint(t.position + new Vector3(box.center.x * t.localScale.x, (box.center.y + box.size.y * 0.4f) * t.localScale.y, 0));
-		play.Do("tap " + Mathf.Round(point.x) + " " + Mathf.Round(point.y));
-	}
-
 	// Opens the shop, presses each buy button in turn, and closes it again.
 	static void Buy(Play play, params int[] items)
 	{
@@ -37,11 +27,11 @@ public class ShopTests
 		}
 	}
 
-	// Selects the object by tap, opens the upgrade menu, presses the buttons, closes the menu and
-	// clears the selection.
+	// Selects the object by tap (a station above the people in front of it), opens the upgrade
+	// menu, presses the buttons, closes the menu and clears the selection.
 	static void Upgrade(Play play, Component target, params string[] buttons)
 	{
-		Tap(play, target);
+		play.Tap(target, target is Prisoner || target is Guard ? 0 : 40);
 		Assert.Same(target.gameObject, play.Manager.activeSelection);
 		play.Do("ActionMenuUpgradeButton", "wait 1");
 		play.Do(buttons);
@@ -58,11 +48,10 @@ public class ShopTests
 		GameManager manager = play.Manager;
 		foreach (Prisoner prisoner in manager.prisonerList.ToArray())
 		{
-			Tap(play, prisoner);
-			Tap(play, cell);
+			play.Tap(prisoner);
+			play.Tap(cell, 40);
 		}
-		for (int i = 0; i < 30 && cell.prisoners.Count < count; i++)
-			play.Do("wait 1");
+		play.Until(() => cell.prisoners.Count == count, 30);
 		return manager.prisonerList.ToArray();
 	}
 
@@ -147,7 +136,7 @@ public class ShopTests
 			GameManager manager = play.Manager;
 			Cell cell = manager.cells[0];
 			int guards = manager.floor[1].numGuards;
-			Tap(play, cell);
+			play.Tap(cell, 40);
 			Assert.Same(cell.gameObject, manager.activeSelection);
 			play.Do("ActionMenuUpgradeButton", "wait 1");
 			Assert.Contains("Upgrade1_ButtonLabel: Add", play.Screen());

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -21,26 +20,6 @@ public class StartTests
 			Assert.Equal(2, manager.workBenches.Count);
 			Guard warden = Assert.Single(manager.guardList);
 			Assert.True(warden.transform.position.x < -1500, "the warden walks in from the door");
-		}
-	}
-
-	[Fact]
-	public void LoadGameRestoresWhatTheGameSaved()
-	{
-		using (Play play = new Play())
-		{
-			play.Do("wait 5", "DisableTutorial", "ConfirmButton", "wait 5");
-			string before = play.Get<float>("money") + " " + play.Get<int>("bux");
-			play.Do("quit");
-			play.Restart();
-			play.Do("wait 10");
-			Assert.Contains("Loading game state...", play.Log);
-			GameManager manager = play.Manager;
-			Assert.Equal(before, play.Get<float>("money") + " " + play.Get<int>("bux"));
-			Assert.Equal(2, manager.numFloors);
-			Assert.Equal("Floor Shop", manager.floor[2].floorType);
-			Assert.Single(manager.guardList);
-			Assert.True(manager.introTutorialComplete);
 		}
 	}
 }

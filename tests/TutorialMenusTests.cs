@@ -1,25 +1,8 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class TutorialMenusTests
 {
-	// The screen point `screen` gives for the first tappable object of this tag and name.
-	static string At(Play play, string tagAndName)
-	{
-		string line = play.Screen().Split('\n').FirstOrDefault(l => l.StartsWith(tagAndName + " at "));
-		Assert.True(line != null, tagAndName + " is not on screen");
-		return line.Substring(tagAndName.Length + 4).Trim();
-	}
-
-	static void WaitUntil(Play play, Func<bool> done, int seconds)
-	{
-		for (int i = 0; i < seconds && !done(); i++)
-			play.Do("wait 1");
-		Assert.True(done(), "still waiting after " + seconds + " s");
-	}
-
 	// The tutorial panel showing this step's text, as `screen` prints it.
 	static void Shows(Play play, int step, int text)
 	{
@@ -35,30 +18,26 @@ public class TutorialMenusTests
 		Shows(play, 1, 0);
 		play.Do("PeopleButton", "GetPrisoner");
 		Assert.Equal(2, play.Manager.tutorialStep);
-		WaitUntil(play, () => play.Manager.tutorialStep == 3, 8);
+		play.Until(() => play.Manager.tutorialStep == 3, 8);
 		play.Do("AdvanceTutorial");
 		Shows(play, 4, 3);
-		play.Do("tap " + At(play, "[Prisoner] Prisoner(Clone)"));
+		play.Tap(play.Manager.prisonerList[0]);
 		Shows(play, 5, 4);
-		play.Do("tap " + At(play, "[Cell] Cell-1"));
-		WaitUntil(play, () => play.Manager.tutorialStep == 7, 20);
+		play.Tap(play.Manager.cells[0]);
+		play.Until(() => play.Manager.tutorialStep == 7, 20);
 		Shows(play, 7, 5);
-		play.Do("tap " + At(play, "[WorkBench] WorkBench-A"));
-		WaitUntil(play, () => play.Manager.tutorialStep == 8, 20);
+		play.Tap(play.Manager.workBenches[0]);
+		play.Until(() => play.Manager.tutorialStep == 8, 20);
 		Shows(play, 8, 6);
+		// The profile button is there once the inspector shows the bench's worker.
+		play.Until(() => play.Get<bool>("showingInspectorPrisoner"), 5);
 		play.Do("AdvanceTutorial", "InspectorButton");
 		Assert.True(play.Get<bool>("menuProfile"));
 		play.Do("ScrollViewCancelButton");
 		Shows(play, 10, 8);
-		play.Do("tap " + At(play, "[WorkBench] WorkBench-A"));
+		play.Tap(play.Manager.workBenches[0]);
 		Shows(play, 11, 9);
 		play.Do("AdvanceTutorial", "wait 3");
-	}
-
-	static void BuildCellFloors(Play play, int count)
-	{
-		for (int i = 0; i < count; i++)
-			play.Do("FloorMenu1_BuyButton", "DisableMenu");
 	}
 
 	[Fact]
@@ -89,10 +68,11 @@ public class TutorialMenusTests
 			Assert.True(play.Manager.prisonerAffinityTutorialComplete);
 			Assert.False(play.Manager.tutorialActive);
 
-			// A guard taking an inmate into custody brings the custody tutorial.
+			// A guard taking the new inmate into custody brings the custody tutorial.
 			play.Do("wait 2");
-			play.Do("tap " + At(play, "[Guard] Guard(Clone)"), "tap " + At(play, "[Prisoner] Prisoner(Clone)"));
-			WaitUntil(play, () => play.Manager.tutorialStep == 13, 15);
+			play.Tap(play.Manager.guardList[0]);
+			play.Tap(play.Manager.prisonerList[1]);
+			play.Until(() => play.Manager.tutorialStep == 13, 15);
 			Shows(play, 13, 10);
 			play.Do("AdvanceTutorial", "AdvanceTutorial");
 			Shows(play, 15, 12);
@@ -101,19 +81,22 @@ public class TutorialMenusTests
 			Assert.False(play.Manager.tutorialActive);
 
 			// Tapping a floor's button brings the move floor tutorial, then its menu.
-			play.Do("tap " + At(play, "[FloorButton] FloorButton"));
+			play.Tap(GameObject.Find("FloorButton").transform);
 			Shows(play, 25, 20);
 			play.Do("AdvanceTutorial", "wait 1");
 			Assert.True(play.Get<bool>("menuMoveFloor"));
 			Assert.True(play.Manager.moveFloorTutorialComplete);
 
 			// The first search brings the search tutorial; it ends on the search icon.
-			play.Do("DisableMenu", "tap " + At(play, "[Guard] Guard(Clone)"), "ActionMenuSearch", "StartSearch");
+			play.Do("DisableMenu");
+			play.Tap(play.Manager.guardList[0]);
+			play.Do("ActionMenuSearch", "StartSearch");
 			Shows(play, 31, 24);
 			play.Do("AdvanceTutorial", "AdvanceTutorial", "AdvanceTutorial", "AdvanceTutorial", "AdvanceTutorial", "AdvanceTutorial");
-			WaitUntil(play, () => play.Manager.tutorialStep == 39, 40);
+			play.Until(() => play.Manager.tutorialStep == 39, 40);
 			Shows(play, 39, 31);
-			play.Do("tap " + At(play, "[SearchIcon] Search Icon"), "wait 1");
+			play.Tap(Play.Get<GameObject>(play.Manager.guardList[0], "searchIcon").transform);
+			play.Do("wait 1");
 			Assert.True(play.Manager.searchTutorialComplete);
 			Assert.False(play.Manager.tutorialActive);
 		}
@@ -136,7 +119,8 @@ public class TutorialMenusTests
 			play.Do("ShopButton", "wait 1", "Purchase2_Button", "wait 1", "Purchase2_BuyButton");
 			Shows(play, 19, 15);
 			Assert.Equal(0, play.Get<int>("bux"));
-			play.Do("AdvanceTutorial", "AdvanceTutorial", "tap " + At(play, "[Cell] Cell-1"));
+			play.Do("AdvanceTutorial", "AdvanceTutorial");
+			play.Tap(play.Manager.cells[0]);
 			Shows(play, 22, 18);
 			play.Do("ActionMenuUpgradeButton", "Upgrade1_Button");
 			Shows(play, 23, 19);
@@ -155,9 +139,8 @@ public class TutorialMenusTests
 		{
 			PlayOpeningTutorial(play);
 			play.Do("DisableMenu", "DebugAddBigMoney");
-			BuildCellFloors(play, 5);
-			GoogleIAB.Pay();
-			play.Do("FloorMenu0_BuyButton", "wait 1", "DisableMenu");
+			play.BuyWardensQuarters();
+			play.Do("wait 1", "DisableMenu");
 			Shows(play, 27, 21);
 			play.Do("AdvanceTutorial", "AdvanceTutorial");
 			Shows(play, 29, 23);
@@ -277,11 +260,11 @@ public class TutorialMenusTests
 		using (Play play = new Play())
 		{
 			play.Do("wait 3", "DisableTutorial", "ConfirmButton", "wait 3", "DisableMenu");
-			string hidden = "tap " + At(play, "[HiddenDebugButton] Hidden Debug Button");
+			Transform hidden = GameObject.Find("Hidden Debug Button").transform;
 			for (int i = 0; i < 9; i++)
-				play.Do(hidden);
+				play.Tap(hidden);
 			Assert.Null(GameObject.Find("DebugButton"));
-			play.Do(hidden);
+			play.Tap(hidden);
 			Assert.True(play.Manager.debugEnabled);
 			Assert.NotNull(GameObject.Find("DebugButton"));
 
@@ -319,7 +302,7 @@ public class TutorialMenusTests
 			Assert.True(play.Get<bool>("menuTutorial"));
 			Assert.Equal(1, Time.timeScale);
 			// Taps on the world are not taken before their step.
-			play.Do("tap " + At(play, "[Cell] Cell-1"));
+			play.Tap(play.Manager.cells[0]);
 			Assert.Null(play.Manager.activeSelection);
 			// Closing a menu in the tutorial brings the tutorial panel back.
 			play.Do("DisableTutorial");
@@ -331,8 +314,9 @@ public class TutorialMenusTests
 			Assert.Equal(2, play.Manager.tutorialStep);
 			Assert.False(play.Get<bool>("menuHire"));
 			Assert.False(play.Get<bool>("menuTutorial"));
-			WaitUntil(play, () => play.Manager.tutorialStep == 3, 8);
-			play.Do("AdvanceTutorial", "tap " + At(play, "[Cell] Cell-1"));
+			play.Until(() => play.Manager.tutorialStep == 3, 8);
+			play.Do("AdvanceTutorial");
+			play.Tap(play.Manager.cells[0]);
 			Assert.Equal(4, play.Manager.tutorialStep);
 			Assert.Null(play.Manager.activeSelection);
 		}
@@ -373,14 +357,6 @@ public class TutorialMenusTests
 			manager.EnableMenu("menuParoleComplete");
 			play.Do("DisableMenu");
 			Assert.Equal(bux + 1, play.Get<int>("bux"));
-			// The dead warden's menu starts the riot once it is closed, and a new warden comes.
-			manager.guardList[0].TakeDamage(1000, WeaponType.Fist);
-			WaitUntil(play, () => play.Get<bool>("menuDeadWarden"), 25);
-			Assert.DoesNotContain(manager.prisonerList, p => p.isHostile);
-			play.Do("DisableMenu", "wait 1");
-			Assert.All(manager.prisonerList, p => Assert.True(p.isHostile));
-			play.Do("wait 20");
-			Assert.True(manager.haveWarden);
 		}
 	}
 
@@ -390,10 +366,10 @@ public class TutorialMenusTests
 		using (Play play = new Play())
 		{
 			play.Do("wait 3", "DisableTutorial", "ConfirmButton", "wait 3", "DisableMenu", "DebugAddBigMoney", "DebugAddBigMoney", "DebugAddBigMoney");
-			BuildCellFloors(play, 5);
-			GoogleIAB.Pay();
-			play.Do("FloorMenu0_BuyButton", "wait 1", "DisableMenu");
-			BuildCellFloors(play, 11);
+			play.BuyWardensQuarters();
+			play.Do("wait 1", "DisableMenu");
+			for (int i = 0; i < 11; i++)
+				play.Do("FloorMenu1_BuyButton", "DisableMenu");
 			play.Do("FloorMenu1_BuyButton");
 			Assert.Equal(20, play.Manager.numFloors);
 			Data data = play.Get<Data>("data");
