@@ -16,7 +16,7 @@ namespace Boo.Lang
 	// _state 0 is the first step; MoveNext goes on from the state the last Yield set.
 	public abstract class GenericGeneratorEnumerator<T> : IEnumerator<T>
 	{
-		protected T _current;
+		T _current;
 		protected int _state;
 
 		public T Current { get { return _current; } }
@@ -85,7 +85,7 @@ namespace UnityScript.Lang
 		public int length
 		{
 			get { return Count; }
-			set
+			internal set
 			{
 				while (InnerList.Count > value)
 					InnerList.RemoveAt(InnerList.Count - 1);

@@ -33,7 +33,7 @@ namespace UnityEngine
 
 	public static class Engine
 	{
-		public const float FrameStep = 1f / 60f;
+		const float FrameStep = 1f / 60f;
 
 		// The host's scene set-up: LoadScene runs it, and so does Application.LoadLevel.
 		public static Action SceneSetup;
@@ -319,7 +319,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static MethodInfo FindMethod(Type type, string name, object[] args)
+		static MethodInfo FindMethod(Type type, string name, object[] args)
 		{
 			foreach (MethodInfo info in Methods(type, name))
 			{

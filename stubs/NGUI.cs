@@ -62,7 +62,7 @@ public class UIDraggablePanel : MonoBehaviour
 
 public class UIScrollBar : MonoBehaviour
 {
-	public float scrollValue { get; set; }
+	public float scrollValue { get; }
 }
 
 public class UISlider : MonoBehaviour

@@ -5,13 +5,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
-		public TouchPhase phase { get; set; }
-		public Vector2 position { get; set; }
+		public int fingerId { get; internal set; }
+		public TouchPhase phase { get; internal set; }
+		public Vector2 position { get; internal set; }
 	}
 
 	public static class Input
@@ -22,14 +22,8 @@ namespace UnityEngine
 	// Looks down the z axis; the view is orthographicSize high on each side of the centre.
 	public class Camera : Behaviour
 	{
-		float customAspect;
-
 		public float orthographicSize { get; set; } = 5;
-		public float aspect
-		{
-			get { return customAspect > 0 ? customAspect : (float)Screen.width / Screen.height; }
-			set { customAspect = value; }
-		}
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		public static Camera main
 		{
@@ -58,21 +52,20 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), new Vector3(0, 0, 1));
+			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)));
 		}
 	}
 
 	public struct Ray
 	{
-		public Vector3 origin;
-		public Vector3 direction;
+		internal Vector3 origin;
 
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+		internal Ray(Vector3 origin) { this.origin = origin; }
 	}
 
 	public struct RaycastHit
 	{
-		public float distance { get; set; }
+		public float distance { get; internal set; }
 		public Transform transform { get; internal set; }
 	}
 

@@ -11,9 +11,6 @@ namespace UnityEngine
 		public float y;
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-
-
-		public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ")"; }
 	}
 
 	public struct Vector3
@@ -52,19 +49,13 @@ namespace UnityEngine
 
 		public override bool Equals(object other) { return other is Vector3 && x.Equals(((Vector3)other).x) && y.Equals(((Vector3)other).y) && z.Equals(((Vector3)other).z); }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
-		public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")"; }
 	}
 
 	public struct Quaternion
 	{
-		public float x;
-		public float y;
 		public float z;
-		public float w;
 
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+		public static Quaternion identity { get { return new Quaternion(); } }
 	}
 
 	public struct Color
@@ -72,9 +63,8 @@ namespace UnityEngine
 		public float r;
 		public float g;
 		public float b;
-		public float a;
 
-		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; }
 
 		public static Color green { get { return new Color(0, 1, 0, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
@@ -97,7 +87,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		public const int Seed = 12345;
+		const int Seed = 12345;
 		static System.Random generator = new System.Random(Seed);
 
 		internal static void Reset() { generator = new System.Random(Seed); }

@@ -12,7 +12,7 @@ namespace UnityEngine
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
+	internal sealed class RequireComponent : Attribute
 	{
 		public Type type;
 		public RequireComponent(Type type) { this.type = type; }
@@ -23,7 +23,7 @@ namespace UnityEngine
 		string objectName;
 		internal bool destroyed;
 
-		public virtual string name { get { return objectName; } set { objectName = value; } }
+		public virtual string name { get { return objectName; } internal set { objectName = value; } }
 
 		internal static bool IsAlive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 
@@ -86,7 +86,7 @@ namespace UnityEngine
 		public override string name
 		{
 			get { return base.name; }
-			set
+			internal set
 			{
 				string old = base.name;
 				base.name = value;
@@ -132,7 +132,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
+		internal Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -157,8 +157,8 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-		public override string name { get { return owner.name; } set { owner.name = value; } }
+		public string tag { get { return owner.tag; } }
+		public override string name { get { return owner.name; } internal set { owner.name = value; } }
 		public AudioSource audio { get { return (AudioSource)owner.GetComponent(typeof(AudioSource)); } }
 		public Renderer renderer { get { return owner.renderer; } }
 
@@ -237,7 +237,7 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get { return local; } set { local = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
-		public Quaternion rotation { get { return turn; } set { turn = value; } }
+		public Quaternion rotation { get { return turn; } internal set { turn = value; } }
 
 		// A copy's child takes its place without moving: its local values are copied after.
 		internal void Adopt(Transform parent)

@@ -14,7 +14,7 @@ public class tk2dBaseSprite : MonoBehaviour
 
 	public Color color { get; set; } = Color.white;
 	public Vector3 scale { get; set; } = Vector3.one;
-	public int spriteId { get; set; }
+	public int spriteId { get; internal set; }
 
 	// Flipping mirrors the sprite's x scale.
 	public bool FlipX
@@ -39,30 +39,30 @@ public class tk2dSprite : tk2dBaseSprite { }
 public class tk2dSpriteAnimationFrame
 {
 	public string eventInfo = "";
-	public bool triggerEvent;
+	internal bool triggerEvent;
 }
 
 public class tk2dSpriteAnimationClip
 {
-	public enum WrapMode { Loop, Once }
+	internal enum WrapMode { Loop, Once }
 
 	public string name;
-	public float fps = 30;
-	public WrapMode wrapMode;
-	public tk2dSpriteAnimationFrame[] frames = new tk2dSpriteAnimationFrame[0];
+	internal float fps = 30;
+	internal WrapMode wrapMode;
+	internal tk2dSpriteAnimationFrame[] frames = new tk2dSpriteAnimationFrame[0];
 
 	public tk2dSpriteAnimationFrame GetFrame(int frame) { return frames[frame]; }
 }
 
 // A library of clips, an asset of its own that animators refer to.
-public class tk2dSpriteAnimation : UnityEngine.Object
+internal class tk2dSpriteAnimation : UnityEngine.Object
 {
 	public tk2dSpriteAnimationClip[] clips = new tk2dSpriteAnimationClip[0];
 }
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-	public tk2dSpriteAnimation library;
+	internal tk2dSpriteAnimation library;
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> AnimationEventTriggered;
 
@@ -112,7 +112,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		playing = true;
 	}
 
-	public virtual void Update()
+	void Update()
 	{
 		if (!playing)
 			return;
