@@ -1057,7 +1057,7 @@ public partial class GameManager : MonoBehaviour {
 				AddFloor( "Floor Shop" );
 				
 				UpdateMoney(82032038);	// starting cash
-				UpdateBux(82032038);	// starting bux
+				UpdateBux(0);	// starting bux: the first star earned opens the gold star tutorial
 				
 				// Only new games get the starting upgrades; a loaded game keeps its saved ones.
 				CreateInitialUpgrades();

@@ -173,6 +173,7 @@ public class ShopTests
 			// energy drinks); cameras unlock when a fourth inspector is killed: that flag is set.
 			FloorTests.TwentyFloors(play);
 			Play.Set(manager, "securityCamerasUnlocked", true);
+			play.Do("DebugAddGoldStars", "DebugAddGoldStars", "DebugAddGoldStars", "DebugAddGoldStars");
 			Buy(play, 0, 5, 6, 7, 8, 9, 10, 11, 12, 12, 12, 13, 14);
 			ItemClass[] upgrades = Upgrades(play);
 			Assert.All(new[] { 0, 5, 6, 7, 8, 9, 10, 11, 14 }, i => Assert.Equal(1, upgrades[i].numUpgrades));

@@ -11,7 +11,7 @@ public class StartTests
 			play.Do("wait 10");
 			string screen = play.Screen();
 			Assert.Contains("MoneyLabel: 82,032,040", screen);
-			Assert.Contains("BuxLabel: 82,032,038", screen);
+			Assert.Contains("BuxLabel: 0\n", screen.Replace("\r", ""));
 			Assert.Contains("Spawning Warden...", play.Log);
 			Assert.Contains("TutorialMenu_Message: " + play.Get<Data>("data").tutorialText[0].Replace("\n", " / "), screen);
 			GameManager manager = play.Manager;
