@@ -38,7 +38,7 @@ public partial class GameManager : MonoBehaviour
             else if (i == 2) menuVector.z = -10;
 
             menuObject[i].transform.localPosition = new Vector3(-350, menuOffsetForAdBanner, menuVector.z);
-            TweenPosition.Begin(menuObject[i], 0.08f, new Vector3(-350, menuOffsetForAdBanner, menuVector.z));
+            TweenPosition.Begin(menuObject[i], 0.08f, new Vector3(0, menuOffsetForAdBanner, menuVector.z));
         }
 
         float realTimer = Time.realtimeSinceStartup + 0.08f;
@@ -137,17 +137,20 @@ public partial class GameManager : MonoBehaviour
         }
         else if (menuEventComplete)
         {
+            // The flag is cleared before paying: the first star opens the gold star tutorial,
+            // whose menu closes this one again.
+            menuEventComplete = false;
             if (activeEventComplete)
             {
                 audio.PlayOneShot(cashSound);
                 UpdateBux(activeEvent.reward);
             }
 
-            menuEventComplete = false;
             NGUITools.SetActive(eventMenu, false);
         }
         else if (menuParoleComplete)
         {
+            menuParoleComplete = false;
             if (activeParoleComplete)
             {
                 audio.PlayOneShot(cashSound);
@@ -156,7 +159,6 @@ public partial class GameManager : MonoBehaviour
                 UpdateBux(1);
             }
 
-            menuParoleComplete = false;
             NGUITools.SetActive(eventMenu, false);
             foundCurrencyMessage = true;
         }

@@ -108,8 +108,17 @@ public class TutorialMenusTests
 		using (Play play = new Play())
 		{
 			PlayOpeningTutorial(play);
-			// A game that holds exactly one gold star opens with the gold star tutorial.
-			Play.Set(play.Manager, "bux", 1);
+			// The first gold star, here a passed event's, brings the gold star tutorial.
+			play.Do("DisableMenu");
+			EventClass passed = play.Get<EventClass>("activeEvent");
+			passed.reward = 1;
+			Play.Set(play.Manager, "activeEvent", passed);
+			Play.Set(play.Manager, "activeEventComplete", true);
+			play.Manager.EnableMenu("menuEventComplete");
+			play.Do("DisableMenu", "wait 1");
+			Shows(play, 17, 13);
+			Assert.Equal(1, play.Get<int>("bux"));
+			// A game saved holding that one star opens with the tutorial again.
 			play.Do("quit");
 			play.Restart();
 			play.Do("wait 5");
