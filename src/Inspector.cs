@@ -439,13 +439,12 @@ public class Inspector : MonoBehaviour {
             StartCoroutine(gameManager.CompleteEvent());
         }
         else if (state == State.Fleeing || floorIndex == floors.Count - 1) {
-            moveSpeed = maxMoveSpeed;
             targetPosition = new Vector3(-750, 90, -5);
             targetLocation.floor = 1;
             targetLocation.stairs = 0;
             GetWaypoint();
             
-            passedInspection = false;
+            passedInspection = state != State.Fleeing;
         }
         else {
             targetLocation.floor = floors[floorIndex];

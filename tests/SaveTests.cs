@@ -303,21 +303,24 @@ public class SaveTests
 			m.bloodPuddlePool[1].position = new Vector3(-1200, 465, -105);
 			m.bloodPuddleSprite[1].scale = new Vector3(-185, 1, 1);
 			Play.Set(m, "bloodPuddleIndex", 2);
-			// An inspector on her way to the first of two floors, hurt.
+			// An inspector hurt, on the last of her two floors: after a load she still passes.
 			m.inspector.BeginInspection();
 			m.inspector.floors.Clear();
 			m.inspector.floors.AddRange(new[] { 2, 3 });
+			m.inspector.floorIndex = 1;
+			m.inspector.currentLocation.floor = 3;
+			m.inspector.transform.position = new Vector3(-1900, 840, m.inspector.transform.position.z);
 			m.inspector.health = 20;
 			Play.Set(m, "numDeaths", 3);
 			m.achievementStatus[5] = AchievementStatus.Unlocked;
 			Play.Set(m, "metalDetectorUnlocked", true);
 			Func<GameManager, string> state = g => string.Join(" ", g.bloodPuddlePool.Take(2).Select(t => t.position.x + "," + t.position.y))
 				+ " " + string.Join(" ", g.bloodPuddleSprite.Take(2).Select(s => s.scale.x + ":" + s.FlipX)) + " " + Play.Get<int>(g, "bloodPuddleIndex")
-				+ " | " + g.inspector.state + " " + string.Join(",", g.inspector.floors) + " " + g.inspector.floorIndex + " " + g.inspector.health
+				+ " | " + g.inspector.state + " " + string.Join(",", g.inspector.floors) + " " + g.inspector.floorIndex + " " + g.inspector.health + " " + g.inspector.passedInspection
 				+ " | " + Play.Get<int>(g, "numDeaths") + " " + g.achievementStatus[5] + " " + Play.Get<bool>(g, "metalDetectorUnlocked");
 			play.Do("wait 1");
 			string before = state(m);
-			Assert.StartsWith("-1500,90 -1200,465 170:False -185:True 2 | Inspecting 2,3 0 20 | 3 Unlocked True", before);
+			Assert.StartsWith("-1500,90 -1200,465 170:False -185:True 2 | Inspecting 2,3 1 20 True | 3 Unlocked True", before);
 
 			m = Reload(play);
 			Assert.Equal(before, state(m));
