@@ -835,9 +835,10 @@ public partial class GameManager : MonoBehaviour {
 		public virtual void ViewGuardsBack(){
 
 			viewGuardIndex--;
-			// Wraps to the last guard; with an empty list this leaves -1, which
+			// Wraps to the last guard, and to 0 when the list is empty, which
 			// UpdateViewGuardsMenu shows as the message view.
 			if(viewGuardIndex < 0) viewGuardIndex = guardsForHire.Count - 1;
+			if(viewGuardIndex < 0) viewGuardIndex = 0;
 			
 			UpdateViewGuardsMenu(viewGuardIndex);
 		}

@@ -305,6 +305,9 @@ public class PeopleTests
 			GameManager manager = play.Manager;
 			play.Do("PeopleButton", "ViewGuards", "HireGuard", "HireGuard", "HireGuard");
 			Assert.Empty(manager.guardsForHire);
+			// Back on the emptied list shows the no-guards message.
+			play.Do("ViewGuardsBack");
+			Assert.False(play.Get<GameObject>("viewGuardContent").activeSelf);
 			play.Do("ScrollViewCancelButton", "wait 7", "DebugRefreshHires", "wait 1");
 			// Two floors allow five guards; four are on the payroll.
 			Assert.Equal(4, manager.guardList.Count);
