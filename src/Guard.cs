@@ -1476,6 +1476,7 @@ public class Guard : MonoBehaviour
         tk2dSpriteAnimator thisSprite,
         tk2dSpriteAnimationClip thisClip
     ) {
+        anim.AnimationCompleted = null;
         infirmaryBedScript.isEmpty = true;
         atInfirmaryBed = false;
         moveSpeed = maxMoveSpeed;

@@ -2771,6 +2771,8 @@ public class Prisoner : MonoBehaviour
 	
 	public virtual void GymDismountAnimComplete(tk2dSpriteAnimator thisSprite, tk2dSpriteAnimationClip thisClip)
 	{
+		anim.AnimationCompleted = null;
+		
 		// The gym is only freed and the stats reset here, once the animation has finished.
 		weightBenchScript.isEmpty = true;
 		
@@ -2862,6 +2864,7 @@ public class Prisoner : MonoBehaviour
 	
 	public virtual void InfirmaryDismountAnimComplete(tk2dSpriteAnimator thisSprite, tk2dSpriteAnimationClip thisClip)
 	{
+		anim.AnimationCompleted = null;
 		infirmaryBedScript.isEmpty = true;
 		
 		atStation = false;

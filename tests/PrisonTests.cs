@@ -166,6 +166,12 @@ public class PrisonTests
 			play.Until(() => bench.isEmpty, 3);
 			Assert.False(p.atWeightBench);
 			Assert.EndsWith("_Idle_Look", Clip(p));
+			// Dying later, he stays down where he fell: the dismount has no say in it.
+			Vector3 fell = p.transform.position;
+			p.TakeDamage(1000, WeaponType.Generic);
+			Wait(play, 3.2f);
+			Assert.EndsWith("_Death", Clip(p));
+			Assert.Equal(fell.x, p.transform.position.x);
 		}
 	}
 
@@ -192,6 +198,13 @@ public class PrisonTests
 			Assert.True(healed >= 4, "each bed heals every 2 s");
 			Assert.Equal(100000f - healed * m.healCost, play.Get<float>("money"));
 			Assert.True(p.health > health && g.health > guardHealth);
+
+			// Healed, the guard gets up; dying later, he stays down.
+			g.health = g.maxHealth;
+			play.Until(() => m.infirmaryBeds[1].isEmpty, 5);
+			g.TakeDamage(1000, WeaponType.Generic);
+			Wait(play, 3.2f);
+			Assert.EndsWith("_Death", Clip(g));
 		}
 	}
 
