@@ -420,6 +420,8 @@ public class Medic : MonoBehaviour
 	{
 		fired = true;
 		gameManager.medicsForHire.Add(this);
+		// The patient this medic was claiming goes back to the others.
+		RemoveTargetFromPatientList();
 		
 		// Follow default target behavior
 		followingTarget = false;
@@ -432,9 +434,6 @@ public class Medic : MonoBehaviour
 		// A fired medic walks to a fixed exit point at x = -750 on floor 1.
 		targetPosition = new Vector3(-750f, 90f, -5);
 		GetWaypoint();
-		// Here target is already null, so only null entries are cleared. The patient this medic
-		// was claiming stays on the list.
-		RemoveTargetFromPatientList();
 	}
 	
 	public void RemoveTargetFromPatientList ()
@@ -459,7 +458,7 @@ public class Medic : MonoBehaviour
 		}
 		else
 		{
-			for(int i=0; i < gameManager.prisonerPatientList.Count; i++)
+			for(int i = gameManager.prisonerPatientList.Count - 1; i >= 0; i--)
 			{
 				if(gameManager.prisonerPatientList[i] == null)
 				{
@@ -468,7 +467,7 @@ public class Medic : MonoBehaviour
 				}
 			}
 			
-			for(int i=0; i < gameManager.guardPatientList.Count; i++)
+			for(int i = gameManager.guardPatientList.Count - 1; i >= 0; i--)
 			{
 				if(gameManager.guardPatientList[i] == null)  gameManager.guardPatientList.RemoveAt(i);
 			}

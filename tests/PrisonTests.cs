@@ -405,6 +405,12 @@ public class PrisonTests
 			Wait(play, 6);
 			Assert.Equal(health + 3 * (m.numHealsThisMilestone - heals), p.health);
 			Assert.Equal(100000f - 60 * (m.numHealsThisMilestone - heals), play.Get<float>("money"));
+			// Fired while treating him, the medic gives his patient back to the others.
+			Assert.Contains(p, m.prisonerPatientList);
+			Assert.Same(m.infirmaryBeds[1].gameObject, m.activeSelection);
+			play.Do("ActionMenuUpgradeButton", "Upgrade2_Button", "DisableMenu");
+			Assert.True(medic.fired);
+			Assert.Empty(m.prisonerPatientList);
 		}
 	}
 }
