@@ -11,10 +11,9 @@ public class MoneyBagText : MonoBehaviour
 	{
 		textColor = new Color(1,1,1,1);
 		
-		yield return new WaitForSeconds(0.1f);
-		// The label is only fetched after the 0.1 s delay, so calling FloatUp before then would
-		// fail.
+		// The label is fetched before the 0.1 s delay, so FloatUp may be called at once.
 		moneyBagText = (UILabel)GetComponent(typeof(UILabel));
+		yield return new WaitForSeconds(0.1f);
 		
 		// Required for iTween to work
 		iTween.Init(gameObject);

@@ -14,10 +14,9 @@ public class Floaty : MonoBehaviour
     // Use this for initialization
     public virtual IEnumerator Start()
     {
-        // Waits a tenth of a second before caching the sprite, so FloatUp called sooner finds
-        // floatySprite still null.
-        yield return new WaitForSeconds(0.1f);
+        // The sprite is cached before the tenth-of-a-second wait, so FloatUp may be called at once.
         floatySprite = GetComponent(typeof(tk2dSprite)) as tk2dSprite;
+        yield return new WaitForSeconds(0.1f);
         iTween.Init(gameObject);
     }
 
