@@ -730,14 +730,13 @@ public partial class GameManager : MonoBehaviour
 						// read from chatBubbleData in fixed blocks: common prisoners from 0,
 						// regular prisoners at i + 35, and badass prisoners at i + 47. These
 						// offsets must match the save layout.
+						// The types are read from a copy taken before the loop rewrites the array.
+						CommonPrisonerClass[] commonPrisoners = (CommonPrisonerClass[])zb.data.commonPrisoners.Clone();
 						i = 0;
 						while (i < zb.commonPrisonerDatabase.Count)
 						{
 							zb.data.commonPrisoners[i].ID = zb.commonPrisonerDatabase[i];
-							// The type is copied from the entry at the saved ID's index, in the
-							// same array being rewritten. An earlier step of this loop may already
-							// have overwritten that entry.
-							zb.data.commonPrisoners[i].prisonerType = zb.data.commonPrisoners[zb.commonPrisonerDatabase[i]].prisonerType;
+							zb.data.commonPrisoners[i].prisonerType = commonPrisoners[zb.commonPrisonerDatabase[i]].prisonerType;
 							zb.data.commonPrisoners[i].inmateName = zb.data.textManager.GetText("PRISONER_NAME_" + zb.commonPrisonerDatabase[i]);
 							zb.data.commonPrisoners[i].crime = zb.data.textManager.GetText("PRISONER_CRIME_" + zb.commonPrisonerDatabase[i]);
 							zb.data.commonPrisoners[i].paroleRemarkGrant = zb.data.textManager.GetText("PRISONER_PAROLEGRANT_" + zb.commonPrisonerDatabase[i]);
