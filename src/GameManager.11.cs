@@ -835,7 +835,7 @@ public partial class GameManager : MonoBehaviour {
 				//check to see if prisoner 5 is present, if so, read his bubble
 				for (i = 0; i < prisonersWithMessages.Count; i++) {
 					if (prisonersWithMessages[i].ID == 5 
-					&& data.commonPrisoners[i].chatBubbleIndex != 4) {
+					&& System.Array.Find(data.commonPrisoners, c => c.ID == 5).chatBubbleIndex != 4) {
 						chatBubblePrisonerIndex = i;
 					}
 				}

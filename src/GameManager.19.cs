@@ -738,7 +738,7 @@ public partial class GameManager : MonoBehaviour
 						}
 						for (i = 0; i < manager.prisonersWithMessages.Count; i++)
 						{
-							if (manager.prisonersWithMessages[i].ID == 5 && manager.data.commonPrisoners[i].chatBubbleIndex != 4)
+							if (manager.prisonersWithMessages[i].ID == 5 && Array.Find(manager.data.commonPrisoners, c => c.ID == 5).chatBubbleIndex != 4)
 							{
 								manager.chatBubblePrisonerIndex = i;
 							}
