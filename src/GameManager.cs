@@ -661,9 +661,6 @@ public partial class GameManager : MonoBehaviour {
 	public bool leaderTutorialComplete;
 	public bool mainTutorialComplete;
 	
-	// The tutorial coroutine reaches the game manager through ww: that is this game manager.
-	GameManager ww { get { return this; } }
-	
 	
 	///////////////////////////////
 	//	Search Menu  			 //
