@@ -269,37 +269,37 @@ public class Guard : MonoBehaviour
     /// spawn setup are not heard.
     /// </summary>
     public virtual System.Collections.IEnumerator Start() {
-        gameManager = (GameManager)(UnityEngine.Object)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
-        data = (Data)(UnityEngine.Object)gameManager.gameObject.GetComponent(typeof(Data));
-        inputManager = (InputManager)(UnityEngine.Object)GameObject.Find("Main Camera").GetComponent(typeof(InputManager));
-        waypoints = (Waypoints)(UnityEngine.Object)GameObject.Find("Waypoint Container").GetComponent(typeof(Waypoints));
+        gameManager = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
+        data = (Data)gameManager.gameObject.GetComponent(typeof(Data));
+        inputManager = (InputManager)GameObject.Find("Main Camera").GetComponent(typeof(InputManager));
+        waypoints = (Waypoints)GameObject.Find("Waypoint Container").GetComponent(typeof(Waypoints));
         selectionOutline = GameObject.Find("Selection Outline").transform;
         destinationIndicator = GameObject.Find("DestinationIndicator").transform;
-        healthBar = (HealthBar)(UnityEngine.Object)GetComponent(typeof(HealthBar));
-        pain1Sound = (AudioClip)(UnityEngine.Object)Resources.Load("Audio/human_pain1");
-        pain2Sound = (AudioClip)(UnityEngine.Object)Resources.Load("Audio/human_pain2");
-        pain3Sound = (AudioClip)(UnityEngine.Object)Resources.Load("Audio/human_pain3");
-        baton1Sound = (AudioClip)(UnityEngine.Object)Resources.Load("Audio/baton1");
-        baton2Sound = (AudioClip)(UnityEngine.Object)Resources.Load("Audio/baton2");
-        baton3Sound = (AudioClip)(UnityEngine.Object)Resources.Load("Audio/baton3");
-        death1Sound = (AudioClip)(UnityEngine.Object)Resources.Load("Audio/human_death1");
-        death2Sound = (AudioClip)(UnityEngine.Object)Resources.Load("Audio/human_death2");
+        healthBar = (HealthBar)GetComponent(typeof(HealthBar));
+        pain1Sound = (AudioClip)Resources.Load("Audio/human_pain1");
+        pain2Sound = (AudioClip)Resources.Load("Audio/human_pain2");
+        pain3Sound = (AudioClip)Resources.Load("Audio/human_pain3");
+        baton1Sound = (AudioClip)Resources.Load("Audio/baton1");
+        baton2Sound = (AudioClip)Resources.Load("Audio/baton2");
+        baton3Sound = (AudioClip)Resources.Load("Audio/baton3");
+        death1Sound = (AudioClip)Resources.Load("Audio/human_death1");
+        death2Sound = (AudioClip)Resources.Load("Audio/human_death2");
         myTransform = transform;
         // Every guard starts on floor 1, off the stairs. Load later reports floor 1 as the
         // starting floor in the same way.
         currentLocation.floor = 1;
         currentLocation.stairs = 0;
         targetLocation = currentLocation;
-        sprite = (tk2dSprite)(UnityEngine.Object)GetComponent(typeof(tk2dSprite));
-        anim = (tk2dSpriteAnimator)(UnityEngine.Object)GetComponent(typeof(tk2dSpriteAnimator));
-        selectionOutlineSprite = (tk2dSprite)(UnityEngine.Object)selectionOutline.gameObject.GetComponent(typeof(tk2dSprite));
-        selectionOutlineAnim = (tk2dSpriteAnimator)(UnityEngine.Object)selectionOutline.gameObject.GetComponent(typeof(tk2dSpriteAnimator));
-        selectionOutlineScript = (SelectionOutline)(UnityEngine.Object)selectionOutline.gameObject.GetComponent(typeof(SelectionOutline));
+        sprite = (tk2dSprite)GetComponent(typeof(tk2dSprite));
+        anim = (tk2dSpriteAnimator)GetComponent(typeof(tk2dSpriteAnimator));
+        selectionOutlineSprite = (tk2dSprite)selectionOutline.gameObject.GetComponent(typeof(tk2dSprite));
+        selectionOutlineAnim = (tk2dSpriteAnimator)selectionOutline.gameObject.GetComponent(typeof(tk2dSpriteAnimator));
+        selectionOutlineScript = (SelectionOutline)selectionOutline.gameObject.GetComponent(typeof(SelectionOutline));
         // Each guard owns one blood splatter object. Dead destroys it together with the guard.
         GameObject bloodObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Blood Splatter"), new Vector3(0, 0, 0), myTransform.rotation);
         blood = bloodObject.transform;
-        bloodSprite = (tk2dSprite)(UnityEngine.Object)blood.gameObject.GetComponent(typeof(tk2dSprite));
-        bloodAnim = (tk2dSpriteAnimator)(UnityEngine.Object)blood.gameObject.GetComponent(typeof(tk2dSpriteAnimator));
+        bloodSprite = (tk2dSprite)blood.gameObject.GetComponent(typeof(tk2dSprite));
+        bloodAnim = (tk2dSpriteAnimator)blood.gameObject.GetComponent(typeof(tk2dSpriteAnimator));
         anim.AnimationEventTriggered = AnimationEventHandler;
         // Looks for a child named "Search Icon" by name. If no child has that name, searchIcon
         // stays null and the next GetComponent call throws.
@@ -309,13 +309,13 @@ public class Guard : MonoBehaviour
             Transform child = (Transform)RuntimeServices.Coerce(
                                   enumerator.Current, typeof(Transform)
                               );
-            if (((UnityEngine.Object)child).name == "Search Icon")
+            if (child.name == "Search Icon")
             {
-                searchIcon = ((Component)child).gameObject;
+                searchIcon = child.gameObject;
                 UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
             }
         }
-        searchIconSprite = (tk2dSprite)(UnityEngine.Object)searchIcon.GetComponent(typeof(tk2dSprite));
+        searchIconSprite = (tk2dSprite)searchIcon.GetComponent(typeof(tk2dSprite));
         searchSprite = searchIconSprite.GetSpriteIdByName("search");
         searchCompleteSprite = searchIconSprite.GetSpriteIdByName("searchcomplete");
         // Sets the plain guard animations as a default. InitializeProperties, Load, GiveKevlar and
@@ -328,7 +328,7 @@ public class Guard : MonoBehaviour
         lastCommandPosition = targetPosition;
         // Audio is unmuted only after this delay.
         yield return new WaitForSeconds(3);
-        ((Component)this).audio.mute = false;
+        audio.mute = false;
     }
 
     /// <summary>
@@ -346,7 +346,7 @@ public class Guard : MonoBehaviour
             }
             // While chasing, the target is retaken from the prisoner every frame, so the guard
             // follows it across floors and stairs.
-            if (followingPrisoner && ((bool)(UnityEngine.Object)targetPrisoner)) {
+            if (followingPrisoner && targetPrisoner) {
                 targetLocation.floor = targetPrisoner.currentLocation.floor;
                 targetLocation.stairs = targetPrisoner.currentLocation.stairs;
                 targetPosition.x = target.position.x;
@@ -410,7 +410,7 @@ public class Guard : MonoBehaviour
                             moveSpeed = targetPrisoner.moveSpeed;
                     }
                 }
-            } else if (!((bool)(UnityEngine.Object)targetPrisoner)
+            } else if (!targetPrisoner
                        && followingPrisoner) {
                 followingPrisoner = false;
                 updateLastCommandPosition = false;
@@ -424,7 +424,7 @@ public class Guard : MonoBehaviour
                                                       - 1] as Prisoner;
                 // Only a prisoner that still exists and is still hostile becomes the new target.
                 // Any other entry is dropped without action.
-                if ((bool)(UnityEngine.Object)testPrisoner
+                if (testPrisoner
                         && testPrisoner.isHostile) {
                     object queuedPrisoner = prisonerQueue[numPrisonersInQueue
                                                           - 1];
@@ -435,8 +435,8 @@ public class Guard : MonoBehaviour
                                              )
                                          );
                     targetPrisoner = (Prisoner)queuedPrisoner;
-                    target = ((Component)targetPrisoner).gameObject.transform;
-                    ((System.Collections.CollectionBase)prisonerQueue).RemoveAt(
+                    target = targetPrisoner.gameObject.transform;
+                    prisonerQueue.RemoveAt(
                         numPrisonersInQueue - 1
                     );
                     numPrisonersInQueue--;
@@ -445,7 +445,7 @@ public class Guard : MonoBehaviour
                     lastTargetPosition = new Vector3(0, 0, 0);
                     targetEligibleForCustody = false;
                 } else {
-                    ((System.Collections.CollectionBase)prisonerQueue).RemoveAt(
+                    prisonerQueue.RemoveAt(
                         numPrisonersInQueue - 1
                     );
                     numPrisonersInQueue--;
@@ -460,7 +460,7 @@ public class Guard : MonoBehaviour
                 GetWaypoint();
             } else if (atInfirmaryBed && health == maxHealth)
                 ReleaseGuardFromInfirmaryBed();
-            if (attackingPrisoner && ((bool)(UnityEngine.Object)targetPrisoner)) {
+            if (attackingPrisoner && targetPrisoner) {
                 // The attack range of 200 is wider than the 140 used to end a chase, so the guard
                 // keeps swinging while it follows at 110 to 135.
                 if (currentLocation.floor == targetPrisoner.currentLocation.floor
@@ -485,7 +485,7 @@ public class Guard : MonoBehaviour
                 attacking = false;
                 allowDamage = false;
             }
-            if (havePrisoner && escortingPrisoner && (bool)(UnityEngine.Object)prisonerInCustody) {
+            if (havePrisoner && escortingPrisoner && prisonerInCustody) {
                 // Drop-off needs the right floor and x within 3 units. Stairs are not checked
                 // because station targets always use stairs 0.
                 if (currentLocation.floor == targetLocation.floor
@@ -511,7 +511,7 @@ public class Guard : MonoBehaviour
                     routineDelay = startingRoutineDelay;
                     moveSpeed = maxMoveSpeed;
                 }
-            } else if (havePrisoner && !((bool)(UnityEngine.Object)prisonerInCustody)) {
+            } else if (havePrisoner && !prisonerInCustody) {
                 havePrisoner = false;
                 escortingPrisoner = false;
                 moveSpeed = maxMoveSpeed;
@@ -532,7 +532,7 @@ public class Guard : MonoBehaviour
                     }
                     // Only infirmary beds need a step on arrival. Other stations only clear the
                     // indicator.
-                    if (((Component)selectedStation).tag == "InfirmaryBed")
+                    if (selectedStation.tag == "InfirmaryBed")
                         DropGuardOffAtInfirmaryBed(selectedStation);
                 }
             } else if (atInfirmaryBed) {
@@ -548,14 +548,14 @@ public class Guard : MonoBehaviour
                         infirmaryBedScript.heartScriptPool[nextFloaty].FloatUp()
                     );
                     UpdateHealth(
-                        (float)infirmaryBedScript.healthGain
+                        infirmaryBedScript.healthGain
                     );
                     gameManager.UpdateMoney(-gameManager.healCost);
                     gameManager.numHealsThisMilestone = gameManager.numHealsThisMilestone + 1;
                     floatyTimer = Time.time + 2;
                     nextFloaty++;
                     // The heart pool is reused in a ring.
-                    if (nextFloaty == ((Array)infirmaryBedScript.heartPool).Length)
+                    if (nextFloaty == infirmaryBedScript.heartPool.Length)
                         nextFloaty = 0;
                 }
             } else if (searching) {
@@ -671,7 +671,7 @@ public class Guard : MonoBehaviour
                         targetPosition.x = -1050;
                     else if (!(myTransform.position.x <= -650))
                         TakeDamage(
-                            (float)1000,
+                            1000,
                             WeaponType.Generic
                         );
                 }
@@ -742,9 +742,9 @@ public class Guard : MonoBehaviour
                     // The prisoner has left past -1050 while the guard is at the limit, so the
                     // chase is given up.
                     if (!(myTransform.position.x <= -1045)
-                            && ((bool)(UnityEngine.Object)targetPrisoner))
+                            && targetPrisoner)
                         if (!(
-                                    ((Component)targetPrisoner).transform.position.x
+                                    targetPrisoner.transform.position.x
                                     <= -1050
                                 )) {
                             followingPrisoner = false;
@@ -837,7 +837,7 @@ public class Guard : MonoBehaviour
     ) {
         string clipEventInfo = clip.GetFrame(frameNum).eventInfo;
         if (clipEventInfo == "Baton") {
-            if ((bool)(UnityEngine.Object)target) {
+            if (target) {
                 // If the target moved more than about 5.5 units (squared distance 30) since the
                 // last puddle, a new puddle is started instead of growing the old one.
                 if (!(
@@ -961,7 +961,7 @@ public class Guard : MonoBehaviour
         indicatorPosition = destinationIndicator.position;
         indicatorPosition.y = thisStation.position.y;
         destinationIndicator.position = indicatorPosition;
-        if (((Component)thisStation).gameObject.tag == "Cell") {
+        if (thisStation.gameObject.tag == "Cell") {
             float cellIndicatorY = destinationIndicator.position.y + 15;
             indicatorPosition = destinationIndicator.position;
             indicatorPosition.y = cellIndicatorY;
@@ -1061,13 +1061,13 @@ public class Guard : MonoBehaviour
         // Cycles through three baton sounds with each hit, whatever the weapon.
         switch (batonSoundIndex) {
             case 0:
-                ((Component)this).audio.PlayOneShot(baton1Sound);
+                audio.PlayOneShot(baton1Sound);
                 break;
             case 1:
-                ((Component)this).audio.PlayOneShot(baton2Sound);
+                audio.PlayOneShot(baton2Sound);
                 break;
             case 2:
-                ((Component)this).audio.PlayOneShot(baton3Sound);
+                audio.PlayOneShot(baton3Sound);
                 break;
         }
         batonSoundIndex++;
@@ -1089,11 +1089,11 @@ public class Guard : MonoBehaviour
             // A new random value per check gives about a third of cases for each sound: 0.33, then
             // half of the remaining 0.67.
             if (!(UnityEngine.Random.value >= 0.33f))
-                ((Component)this).audio.PlayOneShot(pain1Sound);
+                audio.PlayOneShot(pain1Sound);
             else if (!(UnityEngine.Random.value >= 0.50f))
-                ((Component)this).audio.PlayOneShot(pain2Sound);
+                audio.PlayOneShot(pain2Sound);
             else
-                ((Component)this).audio.PlayOneShot(pain3Sound);
+                audio.PlayOneShot(pain3Sound);
         }
         switch (weapon) {
             case WeaponType.Baton:
@@ -1129,13 +1129,13 @@ public class Guard : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator Dead() {
         dead = true;
-        ((Collider)(BoxCollider)(UnityEngine.Object)((Component)this).gameObject.GetComponent(typeof(BoxCollider))).enabled = false;
+        ((BoxCollider)gameObject.GetComponent(typeof(BoxCollider))).enabled = false;
         if (activeSelection) {
             ToggleActiveSelection(false);
             inputManager.ClearActiveSelection();
         }
         // Detaches the outline so it is not destroyed together with this guard.
-        if ((UnityEngine.Object)selectionOutline.parent == (UnityEngine.Object)myTransform) {
+        if (selectionOutline.parent == myTransform) {
             UnityEngine.Debug.Log(
                 RuntimeServices.op_Addition(
                     "SelectionOutline was parented to non-active selection for prisoner ",
@@ -1154,15 +1154,15 @@ public class Guard : MonoBehaviour
         // dies silently.
         if (!(myTransform.position.x >= -950)) {
             if (!(UnityEngine.Random.value <= 0.5f))
-                ((Component)this).audio.PlayOneShot(death1Sound);
+                audio.PlayOneShot(death1Sound);
             else
-                ((Component)this).audio.PlayOneShot(death2Sound);
+                audio.PlayOneShot(death2Sound);
         }
         PlayAnim(animDeath, 0);
         yield return new WaitForSeconds(3.5f);
-        ((Component)this).renderer.enabled = false;
-        UnityEngine.Object.Destroy((UnityEngine.Object)((Component)blood).gameObject);
-        UnityEngine.Object.Destroy((UnityEngine.Object)healthBar.healthBarObject);
+        renderer.enabled = false;
+        UnityEngine.Object.Destroy(blood.gameObject);
+        UnityEngine.Object.Destroy(healthBar.healthBarObject);
         // The kevlar count is given back to upgrade slot 0.
         if (hasKevlar)
             data.upgrades[0].numUpgradesApplied = data.upgrades[0].numUpgradesApplied - 1;
@@ -1188,7 +1188,7 @@ public class Guard : MonoBehaviour
             gameManager.UnlockExecutionEvent();
         else if (isGovernor)
             gameManager.SpawnGovernator();
-        UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject);
+        UnityEngine.Object.Destroy(gameObject);
     }
 
     /// <summary>
@@ -1260,7 +1260,7 @@ public class Guard : MonoBehaviour
                     // the oldest.
                     activeBloodPuddleIndex = gameManager.bloodPuddleIndex;
                     gameManager.bloodPuddleIndex = gameManager.bloodPuddleIndex + 1;
-                    if (gameManager.bloodPuddleIndex >= ((Array)gameManager.bloodPuddlePool).Length)
+                    if (gameManager.bloodPuddleIndex >= gameManager.bloodPuddlePool.Length)
                         gameManager.bloodPuddleIndex = 0;
                 } else if (!(
                                Mathf.Abs(
@@ -1296,7 +1296,7 @@ public class Guard : MonoBehaviour
                 // once.
                 if (myTransform.position == targetPosition && !followingPrisoner && !atInfirmaryBed) {
                     targetPrisoner = thisPrisoner;
-                    target = ((Component)targetPrisoner).gameObject.transform;
+                    target = targetPrisoner.gameObject.transform;
                     followingPrisoner = true;
                     lastTargetPosition = new Vector3(0, 0, 0);
                     targetEligibleForCustody = false;
@@ -1357,10 +1357,10 @@ public class Guard : MonoBehaviour
         Prisoner prisoner
     ) {
         yield return new WaitForSeconds(0.2f);
-        if (!atInfirmaryBed && ((bool)(UnityEngine.Object)prisoner)) {
+        if (!atInfirmaryBed && prisoner) {
             if (!isCousin && !isGovernor) {
                 targetPrisoner = prisoner;
-                target = ((Component)targetPrisoner).gameObject.transform;
+                target = targetPrisoner.gameObject.transform;
                 followingPrisoner = true;
                 lastTargetPosition = new Vector3(0, 0, 0);
                 movingToStation = false;
@@ -1378,7 +1378,7 @@ public class Guard : MonoBehaviour
                 StartCoroutine_Auto(targetPrisoner.ToggleActiveSelection(false, 1.0f));
             } else {
                 targetPrisoner = prisoner;
-                target = ((Component)targetPrisoner).gameObject.transform;
+                target = targetPrisoner.gameObject.transform;
                 ToggleActiveSelection(false);
                 targetPrisoner.ToggleActiveSelection(true);
                 StartCoroutine_Auto(targetPrisoner.ToggleActiveSelection(false, 1.0f));
@@ -1390,12 +1390,12 @@ public class Guard : MonoBehaviour
     /// Puts the guard into an empty bed and locks it for others. Does nothing if the bed is taken.
     /// </summary>
     public virtual void DropGuardOffAtInfirmaryBed(Transform thisBed) {
-        if (((InfirmaryBed)((Component)thisBed).GetComponent(typeof(InfirmaryBed))).isEmpty) {
+        if (((InfirmaryBed)thisBed.GetComponent(typeof(InfirmaryBed))).isEmpty) {
             infirmaryBed = thisBed;
-            infirmaryBedScript = (InfirmaryBed)(UnityEngine.Object)((Component)thisBed).gameObject.GetComponent(
+            infirmaryBedScript = (InfirmaryBed)thisBed.gameObject.GetComponent(
                                                          typeof(InfirmaryBed)
                                                      );
-            ((Collider)(BoxCollider)(UnityEngine.Object)((Component)this).gameObject.GetComponent(typeof(BoxCollider))).enabled = false;
+            ((BoxCollider)gameObject.GetComponent(typeof(BoxCollider))).enabled = false;
             if (activeSelection) {
                 ToggleActiveSelection(false);
                 inputManager.ClearActiveSelection();
@@ -1404,7 +1404,7 @@ public class Guard : MonoBehaviour
             atInfirmaryBed = true;
             // While in bed, moveSpeed is 50. Dismounting sets it back to maxMoveSpeed.
             moveSpeed = 50;
-            infirmaryBedScript.prisoner = ((Component)this).gameObject;
+            infirmaryBedScript.prisoner = gameObject;
             gameManager.activeSelectionTimer = 0;
             // The guard lies 28 units left of the bed centre at depth 0, in front of the hidden
             // bed sprite.
@@ -1423,12 +1423,12 @@ public class Guard : MonoBehaviour
             floatyTimer = Time.time + 1;
             routineDelay = startingRoutineDelay;
             sprite.FlipX = false;
-            ((Component)infirmaryBed).renderer.enabled = false;
+            infirmaryBed.renderer.enabled = false;
             PlayAnim(animInfirmaryMount, 0);
             // The animation callback turns the mount into the looping bed idle.
             anim.AnimationCompleted = InfirmaryMountAnimComplete;
-            if ((UnityEngine.Object)((Component)thisBed).gameObject
-                    == (UnityEngine.Object)gameManager.activeSelection)
+            if (thisBed.gameObject
+                    == gameManager.activeSelection)
                 ToggleActiveSelection(true);
         }
     }
@@ -1487,15 +1487,15 @@ public class Guard : MonoBehaviour
         healthBar.UpdateHealthBarPosition("Standing");
         if (targetWorldPositionOnExit != new Vector3(0, 0, 0))
             UpdateTargetPosition(targetWorldPositionOnExit);
-        else if ((UnityEngine.Object)targetStationOnExit != null) {
+        else if (targetStationOnExit != null) {
             StartCoroutine_Auto(StationSelected(targetStationOnExit));
             targetPosition.z = zPosition;
         }
         routineDelay = startingRoutineDelay;
-        ((Component)infirmaryBed).renderer.enabled = true;
+        infirmaryBed.renderer.enabled = true;
         PlayAnim(animIdle);
         healthBar.UpdateHealthBarPosition("Standing");
-        ((Collider)(BoxCollider)(UnityEngine.Object)((Component)this).gameObject.GetComponent(typeof(BoxCollider))).enabled = true;
+        ((BoxCollider)gameObject.GetComponent(typeof(BoxCollider))).enabled = true;
     }
 
     /// <summary>
@@ -1508,10 +1508,10 @@ public class Guard : MonoBehaviour
         if (!isGovernor && !cousinLarryScared) {
             // The delay lets the tap that chose the station finish first.
             yield return new WaitForSeconds(0.2f);
-            if (havePrisoner || ((Component)station).tag == "InfirmaryBed" && !atInfirmaryBed) {
+            if (havePrisoner || station.tag == "InfirmaryBed" && !atInfirmaryBed) {
                 selectedStation = station;
                 ToggleActiveSelection(false);
-                if (((Component)station).tag == "InfirmaryBed"
+                if (station.tag == "InfirmaryBed"
                         && !atInfirmaryBed)
                     targetPosition.x = selectedStation.position.x - 28;
                 else
@@ -1536,15 +1536,15 @@ public class Guard : MonoBehaviour
             }
             // A cell holding hostile prisoners ends the routine pause, so queued fights start
             // right away.
-            if (((Component)station).tag == "Cell"
-                    && ((Cell)(UnityEngine.Object)((Component)station).gameObject.GetComponent(typeof(Cell))).numHostilePrisoners > 0) {
+            if (station.tag == "Cell"
+                    && ((Cell)station.gameObject.GetComponent(typeof(Cell))).numHostilePrisoners > 0) {
                 yield return new WaitForSeconds(0.2f);
                 routineDelay = 0;
             }
-            UnityEngine.Debug.Log(((Component)station).tag);
+            UnityEngine.Debug.Log(station.tag);
             // Sets the return spot: 230 units left of an electric chair, otherwise 155 units left
             // of the station.
-            if (((Component)station).tag == "ElectricChair")
+            if (station.tag == "ElectricChair")
                 lastCommandPosition.x = station.position.x - 230;
             else
                 lastCommandPosition.x = station.position.x - 175
@@ -1559,7 +1559,7 @@ public class Guard : MonoBehaviour
     public virtual void DetachPrisoner() {
         havePrisoner = false;
         escortingPrisoner = false;
-        if ((bool)(UnityEngine.Object)prisonerInCustody)
+        if (prisonerInCustody)
             prisonerInCustody.ReleaseFromCustody();
         moveSpeed = maxMoveSpeed;
         ToggleActiveSelection(false);
@@ -1582,11 +1582,11 @@ public class Guard : MonoBehaviour
     public virtual void FireGuard() {
         if (isGovernor || isWarden)
             TakeDamage(
-                (float)1000,
+                1000,
                 WeaponType.Generic
             );
         else {
-            ((Collider)(BoxCollider)(UnityEngine.Object)((Component)this).gameObject.GetComponent(typeof(BoxCollider))).enabled = false;
+            ((BoxCollider)gameObject.GetComponent(typeof(BoxCollider))).enabled = false;
             if (atInfirmaryBed)
                 ReleaseGuardFromInfirmaryBed();
             followingPrisoner = false;
@@ -1731,7 +1731,7 @@ public class Guard : MonoBehaviour
         searching = true;
         searchSpot = 0;
         animWalk = animWalkSearch;
-        ((Collider)(BoxCollider)(UnityEngine.Object)searchIcon.GetComponent(typeof(BoxCollider))).enabled = false;
+        ((BoxCollider)searchIcon.GetComponent(typeof(BoxCollider))).enabled = false;
         searchIcon.renderer.enabled = false;
         targetPosition.x = -1900;
         // The y uses targetLocation before it is set to the current floor on the next line.
@@ -1757,7 +1757,7 @@ public class Guard : MonoBehaviour
         waitingForSearchResults = true;
         animWalk = animWalkNormal;
         searchIcon.renderer.enabled = true;
-        ((Collider)(BoxCollider)(UnityEngine.Object)searchIcon.GetComponent(typeof(BoxCollider))).enabled = true;
+        ((BoxCollider)searchIcon.GetComponent(typeof(BoxCollider))).enabled = true;
         gameManager.PlayAudio("SearchComplete");
         while (waitingForSearchResults) {
             searchIcon.renderer.enabled = true;
@@ -1873,8 +1873,8 @@ public class Guard : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         gameManager.haveWarden = true;
         myMaterial = Resources.Load("Textures/atlas0 material extrachar") as Material;
-        if ((bool)(UnityEngine.Object)myMaterial)
-            ((Component)this).renderer.material = myMaterial;
+        if (myMaterial)
+            renderer.material = myMaterial;
         InitializeGuardType(GuardType.Warden);
     }
 
@@ -1898,7 +1898,7 @@ public class Guard : MonoBehaviour
         myMaterial = Resources.Load(
                          "Textures/atlas0 material extrachar"
                      ) as Material;
-        ((Component)this).renderer.material = myMaterial;
+        renderer.material = myMaterial;
         InitializeGuardType(GuardType.Governor);
         if (gameManager.governatorUnlocked) {
             guardName = data.governator.guardName;
@@ -1910,7 +1910,7 @@ public class Guard : MonoBehaviour
             strength = maxStrength;
             healthBar.InitHealthBar((int)health, maxHealth);
         }
-        for (int i = 0; i < ((Array)gameManager.floor).Length; i++)
+        for (int i = 0; i < gameManager.floor.Length; i++)
             if (gameManager.floor[i].floorType
                     == "Floor Wardens Quarters")
                 gameManager.wardensQuartersFloor = i;
@@ -1931,7 +1931,7 @@ public class Guard : MonoBehaviour
     }
 
     public virtual void BeginGovernorVisit() {
-        for (int i = 0; i < ((Array)gameManager.floor).Length; i++)
+        for (int i = 0; i < gameManager.floor.Length; i++)
             if (gameManager.floor[i].floorType
                     == "Floor Wardens Quarters")
                 gameManager.wardensQuartersFloor = i;
@@ -1999,7 +1999,7 @@ public class Guard : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator GovernorWaitForExecutionTimer()
     {
-        if ((bool)(UnityEngine.Object)gameManager.prisonerToExecute) {
+        if (gameManager.prisonerToExecute) {
             govWaitTime = 50
                           + Mathf.Abs(
                               gameManager.wardensQuartersFloor
@@ -2011,7 +2011,7 @@ public class Guard : MonoBehaviour
             while (Time.time < govWaitTime)
                 yield return null;
         } else
-            yield return new WaitForSeconds((float)3);
+            yield return new WaitForSeconds(3);
         governorState = GovernorState.Leaving;
         governorWaitingForCommand = true;
     }
@@ -2163,8 +2163,8 @@ public class Guard : MonoBehaviour
         // infirmaryBeds.
         if (atInfirmaryBed) {
             for (int i = 0; i < gameManager.infirmaryBeds.Count; i++)
-                if ((UnityEngine.Object)infirmaryBedScript
-                        == (UnityEngine.Object)gameManager.infirmaryBeds[i])
+                if (infirmaryBedScript
+                        == gameManager.infirmaryBeds[i])
                     gameManager.guardData_station.Add(i);
         } else
             gameManager.guardData_station.Add(-1);
@@ -2196,7 +2196,7 @@ public class Guard : MonoBehaviour
                              salary * Mathf.Pow(
                                  1.04f,
                                  gameManager.totalNumFloorUpgrades
-                             ) / (float)100
+                             ) / 100
                          ) * 100;
         gameManager.payroll = (int)(gameManager.payroll + adjustedSalary);
         prisonTime = gameManager.guardData_prisonTime[index];
