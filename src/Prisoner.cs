@@ -1576,11 +1576,11 @@ public class Prisoner : MonoBehaviour
 		// Leaves any station and stops movement before the death animation plays.
 		ComeToRest();
 		
-		gameManager.prisonerList.Remove(this as Prisoner);
+		gameManager.prisonerList.Remove(this);
 		
 		// An index below the message count means the prisoner was still in prisonersWithMessages.
 		if(chatBubbleMessageIndex < chatBubbleMessage.Length)
-			gameManager.prisonersWithMessages.Remove(this as Prisoner);
+			gameManager.prisonersWithMessages.Remove(this);
 		
 		foreach(Transform child in myTransform)
 		{
@@ -3308,7 +3308,7 @@ public class Prisoner : MonoBehaviour
 			//Remove reference to this prisoner.
 			gameManager.chatBubblePrisonerName = "null";
 			gameManager.chatBubblePrisonerIndex = -1;
-			gameManager.prisonersWithMessages.Remove(this as Prisoner);
+			gameManager.prisonersWithMessages.Remove(this);
 			
 				
 			for(int i = 0; i < data.commonPrisoners.Length; i++)
@@ -3558,7 +3558,7 @@ public class Prisoner : MonoBehaviour
 			chatBubbleMessage[i] = data.textManager.GetText("PRISONER_" + ID + "_MESSAGE_" + i);
 		
 		// Every new prisoner starts with unread messages.
-		gameManager.prisonersWithMessages.Add(this as Prisoner);
+		gameManager.prisonersWithMessages.Add(this);
 		
 		//Initialize health bar
 		healthBar.InitHealthBar((int)health, maxHealth);
@@ -4113,7 +4113,7 @@ public class Prisoner : MonoBehaviour
 			chatBubbleMessage[i] = data.textManager.GetText("PRISONER_" + ID + "_MESSAGE_" + i);
 		
 		if(chatBubbleMessageIndex < chatBubbleMessage.Length)
-			gameManager.prisonersWithMessages.Add(this as Prisoner);
+			gameManager.prisonersWithMessages.Add(this);
 		
 		//Check for prisoner issues.
 		if(isCelebrity)
@@ -4179,9 +4179,9 @@ public class Prisoner : MonoBehaviour
 		if(paroled)
 			StartCoroutine(ParolePrisoner());
 		if(onParoleRequestList)
-			gameManager.paroleRequest.Add(this as Prisoner);
+			gameManager.paroleRequest.Add(this);
 		if(onParoleRequestHistoryList)
-			gameManager.paroleRequestHistory.Add(this as Prisoner);
+			gameManager.paroleRequestHistory.Add(this);
 		
 		//Load cell index
 		Debug.Log("Cell index is " + gameManager.prisonerData_cell[index]);
