@@ -2076,7 +2076,7 @@ public class Prisoner : MonoBehaviour
 	{
 		GameObject target = null;
 		int deltaFloor = 999;
-		int deltaStairs;
+		int thisDeltaFloor;
 		float deltaPosition = Mathf.Infinity;
 		float position;
 		int prisonerPriority = 1;
@@ -2112,24 +2112,24 @@ public class Prisoner : MonoBehaviour
 						// Prisoners past x -1050 (outside the prison) are never targeted.
 						if(gameManager.prisonerList[i].transform.position.x < -1050)
 						{
-							deltaStairs = Mathf.Abs(gameManager.prisonerList[i].currentLocation.floor - currentLocation.floor);
+							thisDeltaFloor = Mathf.Abs(gameManager.prisonerList[i].currentLocation.floor - currentLocation.floor);
 							//check if this prisoner is closer than current target
-							if(deltaStairs < deltaFloor)
+							if(thisDeltaFloor < deltaFloor)
 							{
 								target = gameManager.prisonerList[i].gameObject;
-								deltaFloor = deltaStairs;
+								deltaFloor = thisDeltaFloor;
 								
 								//always set floor priority difference if floor difference is different
-								if(deltaStairs == 0)
+								if(thisDeltaFloor == 0)
 									deltaPosition = Mathf.Abs(gameManager.prisonerList[i].transform.position.x - myTransform.position.x);
 								else
 									deltaPosition = gameManager.prisonerList[i].transform.position.x;
 							}
 							//check prisoner type/color if prisoner location is equidistant
-							else if(deltaStairs == deltaFloor)
+							else if(thisDeltaFloor == deltaFloor)
 							{
 								//set position priority difference position based on whether floor difference is zero.
-								if(deltaStairs == 0)
+								if(thisDeltaFloor == 0)
 									position = Mathf.Abs(gameManager.prisonerList[i].transform.position.x - myTransform.position.x);
 								else
 									position = gameManager.prisonerList[i].transform.position.x;
@@ -2148,7 +2148,7 @@ public class Prisoner : MonoBehaviour
 									target = gameManager.prisonerList[i].gameObject;
 									
 									//update closest prisoner position, floor and type priority
-									deltaFloor = deltaStairs;
+									deltaFloor = thisDeltaFloor;
 									deltaPosition = position;
 									prisonerPriority = prisonerPriorityTemp;
 								}
@@ -2164,23 +2164,23 @@ public class Prisoner : MonoBehaviour
 				//Dont target the governor
 				if(!gameManager.guardList[i].isGovernor)
 				{
-					deltaStairs = Mathf.Abs(gameManager.guardList[i].currentLocation.floor - currentLocation.floor);
+					thisDeltaFloor = Mathf.Abs(gameManager.guardList[i].currentLocation.floor - currentLocation.floor);
 					//check if this guard is closer than current target
-					if(deltaStairs < deltaFloor)
+					if(thisDeltaFloor < deltaFloor)
 					{
 						target = gameManager.guardList[i].gameObject;
-						deltaFloor = deltaStairs;
+						deltaFloor = thisDeltaFloor;
 						//always set floor priority difference if floor difference is different
-						if(deltaStairs == 0)
+						if(thisDeltaFloor == 0)
 							deltaPosition = Mathf.Abs(gameManager.guardList[i].transform.position.x - myTransform.position.x);
 						else
 							deltaPosition = gameManager.guardList[i].transform.position.x;
 					}
 					//if guard location is equidistant, then check guard position based on floor difference (whether it's zero)
-					else if(deltaStairs == deltaFloor)
+					else if(thisDeltaFloor == deltaFloor)
 					{
 						//set position priority difference position based on whether floor difference is zero.
-						if(deltaStairs == 0)
+						if(thisDeltaFloor == 0)
 							position = Mathf.Abs(gameManager.guardList[i].transform.position.x - myTransform.position.x);
 						else
 							position = gameManager.guardList[i].transform.position.x;
@@ -2189,7 +2189,7 @@ public class Prisoner : MonoBehaviour
 						{
 							target = gameManager.guardList[i].gameObject;
 							//update closest guard position and floor
-							deltaFloor = deltaStairs;
+							deltaFloor = thisDeltaFloor;
 							deltaPosition = position;
 						}
 					}
