@@ -572,20 +572,19 @@ public class Guard : MonoBehaviour
                         // Each spot holds the guard for 3 seconds. The movement branch below waits
                         // until searchTimer has passed.
                         searchTimer = Time.time + 3;
-                        int currentSearchSpot = searchSpot;
-                        if (currentSearchSpot == 1) {
+                        if (searchSpot == 1) {
                             targetPosition.x = -1750;
                             PlayAnim(animIdleSearch1, 0);
-                        } else if (currentSearchSpot == 2) {
+                        } else if (searchSpot == 2) {
                             targetPosition.x = -1600;
                             PlayAnim(animIdleSearch1, 0);
-                        } else if (currentSearchSpot == 3) {
+                        } else if (searchSpot == 3) {
                             targetPosition.x = -1450;
                             PlayAnim(animIdleSearch2, 0);
-                        } else if (currentSearchSpot == 4) {
+                        } else if (searchSpot == 4) {
                             targetPosition.x = -1300;
                             PlayAnim(animIdleSearch1, 0);
-                        } else if (currentSearchSpot == 5) {
+                        } else if (searchSpot == 5) {
                             PlayAnim(animIdleSearch2, 0);
                         }
                     }
@@ -962,9 +961,8 @@ public class Guard : MonoBehaviour
         indicatorPosition.y = thisStation.position.y;
         destinationIndicator.position = indicatorPosition;
         if (thisStation.gameObject.tag == "Cell") {
-            float cellIndicatorY = destinationIndicator.position.y + 15;
             indicatorPosition = destinationIndicator.position;
-            indicatorPosition.y = cellIndicatorY;
+            indicatorPosition.y = destinationIndicator.position.y + 15;
             destinationIndicator.position = indicatorPosition;
         }
         reachedDestination = false;
@@ -1232,11 +1230,8 @@ public class Guard : MonoBehaviour
                 if (needNewBloodPuddle) {
                     needNewBloodPuddle = false;
                     // Int range, so the puddle width is 150..199.
-                    int randomScale = UnityEngine.Random.Range(
-                                          150, 200
-                                      );
                     Vector3 puddleScale = gameManager.bloodPuddleSprite[gameManager.bloodPuddleIndex].scale;
-                    puddleScale.x = randomScale;
+                    puddleScale.x = UnityEngine.Random.Range(150, 200);
                     gameManager.bloodPuddleSprite[gameManager.bloodPuddleIndex].scale = puddleScale;
                     if (!(bloodSplatterPosition.x < myTransform.position.x)) {
                         if (gameManager.bloodPuddleSprite[gameManager.bloodPuddleIndex].FlipX)
@@ -1267,10 +1262,8 @@ public class Guard : MonoBehaviour
                                    gameManager.bloodPuddleSprite[activeBloodPuddleIndex].scale.x
                                ) >= 500
                            )) {
-                    float grownScaleX = gameManager.bloodPuddleSprite[activeBloodPuddleIndex].scale.x
-                                        * 1.5f;
                     Vector3 grownScale = gameManager.bloodPuddleSprite[activeBloodPuddleIndex].scale;
-                    grownScale.x = grownScaleX;
+                    grownScale.x *= 1.5f;
                     gameManager.bloodPuddleSprite[activeBloodPuddleIndex].scale = grownScale;
                 }
             }
@@ -1334,10 +1327,7 @@ public class Guard : MonoBehaviour
             else if (currentLocation.floor == 1)
                 targetLocation.floor = 2;
             else {
-                float floorChoice = UnityEngine.Random.Range(
-                    0f, 1f
-                );
-                if (!(floorChoice <= 0.5f))
+                if (!(UnityEngine.Random.Range(0f, 1f) <= 0.5f))
                     targetLocation.floor = currentLocation.floor + 1;
                 else
                     targetLocation.floor = currentLocation.floor - 1;
@@ -1615,9 +1605,8 @@ public class Guard : MonoBehaviour
                 if (havePrisoner)
                     DetachPrisoner();
                 ComeToRest();
-                int randomFloorX = UnityEngine.Random.Range(-2120, -2020);
                 Vector3 floorPosition = myTransform.position;
-                floorPosition.x = randomFloorX;
+                floorPosition.x = UnityEngine.Random.Range(-2120, -2020);
                 myTransform.position = floorPosition;
                 currentLocation.stairs = 0;
                 targetPosition = myTransform.position;
@@ -1664,9 +1653,8 @@ public class Guard : MonoBehaviour
                 anim.CurrentClip.name, anim.CurrentFrame,
                 true
             );
-            float newZ = myTransform.position.z - 2.5f;
             Vector3 selectedPosition = myTransform.position;
-            selectedPosition.z = newZ;
+            selectedPosition.z = myTransform.position.z - 2.5f;
             myTransform.position = selectedPosition;
             targetPosition.z = targetPosition.z - 2.5f;
             lastCommandPosition.z = lastCommandPosition.z - 2.5f;
@@ -1684,9 +1672,8 @@ public class Guard : MonoBehaviour
             Vector3 outlinePosition = selectionOutline.position;
             outlinePosition.x = 0;
             selectionOutline.position = outlinePosition;
-            float newZ = myTransform.position.z + 2.5f;
             Vector3 deselectedPosition = myTransform.position;
-            deselectedPosition.z = newZ;
+            deselectedPosition.z = myTransform.position.z + 2.5f;
             myTransform.position = deselectedPosition;
             targetPosition.z = targetPosition.z + 2.5f;
             lastCommandPosition.z = lastCommandPosition.z + 2.5f;
@@ -1830,10 +1817,8 @@ public class Guard : MonoBehaviour
     /// </summary>
     public virtual void ComeToRest() {
         if (currentLocation.stairs == 0) {
-            int floorY = 90
-                         + (currentLocation.floor - 1) * 375;
             Vector3 restPosition = myTransform.position;
-            restPosition.y = floorY;
+            restPosition.y = 90 + (currentLocation.floor - 1) * 375;
             myTransform.position = restPosition;
             restPosition = myTransform.position;
             restPosition.z = zPosition;

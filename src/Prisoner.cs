@@ -374,24 +374,21 @@ public class Prisoner : MonoBehaviour
 				// visible band, so it stays visible while off-screen.
 				if((myTransform.position.y - cameraTransform.position.y) > hostileIconUpperBound)
 				{
-					float hostileYPos = cameraTransform.position.y + hostileIconUpperPlacement;
 					Vector3 hostilePosition = hostileIcon.position;
-					hostilePosition.y = hostileYPos;
+					hostilePosition.y = cameraTransform.position.y + hostileIconUpperPlacement;
 					hostileIcon.position = hostilePosition;
 				}
 				else if((myTransform.position.y - cameraTransform.position.y) < hostileIconLowerBound)
 				{
-					float hostileYPos = cameraTransform.position.y + hostileIconLowerPlacement;
 					Vector3 hostilePosition = hostileIcon.position;
-					hostilePosition.y = hostileYPos;
+					hostilePosition.y = cameraTransform.position.y + hostileIconLowerPlacement;
 					hostileIcon.position = hostilePosition;
 				}
 				else
 				{
 					// On screen, the icon floats 280 units above the prisoner.
-					float hostileYPos = myTransform.position.y + 280;
 					Vector3 hostilePosition = hostileIcon.position;
-					hostilePosition.y = hostileYPos;
+					hostilePosition.y = myTransform.position.y + 280;
 					hostileIcon.position = hostilePosition;
 				}
 			}
@@ -3192,9 +3189,8 @@ public class Prisoner : MonoBehaviour
 			
 			Debug.Log("Bringing the selected character forward...");
 			//Bring selected character forward
-			float zForward = myTransform.position.z - 2.5f;
 			Vector3 newPosition = myTransform.position;
-			newPosition.z = zForward;
+			newPosition.z = myTransform.position.z - 2.5f;
 			myTransform.position = newPosition;
 			
 			targetPosition.z = targetPosition.z - 2.5f;
@@ -3231,9 +3227,8 @@ public class Prisoner : MonoBehaviour
 			selectionOutline.position = new Vector3(0, selectionOutline.position.y, selectionOutline.position.z);
 			
 			//Bring unselected character backward
-			float zForward = myTransform.position.z + 2.5f;
 			Vector3 newPosition = myTransform.position;
-			newPosition.z = zForward;
+			newPosition.z = myTransform.position.z + 2.5f;
 			myTransform.position = newPosition;
 			
 			targetPosition.z = targetPosition.z + 2.5f;
