@@ -52,8 +52,8 @@ public class SelectionOutline : MonoBehaviour
 			waitTime = 0.5f;
 		}
 		yield return new WaitForSeconds(0.1f);
-		sprite = (tk2dSprite)(object)GetComponent(typeof(tk2dSprite));
-		anim = (tk2dSpriteAnimator)(object)GetComponent(typeof(tk2dSpriteAnimator));
+		sprite = (tk2dSprite)GetComponent(typeof(tk2dSprite));
+		anim = (tk2dSpriteAnimator)GetComponent(typeof(tk2dSpriteAnimator));
 		iTween.Init(gameObject);
 		// Pulsing begins about 2.1 seconds after Start, once sprite and iTween are ready.
 		yield return new WaitForSeconds(2f);
@@ -73,22 +73,22 @@ public class SelectionOutline : MonoBehaviour
 
 	public virtual IEnumerator FadeLoop()
 	{
-		Hashtable h1 = (Hashtable)(object)new Hash();
-		h1.Add((object)"from", (object)1f);
-		h1.Add((object)"to", (object)0f);
-		h1.Add((object)"onupdate", (object)"FadeOutline");
-		h1.Add((object)"time", (object)0.5f);
-		h1.Add((object)"easetype", (object)"linear");
+		Hashtable h1 = new Hash();
+		h1.Add("from", 1f);
+		h1.Add("to", 0f);
+		h1.Add("onupdate", "FadeOutline");
+		h1.Add("time", 0.5f);
+		h1.Add("easetype", "linear");
 		iTween.ValueTo(gameObject, h1);
 		// Holds the faded state for waitTime before fading back in, so the full cycle fits within
 		// the Update period.
 		yield return new WaitForSeconds(waitTime);
-		Hashtable h2 = (Hashtable)(object)new Hash();
-		h2.Add((object)"from", (object)0f);
-		h2.Add((object)"to", (object)1f);
-		h2.Add((object)"onupdate", (object)"FadeOutline");
-		h2.Add((object)"time", (object)0.5f);
-		h2.Add((object)"easetype", (object)"linear");
+		Hashtable h2 = new Hash();
+		h2.Add("from", 0f);
+		h2.Add("to", 1f);
+		h2.Add("onupdate", "FadeOutline");
+		h2.Add("time", 0.5f);
+		h2.Add("easetype", "linear");
 		iTween.ValueTo(gameObject, h2);
 	}
 
@@ -108,12 +108,12 @@ public class SelectionOutline : MonoBehaviour
 	{
 		if (charType == "basechar")
 		{
-			if ((UnityEngine.Object)(object)renderer.material != (UnityEngine.Object)(object)basecharMaterial)
+			if (renderer.material != basecharMaterial)
 			{
 				renderer.material = basecharMaterial;
 			}
 		}
-		else if (charType == "extrachar" && (UnityEngine.Object)(object)renderer.material != (UnityEngine.Object)(object)extracharMaterial)
+		else if (charType == "extrachar" && renderer.material != extracharMaterial)
 		{
 			renderer.material = extracharMaterial;
 		}

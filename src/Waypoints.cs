@@ -43,7 +43,7 @@ public class Waypoints : MonoBehaviour
 
 	public virtual void Start()
 	{
-		gameManager = (GameManager)(object)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
+		gameManager = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
 	}
 
 	/// <summary>
@@ -163,7 +163,7 @@ public class Waypoints : MonoBehaviour
 		// The stairs point sits 147.5 units above the floor's walking line.
 		floorWaypoints.stairs = new Vector3(-2330f, 237.5f + (newNumFloors - 1) * 375, -2f);
 		this.floorWaypoints.Add(floorWaypoints);
-		Debug.Log(RuntimeServices.op_Addition("Initializing waypoints for Floor ", (object)newNumFloors));
+		Debug.Log(RuntimeServices.op_Addition("Initializing waypoints for Floor ", newNumFloors));
 	}
 
 	public void Main()

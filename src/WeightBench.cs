@@ -63,20 +63,20 @@ public class WeightBench : MonoBehaviour
 
 	public virtual void Start()
 	{
-		gameManager = (GameManager)(object)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
-		sprite = (tk2dSprite)(object)GetComponent(typeof(tk2dSprite));
+		gameManager = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
+		sprite = (tk2dSprite)GetComponent(typeof(tk2dSprite));
 		weightBenchTexture = sprite.GetSpriteIdByName("WeightBench_1");
 		broFlex1Texture = sprite.GetSpriteIdByName("WeightBench_2");
 		broFlex2Texture = sprite.GetSpriteIdByName("WeightBench_3");
 		// The camera object is always created but shown only after GiveSecurityCamera(true).
-		securityCameraObject = (GameObject)(object)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Security Camera"), new Vector3(transform.position.x - 180f, transform.position.y + 317f, -15f), transform.rotation);
+		securityCameraObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Security Camera"), new Vector3(transform.position.x - 180f, transform.position.y + 317f, -15f), transform.rotation);
 		securityCameraObject.transform.parent = transform;
 		strengthGain = 0.3f;
 		conductGain = 2f;
 		for (int num = 0; num < strengthFloatyPool.Length; num++)
 		{
-			strengthFloatyPool[num] = ((GameObject)(object)UnityEngine.Object.Instantiate(strengthFloatyPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
-			strengthFloatyScriptPool[num] = (Floaty)(object)((Component)strengthFloatyPool[num]).gameObject.GetComponent(typeof(Floaty));
+			strengthFloatyPool[num] = ((GameObject)UnityEngine.Object.Instantiate(strengthFloatyPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
+			strengthFloatyScriptPool[num] = (Floaty)strengthFloatyPool[num].gameObject.GetComponent(typeof(Floaty));
 		}
 		animGymMount = "_Gym1_Mount";
 		animGymIdle = "_Gym1_Idle";
@@ -93,9 +93,9 @@ public class WeightBench : MonoBehaviour
 	{
 		// A prisoner on the bench is sent to rest first so it does not keep the old animation
 		// names.
-		if (!isEmpty && (bool)(UnityEngine.Object)prisoner)
+		if (!isEmpty && prisoner)
 		{
-			((Prisoner)(object)prisoner.GetComponent(typeof(Prisoner))).ComeToRest();
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ComeToRest();
 		}
 		if (@bool)
 		{
@@ -170,7 +170,7 @@ public class WeightBench : MonoBehaviour
 	{
 		if (!isEmpty)
 		{
-			((Prisoner)(object)prisoner.GetComponent(typeof(Prisoner))).ReleasePrisonerFromWeightBench(worldPosition, null);
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ReleasePrisonerFromWeightBench(worldPosition, null);
 		}
 	}
 
@@ -178,8 +178,8 @@ public class WeightBench : MonoBehaviour
 	{
 		if (!isEmpty)
 		{
-			((Prisoner)(object)prisoner.GetComponent(typeof(Prisoner))).ReleasePrisonerFromWeightBench(new Vector3(0f, 0f, 0f), station);
-			((Prisoner)(object)prisoner.GetComponent(typeof(Prisoner))).SetDestinationIndicatorAtStation(station);
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ReleasePrisonerFromWeightBench(new Vector3(0f, 0f, 0f), station);
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).SetDestinationIndicatorAtStation(station);
 		}
 	}
 
@@ -187,7 +187,7 @@ public class WeightBench : MonoBehaviour
 	{
 		if (!isEmpty)
 		{
-			((Prisoner)(object)prisoner.GetComponent(typeof(Prisoner))).ToggleActiveSelection(@bool);
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ToggleActiveSelection(@bool);
 		}
 	}
 

@@ -68,31 +68,31 @@ public class WorkBench : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		gameManager = (GameManager)(object)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
+		gameManager = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
 		baseLicensePlateValue = 200f;
 		licensePlateValue = baseLicensePlateValue * shopLevelMultiplier;
 	}
 
 	public virtual void Start()
 	{
-		sprite = (tk2dSprite)(object)((Component)this).gameObject.GetComponent(typeof(tk2dSprite));
+		sprite = (tk2dSprite)gameObject.GetComponent(typeof(tk2dSprite));
 		defaultToolsTexture = sprite.GetSpriteIdByName("WorkBench_1");
 		powerToolsTexture = sprite.GetSpriteIdByName("WorkBench_2");
 		indPowerToolsTexture = sprite.GetSpriteIdByName("WorkBench_3");
-		securityCameraObject = (GameObject)(object)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Security Camera"), new Vector3(transform.position.x - 180f, transform.position.y + 317f, -15f), transform.rotation);
+		securityCameraObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Security Camera"), new Vector3(transform.position.x - 180f, transform.position.y + 317f, -15f), transform.rotation);
 		securityCameraObject.transform.parent = transform;
 		int num = 0;
 		while (num < dollarFloatyPool.Length)
 		{
-			dollarFloatyPool[num] = ((GameObject)(object)UnityEngine.Object.Instantiate(dollarFloatyPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
-			dollarFloatyScriptPool[num] = (Floaty)(object)((Component)dollarFloatyPool[num]).gameObject.GetComponent(typeof(Floaty));
+			dollarFloatyPool[num] = ((GameObject)UnityEngine.Object.Instantiate(dollarFloatyPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
+			dollarFloatyScriptPool[num] = (Floaty)dollarFloatyPool[num].gameObject.GetComponent(typeof(Floaty));
 			num++;
 		}
-		moneyBagPrefab = (GameObject)(object)Resources.Load("Prefabs/MoneyBag");
+		moneyBagPrefab = (GameObject)Resources.Load("Prefabs/MoneyBag");
 		for (num = 0; num < moneyBagPool.Length; num++)
 		{
-			moneyBagPool[num] = ((GameObject)(object)UnityEngine.Object.Instantiate(moneyBagPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
-			moneyBagScriptPool[num] = (MoneyBag)(object)((Component)moneyBagPool[num]).gameObject.GetComponent(typeof(MoneyBag));
+			moneyBagPool[num] = ((GameObject)UnityEngine.Object.Instantiate(moneyBagPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
+			moneyBagScriptPool[num] = (MoneyBag)moneyBagPool[num].gameObject.GetComponent(typeof(MoneyBag));
 		}
 		animShopUse = "_Shop1_Use";
 		animShopIdle = "_Shop1_Idle";
@@ -164,7 +164,7 @@ public class WorkBench : MonoBehaviour
 		ToggleActiveCharacter(true);
 		if (!isEmpty)
 		{
-			((Prisoner)(object)prisoner.GetComponent(typeof(Prisoner))).UpdateStationUpgrade();
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).UpdateStationUpgrade();
 		}
 	}
 
@@ -192,7 +192,7 @@ public class WorkBench : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateShopLevelMultiplier()
 	{
-		if ((bool)(UnityEngine.Object)gameManager)
+		if (gameManager)
 		{
 			shopLevelMultiplier = Mathf.Pow(2f, gameManager.floor[floor].floorLevel - 1);
 		}
@@ -201,7 +201,7 @@ public class WorkBench : MonoBehaviour
 			shopLevelMultiplier = 1f;
 		}
 		// Without a game manager the multiplier is fixed at 2.67, replacing the 1 set above.
-		if (!(bool)(UnityEngine.Object)gameManager)
+		if (!gameManager)
 		{
 			shopLevelMultiplier = 2.67f;
 		}
@@ -222,7 +222,7 @@ public class WorkBench : MonoBehaviour
 	{
 		if (!isEmpty)
 		{
-			((Prisoner)(object)prisoner.GetComponent(typeof(Prisoner))).ReleasePrisonerFromWorkBench(worldPosition, null);
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ReleasePrisonerFromWorkBench(worldPosition, null);
 		}
 	}
 
@@ -230,8 +230,8 @@ public class WorkBench : MonoBehaviour
 	{
 		if (!isEmpty)
 		{
-			((Prisoner)(object)prisoner.GetComponent(typeof(Prisoner))).ReleasePrisonerFromWorkBench(new Vector3(0f, 0f, 0f), station);
-			((Prisoner)(object)prisoner.GetComponent(typeof(Prisoner))).SetDestinationIndicatorAtStation(station);
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ReleasePrisonerFromWorkBench(new Vector3(0f, 0f, 0f), station);
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).SetDestinationIndicatorAtStation(station);
 		}
 	}
 
@@ -239,7 +239,7 @@ public class WorkBench : MonoBehaviour
 	{
 		if (!isEmpty)
 		{
-			((Prisoner)(object)prisoner.GetComponent(typeof(Prisoner))).ToggleActiveSelection(@bool);
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ToggleActiveSelection(@bool);
 		}
 	}
 

@@ -132,7 +132,7 @@ public class Cell : MonoBehaviour
 		// inmate out of this list.
 		while(prisoners.Count > 1)
 		{
-			GameObject thisPrisoner = prisoners[0] as GameObject;
+			GameObject thisPrisoner = prisoners[0];
 			((Prisoner)thisPrisoner.GetComponent(typeof(Prisoner))).ReleasePrisonerFromCell();
 			yield return new WaitForSeconds(0.3f);
 		}
@@ -468,9 +468,9 @@ public class TextManager
 	public virtual string GetText(string key)
 	{
 		string text;
-	    if(textTable[(object)key] != null)
+	    if(textTable[key] != null)
 		{
-			string value = (string)textTable[(object)key];
+			string value = (string)textTable[key];
 	        // The files store line breaks as a literal backslash-n, which is turned into a real
 	        // newline here.
 	        text = value.Replace("\\n", "\n");
