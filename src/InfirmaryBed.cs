@@ -55,9 +55,9 @@ public class InfirmaryBed : MonoBehaviour
   /// Levels 1 and 2 assign healthGain outright rather than adding, so removals must go from the top
   /// level down to land on the right value. Any level other than 1 or 2 is treated as level 3.
   /// </summary>
-  public virtual void GiveMedTech(bool @bool, int upgradeLevel)
+  public virtual void GiveMedTech(bool giveMedTech, int upgradeLevel)
   {
-    if (@bool)
+    if (giveMedTech)
     {
       if (upgradeLevel == 1)
       {
@@ -125,10 +125,10 @@ public class InfirmaryBed : MonoBehaviour
     medic.GetInfirmaryBed(this);
   }
 
-  public virtual void GiveSecurityCamera(bool @bool)
+  public virtual void GiveSecurityCamera(bool giveSecurityCamera)
   {
-    hasSecurityCamera = @bool;
-    if (@bool)
+    hasSecurityCamera = giveSecurityCamera;
+    if (giveSecurityCamera)
     {
       securityCameraObject.renderer.enabled = true;
       // A camera counts as one guard on its floor, so every enable must be matched by one disable
@@ -174,17 +174,17 @@ public class InfirmaryBed : MonoBehaviour
     }
   }
 
-  public virtual void ToggleActiveCharacter(bool @bool)
+  public virtual void ToggleActiveCharacter(bool isActive)
   {
     if (!isEmpty)
     {
       if (prisoner.tag == "Prisoner")
       {
-        ((Prisoner) prisoner.GetComponent(typeof(Prisoner))).ToggleActiveSelection(@bool);
+        ((Prisoner) prisoner.GetComponent(typeof(Prisoner))).ToggleActiveSelection(isActive);
       }
       else
       {
-        ((Guard) prisoner.GetComponent(typeof(Guard))).ToggleActiveSelection(@bool);
+        ((Guard) prisoner.GetComponent(typeof(Guard))).ToggleActiveSelection(isActive);
       }
     }
   }

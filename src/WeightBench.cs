@@ -89,7 +89,7 @@ public class WeightBench : MonoBehaviour
 	/// Level 1 switches between the base and first upgrade; any other level switches between the
 	/// first and second. Removing level 2 falls back to level 1 (0.45 gain), not to the base.
 	/// </summary>
-	public virtual void GiveBroFlex(bool @bool, int upgradeLevel)
+	public virtual void GiveBroFlex(bool giveBroFlex, int upgradeLevel)
 	{
 		// A prisoner on the bench is sent to rest first so it does not keep the old animation
 		// names.
@@ -97,7 +97,7 @@ public class WeightBench : MonoBehaviour
 		{
 			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ComeToRest();
 		}
-		if (@bool)
+		if (giveBroFlex)
 		{
 			if (upgradeLevel == 1)
 			{
@@ -151,10 +151,10 @@ public class WeightBench : MonoBehaviour
 	/// Each call changes the floor's guard count by one without checking the current state, so
 	/// repeating true counts the camera twice.
 	/// </summary>
-	public virtual void GiveSecurityCamera(bool @bool)
+	public virtual void GiveSecurityCamera(bool giveSecurityCamera)
 	{
-		hasSecurityCamera = @bool;
-		if (@bool)
+		hasSecurityCamera = giveSecurityCamera;
+		if (giveSecurityCamera)
 		{
 			securityCameraObject.renderer.enabled = true;
 			gameManager.floor[floor].numGuards++;
@@ -183,11 +183,11 @@ public class WeightBench : MonoBehaviour
 		}
 	}
 
-	public virtual void ToggleActiveCharacter(bool @bool)
+	public virtual void ToggleActiveCharacter(bool isActive)
 	{
 		if (!isEmpty)
 		{
-			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ToggleActiveSelection(@bool);
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ToggleActiveSelection(isActive);
 		}
 	}
 

@@ -118,9 +118,9 @@ public class WorkBench : MonoBehaviour
 	/// Same level rules as the gym bench: removing level 2 goes back to power tools at 250. The
 	/// multiplier is reapplied at the end so the value stays scaled.
 	/// </summary>
-	public virtual void GivePowerTools(bool @bool, int upgradeLevel)
+	public virtual void GivePowerTools(bool givePowerTools, int upgradeLevel)
 	{
-		if (@bool)
+		if (givePowerTools)
 		{
 			if (upgradeLevel == 1)
 			{
@@ -171,10 +171,10 @@ public class WorkBench : MonoBehaviour
 	/// <summary>
 	/// Changes the guard count without checking state; repeating the same value counts again.
 	/// </summary>
-	public virtual void GiveSecurityCamera(bool @bool)
+	public virtual void GiveSecurityCamera(bool giveSecurityCamera)
 	{
-		hasSecurityCamera = @bool;
-		if (@bool)
+		hasSecurityCamera = giveSecurityCamera;
+		if (giveSecurityCamera)
 		{
 			securityCameraObject.renderer.enabled = true;
 			gameManager.floor[floor].numGuards++;
@@ -235,11 +235,11 @@ public class WorkBench : MonoBehaviour
 		}
 	}
 
-	public virtual void ToggleActiveCharacter(bool @bool)
+	public virtual void ToggleActiveCharacter(bool isActive)
 	{
 		if (!isEmpty)
 		{
-			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ToggleActiveSelection(@bool);
+			((Prisoner)prisoner.GetComponent(typeof(Prisoner))).ToggleActiveSelection(isActive);
 		}
 	}
 

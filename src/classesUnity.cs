@@ -247,13 +247,13 @@ public class Cell : MonoBehaviour
 		}
 	}
 
-	public virtual void ToggleActiveCharacter(bool isTrue)
+	public virtual void ToggleActiveCharacter(bool isActive)
 	{
 		if((gameManager.actionMenuSelection != -1) && (gameManager.actionMenuSelection < prisoners.Count))
 		{
-				((Prisoner)prisoners[gameManager.actionMenuSelection].GetComponent(typeof(Prisoner))).ToggleActiveSelection(isTrue);
+				((Prisoner)prisoners[gameManager.actionMenuSelection].GetComponent(typeof(Prisoner))).ToggleActiveSelection(isActive);
 		} else if(isIsolation && prisoners.Count > 0)
-			((Prisoner)prisoners[0].GetComponent(typeof(Prisoner))).ToggleActiveSelection(isTrue);
+			((Prisoner)prisoners[0].GetComponent(typeof(Prisoner))).ToggleActiveSelection(isActive);
 	}
 	
 	// Handles Saving / Loading of Cell Upgrade Info
