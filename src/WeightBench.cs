@@ -73,10 +73,10 @@ public class WeightBench : MonoBehaviour
 		securityCameraObject.transform.parent = transform;
 		strengthGain = 0.3f;
 		conductGain = 2f;
-		for (int num = 0; num < strengthFloatyPool.Length; num++)
+		for (int i = 0; i < strengthFloatyPool.Length; i++)
 		{
-			strengthFloatyPool[num] = ((GameObject)UnityEngine.Object.Instantiate(strengthFloatyPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
-			strengthFloatyScriptPool[num] = (Floaty)strengthFloatyPool[num].gameObject.GetComponent(typeof(Floaty));
+			strengthFloatyPool[i] = ((GameObject)UnityEngine.Object.Instantiate(strengthFloatyPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
+			strengthFloatyScriptPool[i] = (Floaty)strengthFloatyPool[i].gameObject.GetComponent(typeof(Floaty));
 		}
 		animGymMount = "_Gym1_Mount";
 		animGymIdle = "_Gym1_Idle";

@@ -81,18 +81,18 @@ public class WorkBench : MonoBehaviour
 		indPowerToolsTexture = sprite.GetSpriteIdByName("WorkBench_3");
 		securityCameraObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Security Camera"), new Vector3(transform.position.x - 180f, transform.position.y + 317f, -15f), transform.rotation);
 		securityCameraObject.transform.parent = transform;
-		int num = 0;
-		while (num < dollarFloatyPool.Length)
+		int i = 0;
+		while (i < dollarFloatyPool.Length)
 		{
-			dollarFloatyPool[num] = ((GameObject)UnityEngine.Object.Instantiate(dollarFloatyPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
-			dollarFloatyScriptPool[num] = (Floaty)dollarFloatyPool[num].gameObject.GetComponent(typeof(Floaty));
-			num++;
+			dollarFloatyPool[i] = ((GameObject)UnityEngine.Object.Instantiate(dollarFloatyPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
+			dollarFloatyScriptPool[i] = (Floaty)dollarFloatyPool[i].gameObject.GetComponent(typeof(Floaty));
+			i++;
 		}
 		moneyBagPrefab = (GameObject)Resources.Load("Prefabs/MoneyBag");
-		for (num = 0; num < moneyBagPool.Length; num++)
+		for (i = 0; i < moneyBagPool.Length; i++)
 		{
-			moneyBagPool[num] = ((GameObject)UnityEngine.Object.Instantiate(moneyBagPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
-			moneyBagScriptPool[num] = (MoneyBag)moneyBagPool[num].gameObject.GetComponent(typeof(MoneyBag));
+			moneyBagPool[i] = ((GameObject)UnityEngine.Object.Instantiate(moneyBagPrefab, new Vector3(0f, 0f, 0f), transform.rotation)).transform;
+			moneyBagScriptPool[i] = (MoneyBag)moneyBagPool[i].gameObject.GetComponent(typeof(MoneyBag));
 		}
 		animShopUse = "_Shop1_Use";
 		animShopIdle = "_Shop1_Idle";
