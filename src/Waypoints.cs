@@ -53,8 +53,6 @@ public class Waypoints : MonoBehaviour
 	/// </summary>
 	public virtual Location GetNext(Location currentLocation, Location targetLocation)
 	{
-		Location _value;
-
 		if (currentLocation.stairs == 0)
 		{
 			if (targetLocation.floor < currentLocation.floor)
@@ -64,14 +62,14 @@ public class Waypoints : MonoBehaviour
 				nextLocation.waypoint = floorWaypoints[currentLocation.floor].left;
 				nextLocation.floor = currentLocation.floor - 1;
 				nextLocation.stairs = 3;
-				_value = nextLocation;
+				return nextLocation;
 			}
 			else
 			{
 				nextLocation.waypoint = floorWaypoints[currentLocation.floor].left;
 				nextLocation.floor = currentLocation.floor;
 				nextLocation.stairs = 1;
-				_value = nextLocation;
+				return nextLocation;
 			}
 		}
 		else if (currentLocation.stairs == 1)
@@ -81,21 +79,21 @@ public class Waypoints : MonoBehaviour
 				nextLocation.waypoint = floorWaypoints[currentLocation.floor].left;
 				nextLocation.floor = currentLocation.floor;
 				nextLocation.stairs = 0;
-				_value = nextLocation;
+				return nextLocation;
 			}
 			else if (targetLocation.floor == currentLocation.floor && targetLocation.stairs == 2)
 			{
 				nextLocation.waypoint = floorWaypoints[currentLocation.floor].stairs;
 				nextLocation.floor = currentLocation.floor;
 				nextLocation.stairs = 2;
-				_value = nextLocation;
+				return nextLocation;
 			}
 			else
 			{
 				nextLocation.waypoint = floorWaypoints[currentLocation.floor].stairs;
 				nextLocation.floor = currentLocation.floor;
 				nextLocation.stairs = 3;
-				_value = nextLocation;
+				return nextLocation;
 			}
 		}
 		else if (currentLocation.stairs == 2)
@@ -105,14 +103,14 @@ public class Waypoints : MonoBehaviour
 				nextLocation.waypoint = floorWaypoints[currentLocation.floor].stairs;
 				nextLocation.floor = currentLocation.floor;
 				nextLocation.stairs = 1;
-				_value = nextLocation;
+				return nextLocation;
 			}
 			else
 			{
 				nextLocation.waypoint = floorWaypoints[currentLocation.floor].stairs;
 				nextLocation.floor = currentLocation.floor;
 				nextLocation.stairs = 3;
-				_value = nextLocation;
+				return nextLocation;
 			}
 		}
 		else if (currentLocation.stairs == 3)
@@ -122,14 +120,14 @@ public class Waypoints : MonoBehaviour
 				nextLocation.waypoint = floorWaypoints[currentLocation.floor].stairs;
 				nextLocation.floor = currentLocation.floor;
 				nextLocation.stairs = 2;
-				_value = nextLocation;
+				return nextLocation;
 			}
 			else if ((targetLocation.floor == currentLocation.floor && targetLocation.stairs < 2) || targetLocation.floor < currentLocation.floor)
 			{
 				nextLocation.waypoint = floorWaypoints[currentLocation.floor].stairs;
 				nextLocation.floor = currentLocation.floor;
 				nextLocation.stairs = 1;
-				_value = nextLocation;
+				return nextLocation;
 			}
 			else
 			{
@@ -138,16 +136,15 @@ public class Waypoints : MonoBehaviour
 				nextLocation.waypoint = floorWaypoints[currentLocation.floor + 1].left;
 				nextLocation.floor = currentLocation.floor + 1;
 				nextLocation.stairs = 0;
-				_value = nextLocation;
+				return nextLocation;
 			}
 		}
 		else
 		{
 			// Any stairs value outside 0..3 repeats the last step returned, or a default Location
 			// if no step has run yet.
-			_value = nextLocation;
+			return nextLocation;
 		}
-		return _value;
 	}
 
 	/// <summary>

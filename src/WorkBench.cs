@@ -207,8 +207,7 @@ public class WorkBench : MonoBehaviour
 		}
 		else if (10 - gameManager.numFloors >= 0)
 		{
-			float num = (10 - gameManager.numFloors) / 3f + 1f;
-			shopLevelMultiplier *= num;
+			shopLevelMultiplier *= (10 - gameManager.numFloors) / 3f + 1f;
 		}
 		licensePlateValue = baseLicensePlateValue * shopLevelMultiplier;
 		// Reports achievement "009" at 100 once the plate value reaches 25000.
