@@ -154,12 +154,12 @@ public class Waypoints : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateWaypoints(int newNumFloors)
 	{
-		FloorWaypoints floorWaypoints = default(FloorWaypoints);
-		floorWaypoints.left = new Vector3(-2130f, 90 + (newNumFloors - 1) * 375, -2f);
-		floorWaypoints.right = new Vector3(-590f, 90 + (newNumFloors - 1) * 375, -2f);
+		FloorWaypoints waypoints = default(FloorWaypoints);
+		waypoints.left = new Vector3(-2130f, 90 + (newNumFloors - 1) * 375, -2f);
+		waypoints.right = new Vector3(-590f, 90 + (newNumFloors - 1) * 375, -2f);
 		// The stairs point sits 147.5 units above the floor's walking line.
-		floorWaypoints.stairs = new Vector3(-2330f, 237.5f + (newNumFloors - 1) * 375, -2f);
-		this.floorWaypoints.Add(floorWaypoints);
+		waypoints.stairs = new Vector3(-2330f, 237.5f + (newNumFloors - 1) * 375, -2f);
+		this.floorWaypoints.Add(waypoints);
 		Debug.Log(RuntimeServices.op_Addition("Initializing waypoints for Floor ", newNumFloors));
 	}
 
