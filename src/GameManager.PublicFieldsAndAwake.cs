@@ -392,7 +392,7 @@ public partial class GameManager : MonoBehaviour
 	
 	
 	// Download Leader Text File
-	public TextAndy textMesh;
+	public TextMesh textMesh;
 	public GameObject statsMenuCloseButton;
 	public GameObject scrollNextButton;
 	public GameObject anyLeaderboardLabel;

@@ -23,8 +23,6 @@ public class GoogleSkuInfo
 
 public class InventoryItem { }
 
-public class TextAndy { }
-
 public static class GoogleIABManager
 {
 	public static Action billingSupportedEvent;

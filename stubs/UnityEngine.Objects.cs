@@ -1,6 +1,6 @@
 // Stand-in for Unity's object model (UnityEngine.Object, GameObject, Component, Behaviour,
-// MonoBehaviour, Transform, Renderer, Collider, BoxCollider, Camera, AudioSource and the asset
-// types): names, tags, the active flag, the transform hierarchy, components and messages, with
+// MonoBehaviour, Transform, Renderer, Collider, BoxCollider, TextMesh, Camera, AudioSource and the
+// asset types): names, tags, the active flag, the transform hierarchy, components and messages, with
 // Unity's rules. The lifecycle, coroutines and the scene live in Engine.cs.
 using System;
 using System.Collections;
@@ -274,6 +274,8 @@ namespace UnityEngine
 		public Vector3 center { get { return boxCenter; } set { boxCenter = value; } }
 		public Vector3 size { get { return boxSize; } set { boxSize = value; } }
 	}
+
+	public class TextMesh : Component { }
 
 	public class AudioClip : Object { }
 
