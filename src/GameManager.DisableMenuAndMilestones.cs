@@ -366,7 +366,7 @@ public partial class GameManager : MonoBehaviour
 
         ((UIImageButton)peopleButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
         ((UIImageButton)shopButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
-        ((UIImageButton)statsButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
+        ((UIImageButton)infoButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
         ((UIImageButton)gameButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
         ((UIImageButton)gameCenterButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
         viewGuardsButton.isEnabled = true;

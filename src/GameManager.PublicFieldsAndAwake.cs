@@ -591,7 +591,7 @@ public partial class GameManager : MonoBehaviour
 		NGUITools.SetActive(hudCurrency,  true);
 		NGUITools.SetActive(peopleButton,  true);
 		NGUITools.SetActive(shopButton,  true);
-		NGUITools.SetActive(statsButton,  true);
+		NGUITools.SetActive(infoButton,  true);
 		NGUITools.SetActive(gameButton,  true);
 		NGUITools.SetActive(gameCenterButton,  true);
 		NGUITools.SetActive(adSpaceLabel.gameObject, true);

@@ -554,7 +554,7 @@ public partial class GameManager : MonoBehaviour
 				gameActionMenu = false;
 				NGUITools.SetActive(peopleButton, false);
 				NGUITools.SetActive(shopButton, false);
-				NGUITools.SetActive(statsButton, false);
+				NGUITools.SetActive(infoButton, false);
 				NGUITools.SetActive(gameButton, false);
 				NGUITools.SetActive(gameCenterButton, false);
 			}

@@ -53,7 +53,7 @@ public partial class GameManager : MonoBehaviour {
 			// Buttons:
 			peopleButton = GameObject.Find("PeopleButton");
 			shopButton = GameObject.Find("ShopButton");
-			statsButton = GameObject.Find("InfoButton");
+			infoButton = GameObject.Find("InfoButton");
 			gameButton = GameObject.Find("GameButton");
 			gameCenterButton = GameObject.Find("GameCenterButton");
 			debugButton = GameObject.Find("DebugButton");
@@ -879,7 +879,7 @@ public partial class GameManager : MonoBehaviour {
 			
 			NGUITools.SetActive( peopleButton, false );
 			NGUITools.SetActive( shopButton, false );
-			NGUITools.SetActive( statsButton, false );
+			NGUITools.SetActive( infoButton, false );
 			NGUITools.SetActive( gameButton, false );
 			NGUITools.SetActive( gameCenterButton, false );
 			NGUITools.SetActive( debugButton, false );

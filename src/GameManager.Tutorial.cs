@@ -30,7 +30,7 @@ public partial class GameManager : MonoBehaviour {
 			// 15, shop at 18.
 			viewGuardsButton.isEnabled = false;
 			shopButton.GetComponent<UIImageButton>().isEnabled 				= false;
-			statsButton.GetComponent<UIImageButton>().isEnabled 				= false;
+			infoButton.GetComponent<UIImageButton>().isEnabled 				= false;
 			gameButton.GetComponent<UIImageButton>().isEnabled 				= false;
 			gameCenterButton.GetComponent<UIImageButton>().isEnabled 		= false;
 			actionMenuButtonRoutine.GetComponent<UIImageButton>().isEnabled 	= false;

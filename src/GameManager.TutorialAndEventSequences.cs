@@ -76,7 +76,7 @@ public partial class GameManager : MonoBehaviour
 				}
 				((UIImageButton)manager.peopleButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
 				((UIImageButton)manager.shopButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
-				((UIImageButton)manager.statsButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
+				((UIImageButton)manager.infoButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
 				((UIImageButton)manager.gameButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
 				((UIImageButton)manager.gameCenterButton.GetComponent(typeof(UIImageButton))).isEnabled = true;
 				manager.viewGuardsButton.isEnabled = true;

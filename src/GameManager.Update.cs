@@ -363,7 +363,7 @@ public partial class GameManager : MonoBehaviour
 				gameActionMenu = false;
 				NGUITools.SetActive(peopleButton, false);
 				NGUITools.SetActive(shopButton, false);
-				NGUITools.SetActive(statsButton, false);
+				NGUITools.SetActive(infoButton, false);
 				NGUITools.SetActive(gameButton, false);
 				NGUITools.SetActive(gameCenterButton, false);
 			}
@@ -559,7 +559,7 @@ public partial class GameManager : MonoBehaviour
 
 				peopleButton.SetActive(true);
 				shopButton.SetActive(true);
-				statsButton.SetActive(true);
+				infoButton.SetActive(true);
 				gameButton.SetActive(true);
 				gameCenterButton.SetActive(true);
 			}

@@ -152,7 +152,7 @@ public partial class GameManager : MonoBehaviour {
 	// HUD Buttons
 	  GameObject  peopleButton;
 	  GameObject  shopButton;
-	  GameObject  statsButton;
+	  GameObject  infoButton;
 	  GameObject  gameButton;
 	  GameObject  gameCenterButton;
 	  GameObject  debugButton;
