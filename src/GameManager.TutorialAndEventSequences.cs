@@ -556,26 +556,26 @@ public partial class GameManager : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class BadPathGenerator : GenericGenerator<WaitForSeconds>
+	internal sealed class PrisonerEscapedGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal GameManager manager;
 
-		public BadPathGenerator(GameManager self_)
+		public PrisonerEscapedGenerator(GameManager self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new BadPathEnumerator(manager);
+			return new PrisonerEscapedEnumerator(manager);
 		}
 
 		[Serializable]
-		internal sealed class BadPathEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed class PrisonerEscapedEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
 			internal GameManager manager;
 
-			public BadPathEnumerator(GameManager self_)
+			public PrisonerEscapedEnumerator(GameManager self_)
 			{
 				manager = self_;
 			}
