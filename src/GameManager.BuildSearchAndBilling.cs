@@ -282,7 +282,7 @@ public partial class GameManager : MonoBehaviour
 		float rareContrabandChance = 0.1f;
 		bool rareContrabandFound;
 		int moneyEarned = 0;
-		int bux = 0;
+		int buxEarned = 0;
 
 		for(int i = 0; i < prisonerList.Count; i++) {
 			if(prisonerList[i].currentLocation.floor == thisFloor && prisonerList[i].activeWeapon == WeaponType.Shiv) {
@@ -413,7 +413,7 @@ public partial class GameManager : MonoBehaviour
 				if(searchMenuReward[numContrabandSet].text != "1")
 					moneyEarned+=data.contrabandRewardRare[tempInt]*contrabandModifier;
 				else {
-					bux++;
+					buxEarned++;
 				}
 			}
 			
@@ -438,9 +438,9 @@ public partial class GameManager : MonoBehaviour
 		searchMenuTotalMoneyLabel.localPosition = totalLabelPosition;
 
 		UpdateMoney (moneyEarned);
-		UpdateBux (bux);
+		UpdateBux (buxEarned);
 		
-		if(moneyEarned > 0 || bux > 0) 
+		if(moneyEarned > 0 || buxEarned > 0) 
 			GetComponent<AudioSource>().PlayOneShot(cashSound);
 		else 
 			GetComponent<AudioSource>().PlayOneShot(deniedSound);

@@ -887,32 +887,32 @@ public partial class GameManager : MonoBehaviour
             // The starting value of -99 lets the first candidate always win unless its score is
             // -99 or lower.
             float highScore = -99;
-            List<Prisoner> temp = new List<Prisoner>();
+            List<Prisoner> candidates = new List<Prisoner>();
             prisonerToExecute = null;
 
             // Candidates are inmates with at least one murder, or with ID 5 or 6. The inmate whose
             // execution was last denied is skipped by name.
-            for (int i = 0; i < prisonerList.Count; i++) if (prisonerList[i].rapSheet.numMurders > 0 || prisonerList[i].ID == 5 || prisonerList[i].ID == 6) if (prisonerList[i].inmateName != lastDeniedExecution) temp.Add(prisonerList[i]);
+            for (int i = 0; i < prisonerList.Count; i++) if (prisonerList[i].rapSheet.numMurders > 0 || prisonerList[i].ID == 5 || prisonerList[i].ID == 6) if (prisonerList[i].inmateName != lastDeniedExecution) candidates.Add(prisonerList[i]);
 
-            if (temp.Count > 0)
+            if (candidates.Count > 0)
             {
                 // About a third of the time any candidate is picked at random. Otherwise the
                 // highest score wins, with some randomness.
-                if (UnityEngine.Random.value >= 0.66f) prisonerToExecute = temp[UnityEngine.Random.Range(0, temp.Count)];
+                if (UnityEngine.Random.value >= 0.66f) prisonerToExecute = candidates[UnityEngine.Random.Range(0, candidates.Count)];
                 else
                 {
-                    for (int i = 0; i < temp.Count; i++)
+                    for (int i = 0; i < candidates.Count; i++)
                     {
                         // The score is murders minus whole hundreds of max strength. For example,
                         // 3 murders and strength 250 give 3 - 2 = 1.
-                        tempScore = temp[i].rapSheet.numMurders - (Mathf.Floor(temp[i].maxStrength / 100));
+                        tempScore = candidates[i].rapSheet.numMurders - (Mathf.Floor(candidates[i].maxStrength / 100));
 
                         // A candidate scoring above half the current best can still take over 40
                         // percent of the time. When it does, it lowers highScore, so later
                         // candidates have an easier time replacing it.
                         if (tempScore > highScore || (tempScore > highScore / 2 && UnityEngine.Random.value < 0.4f))
                         {
-                            prisonerToExecute = temp[i];
+                            prisonerToExecute = candidates[i];
                             highScore = tempScore;
                         }
                     }

@@ -347,7 +347,7 @@ public partial class GameManager : MonoBehaviour {
 		//Create a parole request!
 		tempPrisoner = null;
 		// 260 is the starting ceiling, so prisoners with maxStrength above it are never chosen.
-		float tempPrisonTime = 260.0f;
+		float lowestMaxStrength = 260.0f;
 		
 		int cycleCount = 0;
 		// Only prisoners not already on either parole list are counted. The loop ends only after
@@ -358,9 +358,9 @@ public partial class GameManager : MonoBehaviour {
 			if (!prisonerList[tempInt].onParoleRequestList 
 			&& !prisonerList[tempInt].onParoleRequestHistoryList) {
 				cycleCount++;
-				if (prisonerList[tempInt].maxStrength <= tempPrisonTime) {
+				if (prisonerList[tempInt].maxStrength <= lowestMaxStrength) {
 					tempPrisoner = prisonerList[tempInt];
-					tempPrisonTime = prisonerList[tempInt].maxStrength;
+					lowestMaxStrength = prisonerList[tempInt].maxStrength;
 				}
 			} 
 		}

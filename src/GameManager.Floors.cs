@@ -657,10 +657,10 @@ public partial class GameManager : MonoBehaviour
 		tempPosFloor.y = tempYPosFloor;
 		floor[modFloor + floorAdjustment].floor.transform.position = tempPosFloor;
 
-		float tempYPosTempFloor = floor[modFloor].floor.transform.position.y + 375 * floorAdjustment;
-		Vector3 tempPosNubFloor = floor[modFloor].floor.transform.position;
-		tempPosNubFloor.y = tempYPosTempFloor;
-		floor[modFloor].floor.transform.position = tempPosNubFloor;
+		float tempYPosModFloor = floor[modFloor].floor.transform.position.y + 375 * floorAdjustment;
+		Vector3 tempPosModFloor = floor[modFloor].floor.transform.position;
+		tempPosModFloor.y = tempYPosModFloor;
+		floor[modFloor].floor.transform.position = tempPosModFloor;
 		
 		// Every per-floor field is exchanged between the two slots so that each slot index keeps
 		// matching its height. A field left out of this swap would stay with the height instead of

@@ -248,7 +248,7 @@ public partial class GameManager : MonoBehaviour {
 		public virtual void CreateLeader(){
 			var tempLeaders = new List<Prisoner>();
 			int randomIndex;
-			int randomIndex2;
+			int numLeaders;
 			
 			for(var i=0; i<prisonerList.Count; i++){
 				if(prisonerList[i].leadership == 100) tempLeaders.Add(prisonerList[i]);
@@ -256,11 +256,11 @@ public partial class GameManager : MonoBehaviour {
 			if(tempLeaders.Count > 0){
 				randomIndex = Random.Range(0, tempLeaders.Count);
 				if(tempLeaders[randomIndex].isLeader == false && numFloors > 3){
-					randomIndex2 = 0;
+					numLeaders = 0;
 					for(var i1=0; i1<prisonerList.Count; i1++){
-						if(prisonerList[i1].isLeader == true) randomIndex2 += 1;
+						if(prisonerList[i1].isLeader == true) numLeaders += 1;
 					}
-					if(randomIndex2 * 5 < numFloors) tempLeaders[randomIndex].MakeLeader(true);
+					if(numLeaders * 5 < numFloors) tempLeaders[randomIndex].MakeLeader(true);
 				}
 			}
 		}

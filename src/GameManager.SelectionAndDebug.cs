@@ -382,13 +382,13 @@ public partial class GameManager : MonoBehaviour
 		NGUITools.Broadcast("Refresh");  // Inform listeners of activeSelection changes
 	}
 	
-	public virtual void ShowInspectorGuard(bool @bool)
+	public virtual void ShowInspectorGuard(bool show)
 		{
 			// While a chat bubble menu is open this does nothing, including hiding; the showing
 			// flag and panels keep their state.
 			if (!menuChatBubble)
 				 {
-					if (@bool)
+					if (show)
 					{
 						showingInspectorGuard = true;
 						
@@ -461,11 +461,11 @@ public partial class GameManager : MonoBehaviour
 		
 		
 		
-	public virtual void ShowInspectorPrisoner(bool @bool)
+	public virtual void ShowInspectorPrisoner(bool show)
 	{
 		if (!menuChatBubble)
 			{
-				if (@bool)
+				if (show)
 				{
 					showingInspectorPrisoner = true;
 					
@@ -543,9 +543,9 @@ public partial class GameManager : MonoBehaviour
 			}
 	}
 	
-	public virtual void ShowActionMenu(bool @bool)
+	public virtual void ShowActionMenu(bool show)
 	{	
-		if (@bool)
+		if (show)
 		{
 			// Opening the action menu hides the main game buttons. The gameActionMenu flag ensures
 			// this happens only once per change.

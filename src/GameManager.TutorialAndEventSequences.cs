@@ -628,7 +628,7 @@ public partial class GameManager : MonoBehaviour
 
 			internal int attempts;
 
-			internal bool stillLooking;
+			internal bool foundNewMessage;
 
 			internal int counter;
 
@@ -655,7 +655,7 @@ public partial class GameManager : MonoBehaviour
 				}
 				found = false;
 				attempts = 0;
-				stillLooking = false;
+				foundNewMessage = false;
 				counter = 0;
 				if (manager.chatBubblePrisonerName != "null")
 				{
@@ -687,21 +687,21 @@ public partial class GameManager : MonoBehaviour
 					while (!found)
 					{
 						found = true;
-						stillLooking = false;
+						foundNewMessage = false;
 						counter = 0;
 						// Up to five random draws per round. A draw is thrown away when the
 						// prisoner's ID matches a data entry whose chatBubbleIndex is 4. Each
 						// match adds to the counter, so one prisoner can use up more than one of
 						// the five.
-						while (!stillLooking && counter < 5)
+						while (!foundNewMessage && counter < 5)
 						{
-							stillLooking = true;
+							foundNewMessage = true;
 							manager.chatBubblePrisonerIndex = UnityEngine.Random.Range(0, manager.prisonersWithMessages.Count);
 							for (i = 0; i < manager.data.commonPrisoners.Length; i++)
 							{
 								if (manager.data.commonPrisoners[i].ID == manager.prisonersWithMessages[manager.chatBubblePrisonerIndex].ID && manager.data.commonPrisoners[i].chatBubbleIndex == 4)
 								{
-									stillLooking = false;
+									foundNewMessage = false;
 									counter++;
 								}
 							}
@@ -709,7 +709,7 @@ public partial class GameManager : MonoBehaviour
 							{
 								if (manager.data.prisoners[i].ID == manager.prisonersWithMessages[manager.chatBubblePrisonerIndex].ID && manager.data.prisoners[i].chatBubbleIndex == 4)
 								{
-									stillLooking = false;
+									foundNewMessage = false;
 									counter++;
 								}
 							}
@@ -717,7 +717,7 @@ public partial class GameManager : MonoBehaviour
 							{
 								if (manager.data.badassPrisoners[i].ID == manager.prisonersWithMessages[manager.chatBubblePrisonerIndex].ID && manager.data.badassPrisoners[i].chatBubbleIndex == 4)
 								{
-									stillLooking = false;
+									foundNewMessage = false;
 									counter++;
 								}
 							}

@@ -574,9 +574,9 @@ public partial class GameManager : MonoBehaviour
 	}
 	
 	//Operations
-	public virtual void EnableDebugOptions(bool @bool)
+	public virtual void EnableDebugOptions(bool enable)
 	{
-		if (@bool == true) 
+		if (enable == true) 
 		{
 			this.debugEnabled = true;
 			NGUITools.SetActive(debugButton, true);
