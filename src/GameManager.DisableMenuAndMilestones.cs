@@ -664,7 +664,7 @@ public partial class GameManager : MonoBehaviour
         numDeaths += numDeathsThisMilestone;
 
         // Reports the plate achievement in steps of 10000 plates.
-        float iteration = Mathf.Floor((float)(numTotalLicensePlatesMade / 10000));
+        float iteration = Mathf.Floor(numTotalLicensePlatesMade / 10000);
         ReportAchievement("008", (int)iteration);
         if (netRevenueThisMilestone > 5000000) ReportAchievement("027", 100);
         if (netRevenueThisMilestone > 15000000) ReportAchievement("028", 100);

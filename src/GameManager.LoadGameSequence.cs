@@ -149,7 +149,7 @@ public partial class GameManager : MonoBehaviour
 								// The hiring salary grows by 4% per floor upgrade and is rounded
 								// down to a multiple of 100. For example, salary 1000 with 2
 								// upgrades gives 1000 × 1.0816 = 1081.6, which floors to 1000.
-								guardClass.adjustedSalary = Mathf.Floor(guardClass.salary * Mathf.Pow(1.04f, (float)gameManager.totalNumFloorUpgrades) / 100f) * 100f;
+								guardClass.adjustedSalary = Mathf.Floor(guardClass.salary * Mathf.Pow(1.04f, gameManager.totalNumFloorUpgrades) / 100f) * 100f;
 								guardClass.moveSpeedBase = gameManager.guardHireData_moveSpeed[i];
 								guardClass.healthBase = gameManager.guardHireData_health[i];
 								guardClass.strengthBase = gameManager.guardHireData_strength[i];
@@ -265,7 +265,7 @@ public partial class GameManager : MonoBehaviour
 							}
 							else if (eventType == EnumEventType.Execution)
 							{
-								if ((bool)gameManager.governor && gameManager.governor.governorState == GovernorState.Inactive)
+								if (gameManager.governor && gameManager.governor.governorState == GovernorState.Inactive)
 								{
 									gameManager.activeEventInProgress = false;
 								}

@@ -113,12 +113,12 @@ public partial class GameManager : MonoBehaviour
 	public virtual void DebugAddMoney()
 	{
 		audio.PlayOneShot(cashSound);
-		UpdateMoney((float)50000000);
+		UpdateMoney(50000000);
 	}
 	public virtual void DebugAddBigMoney()
 	{
 		audio.PlayOneShot(cashSound);
-		UpdateMoney((float)2000000000);
+		UpdateMoney(2000000000);
 	}
 	public virtual void DebugCreateParoleRequest()
 	{

@@ -591,7 +591,7 @@ public partial class GameManager : MonoBehaviour
 					case 1:
 						return false;
 					case 2:
-						manager.UpdateMoney((float)(-manager.deathCost));
+						manager.UpdateMoney(-manager.deathCost);
 						manager.ShowDollarAmount(-manager.deathCost, new Vector3(-1150f, 130f, -40f));
 						YieldDefault(1);
 						return false;
