@@ -786,9 +786,7 @@ public partial class GameManager : MonoBehaviour
         activeEventComplete = false;
         activeEventPlayerOption = false;
 
-        EnumEventType evType = activeEvent.eventType;
-
-        switch (evType)
+        switch (activeEvent.eventType)
         {
             case EnumEventType.Celebrity:
                 activeEventText = data.eventCelebrityText;

@@ -893,11 +893,10 @@ public partial class GameManager : MonoBehaviour {
 
 			//randomize facing direction
 			if (Random.value > 0.5f) {
-				int tempFacing = -1;
 				Vector3 tempScale = tempSkeleton.transform.localScale;
 				// A scale x of -1 mirrors the skeleton. This replaces any other x scale the prefab
 				// had.
-				tempScale.x = tempFacing;
+				tempScale.x = -1;
 				tempSkeleton.transform.localScale = tempScale;
 			}
 		}

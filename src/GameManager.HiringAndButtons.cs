@@ -45,7 +45,6 @@ public partial class GameManager : MonoBehaviour {
 		
 			int randomIndex;
 		
-				var flag = true;
 				// A pool that cannot yield numNewPrisoners more draws is reset; a drawn prefix [0,
 				// prisonerCommonIndex) marks entries already handed out, so resetting to 0 returns
 				// them all.
@@ -57,7 +56,7 @@ public partial class GameManager : MonoBehaviour {
 					// Early play (under 600 seconds of game time) and the tutorial always draw
 					// from the common pool; otherwise a special prisoner comes 15% of the time, or
 					// 35% when superMax is set.
-					if (Random.value > (!superMax ? 0.15f : 0.35f) || tutorialActive == flag || totalGameTime < 600){
+					if (Random.value > (!superMax ? 0.15f : 0.35f) || tutorialActive || totalGameTime < 600){
                         randomIndex = Random.Range(prisonerCommonIndex, data.commonPrisoners.Length);
                         // The very first prisoner of a new game is always common entry 5.
                         if (prisonerList.Count == 0 && i == 0) randomIndex = 5;

@@ -116,9 +116,8 @@ public partial class GameManager : MonoBehaviour
 			
 			// The song position is stored in the music object's x scale so it can be read back on
 			// resume.
-			var songTime = music.time;
 			Vector3 musicScale = music.transform.localScale;
-			musicScale.x = songTime;
+			musicScale.x = music.time;
 			music.transform.localScale = musicScale;
 		}
 		

@@ -68,10 +68,9 @@ public partial class GameManager : MonoBehaviour
 		/// Position the menu (this is in GameManager because it needs to redraw when the camera moves).
 		modFloorMenuPos = Camera.main.WorldToScreenPoint(new Vector3(0, 470 + ((modFloor - 1) * 375), 0));
 		
-		var _menuY = (modFloorMenuPos.y * guiSize);
 		var _menuPos = moveFloorMenu.transform.localPosition;
 		
-		_menuPos.y = _menuY;
+		_menuPos.y = modFloorMenuPos.y * guiSize;
 		moveFloorMenu.transform.localPosition = _menuPos;
 	}
 	/// <summary>
