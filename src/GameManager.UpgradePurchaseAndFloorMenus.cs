@@ -455,7 +455,7 @@ public partial class GameManager : MonoBehaviour
 					yield return null;
 				}
 			
-			TweenColor.Begin(thisButton,1,new Color(1, 1, 1, 1));
+			TweenColor.Begin(thisButton,1,Color.white);
 			
 			waitTime = Time.realtimeSinceStartup + 1;
 			while(Time.realtimeSinceStartup < waitTime)
