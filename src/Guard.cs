@@ -1621,8 +1621,8 @@ public class Guard : MonoBehaviour
         }
     }
 
-    public virtual void ToggleActiveSelection(bool @bool) {
-        StartCoroutine_Auto(ToggleActiveSelection(@bool, 0.0f));
+    public virtual void ToggleActiveSelection(bool isActive) {
+        StartCoroutine_Auto(ToggleActiveSelection(isActive, 0.0f));
     }
 
     /// <summary>
@@ -1631,15 +1631,15 @@ public class Guard : MonoBehaviour
     /// depth shifts with every toggle.
     /// </summary>
     public virtual System.Collections.IEnumerator ToggleActiveSelection(
-        bool @bool,
+        bool isActive,
         float toggleDelay
     ) {
         while (toggleDelay > 0) {
             toggleDelay -= Time.deltaTime;
             yield return null;
         }
-        if (@bool) {
-            activeSelection = @bool;
+        if (isActive) {
+            activeSelection = isActive;
             if (isWarden || isGovernor)
                 selectionOutlineScript.SetOutlineMaterial("extrachar");
             else
@@ -1667,7 +1667,7 @@ public class Guard : MonoBehaviour
                 )
             );
         } else if (activeSelection) {
-            activeSelection = @bool;
+            activeSelection = isActive;
             selectionOutline.parent = null;
             Vector3 outlinePosition = selectionOutline.position;
             outlinePosition.x = 0;
@@ -1772,8 +1772,8 @@ public class Guard : MonoBehaviour
         gameManager.ShowSearchMenu(currentLocation.floor);
     }
 
-    public virtual void GiveKevlar(bool @bool) {
-        if (@bool) {
+    public virtual void GiveKevlar(bool giveKevlar) {
+        if (giveKevlar) {
             hasKevlar = true;
             if (!isWarden)
                 InitializeGuardType(GuardType.GuardKevlar);

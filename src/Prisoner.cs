@@ -1939,9 +1939,9 @@ public class Prisoner : MonoBehaviour
 	}
 	
 	//Prisoner becomes hostile.
-	public virtual void GoHostile(bool @bool)
+	public virtual void GoHostile(bool hostile)
 	{
-		if(@bool)
+		if(hostile)
 		{
 			// Never turns hostile with nobody to fight, while subdued, at the chair, or during the
 			// tutorial. In a cell it needs a cellmate.
@@ -3146,12 +3146,12 @@ public class Prisoner : MonoBehaviour
 	}
 	
 	//Toggles whether this prisoner is the active selection.
-	public virtual void ToggleActiveSelection(bool @bool)
+	public virtual void ToggleActiveSelection(bool isActive)
 	{
-		StartCoroutine(ToggleActiveSelection(@bool, 0));
+		StartCoroutine(ToggleActiveSelection(isActive, 0));
 	}
 	
-	public virtual IEnumerator ToggleActiveSelection(bool @bool, float toggleDelay)
+	public virtual IEnumerator ToggleActiveSelection(bool isActive, float toggleDelay)
 	{
 		//Delayed activesection called, used to prevent bug when selecting/deselecting character in a single frame
 		if (toggleDelay > 0)
@@ -3170,9 +3170,9 @@ public class Prisoner : MonoBehaviour
 		if(!selectionOutline)
 			Debug.Log("ERROR: SelectionOutline gameObject does not exist!");
 		
-		if(@bool)
+		if(isActive)
 		{
-			activeSelection = @bool;
+			activeSelection = isActive;
 			
 			selectionOutlineScript.SetOutlineMaterial("basechar");
 			
@@ -3220,7 +3220,7 @@ public class Prisoner : MonoBehaviour
 		}
 		else if(activeSelection)
 		{
-			activeSelection = @bool;
+			activeSelection = isActive;
 			
 			selectionOutline.parent = null;
 			
@@ -3246,13 +3246,13 @@ public class Prisoner : MonoBehaviour
 	}
 
 	//Toggles whether prisoner is using routine or not.
-	public virtual void EnableRoutine(bool @bool)
+	public virtual void EnableRoutine(bool enable)
 	{
-		if(!@bool)
+		if(!enable)
 			routineIcon.SetActive(true);
 		else if(routineIcon)
 			routineIcon.SetActive(false);
-		usingRoutine = @bool;
+		usingRoutine = enable;
 		
 		//Update routine icon position for associated station type.
 		UpdateRoutineIconPosition(currentIconPosition);
@@ -3370,11 +3370,11 @@ public class Prisoner : MonoBehaviour
 	}
 	
 	//Lower the upper bound so the icon stays below the ad banner.
-	public virtual void LowerHostileIconUpperBound(bool @bool)
+	public virtual void LowerHostileIconUpperBound(bool lower)
 	{
 		if(inputManager)
 		{
-			if(@bool)
+			if(lower)
 			{
 				// Lowers the upper bound by 2.5 times the ad banner height, starting from a base
 				// of 484 instead of the 384 used in Start.
@@ -3703,9 +3703,9 @@ public class Prisoner : MonoBehaviour
 			renderer.material = myMaterial;
 	}
 	
-	public virtual void MakeLeader(bool @bool)
+	public virtual void MakeLeader(bool makeLeader)
 	{
-		if(@bool)
+		if(makeLeader)
 		{
 			isLeader = true;
 			if(!isHostile)
